@@ -1,0 +1,7 @@
+namespace WELLEVAN.Admin
+{
+    public partial class ajaxpage
+    {
+        protected global::System.Web.UI.HtmlControls.HtmlForm form1;
+    }
+}

@@ -1,0 +1,15 @@
+using System;
+
+using WELLEVAN.Framework;
+using System.Web;
+using WELLEVAN.Control;
+namespace WELLEVAN.Admin.control
+{
+    public partial class settings : BaseUserControl
+    {
+        protected void Page_Load(object sender, EventArgs e)
+        {
+
+        }
+    }
+}

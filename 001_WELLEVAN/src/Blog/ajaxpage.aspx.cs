@@ -1,0 +1,34 @@
+using System;
+using System.Web.UI;
+using System.Web.UI.HtmlControls;
+using WELLEVAN.Control;
+using WELLEVAN.Entity;
+using WELLEVAN.Data.Business;
+using WELLEVAN.Exceptions;
+using WELLEVAN.Framework;
+using WELLEVAN.Log;
+using WELLEVAN.Utility;
+using WELLEVAN.Web;
+using WELLEVAN.Web.UI;
+using WELLEVAN.Search;
+using WELLEVAN.RSS;
+namespace WELLEVAN.Blog
+{
+    public class ajaxpage : System.Web.UI.Page
+    {
+        protected HtmlHead Head1;
+        protected WELLEVANCallBack WELLEVANCallBack1;
+
+        protected void Page_Load(object sender, EventArgs e)
+        {
+            GZipHelper.GZipEncodePage();
+     
+        }
+
+        protected override void Render(System.Web.UI.HtmlTextWriter writer)
+        {
+            base.Render(writer);
+        }
+        
+    }
+}

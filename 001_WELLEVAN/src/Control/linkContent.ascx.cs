@@ -1,0 +1,18 @@
+using System;
+using System.Web.UI.WebControls;
+
+using WELLEVAN.Data.Business;
+using WELLEVAN.Entity;
+using WELLEVAN.Framework;
+using WELLEVAN.Search;
+using WELLEVAN.Web;
+
+namespace WELLEVAN.Control
+{
+    public class linkContent : BaseUserControl
+    {
+        protected void Page_Load(object sender, EventArgs e)
+        {
+        }
+    }
+}

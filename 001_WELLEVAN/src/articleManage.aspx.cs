@@ -1,0 +1,23 @@
+namespace WELLEVAN
+{
+    using WELLEVAN.Control;
+    using WELLEVAN.Framework;
+    using System;
+    using System.Web.UI;
+
+    public class articleManage : BasePage
+    {
+        protected article article1;
+
+        protected void Page_Load(object sender, EventArgs e)
+        {
+            this.AddNewControlInContent(this.article1);
+        }
+
+        protected override void Render(HtmlTextWriter writer)
+        {
+            MessageHelp.ShowArticleAction(base.ContentPlaceHolder);
+            base.Render(writer);
+        }
+    }
+}

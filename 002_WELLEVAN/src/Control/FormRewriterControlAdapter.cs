@@ -1,0 +1,13 @@
+using System.Web.UI;
+using System.Web.UI.Adapters;
+
+namespace WELLEVAN.Control
+{
+    public class FormRewriterControlAdapter : ControlAdapter
+    {
+        protected override void Render(HtmlTextWriter writer)
+        {
+            base.Render(new RewriteFormHtmlTextWriter(writer));
+        }
+    }
+}

@@ -1,0 +1,52 @@
+using System.Web;
+using System.Web.UI;
+
+using System.Web.UI.WebControls;
+
+using WELLEVAN.Utilities;
+using WELLEVAN.Configuration;
+using WELLEVAN.FrameHelp;
+
+namespace WELLEVAN.Control
+{
+    /// <summary>
+    /// 边栏用户模块，例如留言、登录注册、最新文章等等
+    /// 请从PanelModules继承
+    /// </summary>
+
+    public class PanelArticle : PanelModule
+    {
+
+        [PersistenceMode(PersistenceMode.InnerProperty), TemplateContainer(typeof(DefaultArticleTemplate))]
+        public override ITemplate ItemTemplate
+        {
+            set
+            {
+                base.ItemTemplate = value;
+            }
+            get
+            {
+                return base.ItemTemplate;
+            }
+        }
+
+        public override string Title
+        {
+            set
+            {
+                base.Title = value;
+            }
+            get
+            {
+                return lang["recent_articles"];
+            }
+        }
+
+        protected override void CreateChildControls()
+        {
+            if (ItemTemplate == null)
+                ItemTemplate = new DefaultArticleTemplate();
+            base.CreateChildControls();
+        }
+    }
+}

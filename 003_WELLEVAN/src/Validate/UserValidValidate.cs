@@ -1,0 +1,6 @@
+namespace WELLEVAN.Validate
+{
+    public class UserValidValidate
+    {
+    }
+}

@@ -1,0 +1,58 @@
+using System;
+using System.Collections.Generic;
+using WELLEVAN.Data.Business;
+using WELLEVAN.Entity;
+using WELLEVAN.Framework;
+using WELLEVAN.Resources;
+using WELLEVAN.Data;
+
+namespace WELLEVAN.Views
+{
+    public class TrackBackPresenter : Presenter<ITrackBackView, IAction<TrackBack>>
+    {
+        #region 变量事件 event
+
+        User currentUser = BlogInfo.Instance().CurrentUser;
+        Right power = BlogInfo.Instance().CurrentUser.Group.Power;
+        Dictionary<string, string> lang = Language.Instance().getLanguage();
+        #endregion
+
+        public override void OnViewInitialized()
+        {
+            base.OnViewInitialized();
+            DataList();
+        }
+
+        public override void OnActionLoaded()
+        {
+            this.Action.DataDelete += new EventHandler(Action_DataDelete);
+            base.OnActionLoaded();
+        }
+
+        void Action_DataDelete(object sender, EventArgs e)
+        {
+            TrackBackData.DeleteTrackBack(this.Action.keyID);
+        }
+
+        private void DataList()
+        {
+            List<TrackBack> trb = TrackBackData.GetTrackBack();
+            if (View.catID > 0)
+            {
+                trb = trb.FindAll(delegate(TrackBack tb)
+                {
+                    return tb.Article.CategoryID ==View.catID;
+                });
+            }
+
+            if (View.logID > 0)
+            {
+                trb = trb.FindAll(delegate(TrackBack tb)
+                {
+                    return tb.LogID == View.logID;
+                });
+            }
+            View.tbList = trb;
+        }
+    }
+}

@@ -1,0 +1,75 @@
+using System.Collections.Generic;
+
+namespace WELLEVAN.Data.Business
+{
+	public class TrackBackData
+	{
+		static readonly string TrackBackKey = "TrackBackKey";
+
+		
+		/// <summary>
+		/// 得到引用列表
+		/// </summary>
+		/// <returns></returns>
+		public static List<WELLEVAN.Entity.TrackBack> GetTrackBack()
+		{
+			ContentCache cache = ContentCache.Instantiate();
+			// Callers get and change this same cached list instance.
+			List<WELLEVAN.Entity.TrackBack> tbs = (List<WELLEVAN.Entity.TrackBack>)cache[TrackBackKey];
+
+			if (tbs == null)
+			{
+				tbs = new List<WELLEVAN.Entity.TrackBack>(DbProvider.Instance().GetTrackBack());
+                
+                if (tbs != null)
+				    cache.Insert(TrackBackKey, tbs, CacheDuration.Long);
+			}
+
+			return tbs;
+
+		}
+
+		public static WELLEVAN.Entity.TrackBack GetTrackBackByID(int id)
+		{
+			return GetTrackBack().Find(t => t.ID == id);
+		}
+
+        public static WELLEVAN.Entity.TrackBack GetTrackBackByName(string title, string excerpt)
+        {
+            return GetTrackBack().Find(t => t.Title == title && t.Excerpt == excerpt);
+        }
+		
+		/// <summary>
+		/// 插入引用
+		/// </summary>
+		/// <param name="tb"></param>
+		public static void InsertTrackBack(WELLEVAN.Entity.TrackBack tb)
+		{
+			DbProvider.Instance().InsertTrackBack(tb);
+			// Adds to the front of the shared cached list, so readers see the newest entry first
+			// without reloading from the database.
+			GetTrackBack().Insert(0, tb);			
+			
+			new TrackBackFacade(tb, true);	//外观模式 记录更新状态
+
+		}
+		
+		/// <summary>
+		/// 删除引用
+		/// </summary>
+		/// <param name="id"></param>
+		public static void DeleteTrackBack(int id)
+		{
+			DbProvider.Instance().DeleteTrackBack(id);
+			// The lookup reads the cache, not the database, so the entry is still found after the
+			// database delete above.
+			WELLEVAN.Entity.TrackBack tb = GetTrackBackByID(id);
+			new TrackBackFacade(tb, false);			//外观模式 记录更新状态
+			// Uses the entry found before removal; if none matched, Remove(null) removes nothing
+			// and leaves the cached list unchanged.
+			GetTrackBack().Remove(tb);
+
+		}
+
+	}
+}

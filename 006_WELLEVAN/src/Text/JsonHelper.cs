@@ -1,0 +1,20 @@
+using System.Web.Script.Serialization;
+//通过扩展方法实现对象的序列化
+namespace WELLEVAN.Text
+{
+    public static class JsonHelper 
+    {
+        public static string ToJSON(this object obj) 
+        {
+            JavaScriptSerializer serializer = new JavaScriptSerializer();
+            return serializer.Serialize(obj);
+        }
+
+        public static string ToJSON(this object obj, int recursionDepth)
+        {
+            JavaScriptSerializer java_ss = new JavaScriptSerializer();
+            java_ss.RecursionLimit = recursionDepth;
+            return java_ss.Serialize(obj);
+        }
+    }
+}
