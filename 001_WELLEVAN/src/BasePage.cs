@@ -1,7 +1,6 @@
 namespace WELLEVAN
 {
     using WELLEVAN.Entity;
-    using WELLEVAN.Framework;
     using System.Web.UI;
 
     public class BasePage : Page

@@ -7,10 +7,7 @@ using System.Web.UI.WebControls.WebParts;
 using System.Web.Security;
 using WELLEVAN.Entity;
 using WELLEVAN.Data;
-using WELLEVAN.Log;
 using WELLEVAN.Security;
-using WELLEVAN.Engine;
-using WELLEVAN.Framework;
 
 
 namespace WELLEVAN

@@ -3,12 +3,9 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using WELLEVAN.Control;
-using WELLEVAN.Log;
-using WELLEVAN.Framework;
 using WELLEVAN.Data;
 using WELLEVAN.Utility;
 using WELLEVAN.Web;
-using WELLEVAN.Web.UpdateControls;
 
 
 namespace WELLEVAN

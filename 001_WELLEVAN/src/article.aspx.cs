@@ -5,7 +5,6 @@ using System.Web.UI.WebControls;
 using WELLEVAN.Web.UI;
 using WELLEVAN.Entity;
 using WELLEVAN.Data.Business;
-using WELLEVAN.Framework;
 using WELLEVAN.Control;
 
 namespace WELLEVAN

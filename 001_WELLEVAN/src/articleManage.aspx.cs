@@ -1,13 +1,12 @@
 namespace WELLEVAN
 {
     using WELLEVAN.Control;
-    using WELLEVAN.Framework;
     using System;
     using System.Web.UI;
 
     public class articleManage : BasePage
     {
-        protected article article1;
+        protected WELLEVAN.Control.article article1;
 
         protected void Page_Load(object sender, EventArgs e)
         {

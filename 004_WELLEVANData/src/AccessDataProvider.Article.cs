@@ -98,9 +98,7 @@ namespace WELLEVAN.Data
                     db.AddInParameter(dbCommand, "locked", DbType.Boolean, item.Locked);
                     db.AddInParameter(dbCommand, "selected", DbType.Boolean, item.Selected);
                     db.AddInParameter(dbCommand, "ubbFlags", DbType.String, item.UbbFlags);
-                    // The post time is sent as text made with the current culture, while
-                    // UpdateArticle sends it as a DateTime.
-                    db.AddInParameter(dbCommand, "postTime", DbType.String, item.PostTime.ToString());
+                    db.AddInParameter(dbCommand, "postTime", DbType.DateTime, item.PostTime);
                     db.AddInParameter(dbCommand, "ip", DbType.String, item.IP);
                     db.AddInParameter(dbCommand, "commentCount", DbType.Int32, item.CommentCount);
                     db.AddInParameter(dbCommand, "viewCount", DbType.Int32, item.ViewCount);
@@ -362,30 +360,32 @@ namespace WELLEVAN.Data
         /// <returns></returns>
         public override IPagedCollection<Article> GetPagedArticleByDay(int startIndex, int pageSize, DateTime date)
             {
-            // The DateTime is put into the SQL through its current-culture string form, and only
-            // its day, month and year are compared.
+            // The date is passed as the @date parameter, and only its day, month and year are
+            // compared.
             string strSql = string.Format(
                 @"select top {0} cat.*,cat.cat_name as cat_Name,art.* FROM blog_Article art
             left join blog_category cat on art.log_catid=cat.cat_id where log_id<=(select min(log_id) 
-            from (select top {1} log_id from blog_Article where Year(log_postTime) = Year({2}) 
-	        AND Month(log_postTime) = Month({2})
-            AND Day(log_postTime) = Day({2}) order by log_id desc) as T) 
-            and  Year(log_postTime) = Year({2}) 
-	        AND Month(log_postTime) = Month({2})
-            AND Day(log_postTime) = Day({2})
+            from (select top {1} log_id from blog_Article where Year(log_postTime) = Year(@date) 
+	        AND Month(log_postTime) = Month(@date)
+            AND Day(log_postTime) = Day(@date) order by log_id desc) as T) 
+            and  Year(log_postTime) = Year(@date) 
+	        AND Month(log_postTime) = Month(@date)
+            AND Day(log_postTime) = Day(@date)
             order by log_id desc;
-            ", pageSize, startIndex, date);
+            ", pageSize, startIndex);
             string totalSql = "SELECT COUNT(log_id) AS TotalRecords from blog_Article " +
                 @"
             WHERE  
-            Year(log_postTime) = Year({0}) 
-	        AND Month(log_postTime) = Month({0})
-            AND Day(log_postTime) = Day({0})";
-            DbCommand dbCommand = db.GetSqlStringCommand(string.Format(totalSql, date));
+            Year(log_postTime) = Year(@date) 
+	        AND Month(log_postTime) = Month(@date)
+            AND Day(log_postTime) = Day(@date)";
+            DbCommand dbCommand = db.GetSqlStringCommand(totalSql);
+            db.AddInParameter(dbCommand, "date", DbType.DateTime, date);
             int totalComments = (int)db.ExecuteScalar(dbCommand);
             IPagedCollection<Article> logEntries = new PagedCollection<Article>();
             logEntries.MaxItems = totalComments;
             dbCommand = db.GetSqlStringCommand(strSql);
+            db.AddInParameter(dbCommand, "date", DbType.DateTime, date);
             using (IDataReader dr = db.ExecuteReader(dbCommand))
                 {
                 while (dr.Read())
@@ -649,8 +649,7 @@ namespace WELLEVAN.Data
             db.AddInParameter(dbCommand, "vr_ip", DbType.String, visitor.IP);
             db.AddInParameter(dbCommand, "vr_os", DbType.String, visitor.OS);
             db.AddInParameter(dbCommand, "vr_browser", DbType.String, visitor.Browser);
-            // The visit time is stored as current-culture text.
-            db.AddInParameter(dbCommand, "vr_time", DbType.String, visitor.Time.ToString());
+            db.AddInParameter(dbCommand, "vr_time", DbType.DateTime, visitor.Time);
             db.AddInParameter(dbCommand, "vr_referer", DbType.String, visitor.Referer);
             db.AddInParameter(dbCommand, "vr_target", DbType.String, visitor.Target);
             db.ExecuteNonQuery(dbCommand);
@@ -792,6 +791,39 @@ namespace WELLEVAN.Data
                     entries.Add(entry);
                     }
                 return entries;
+                }
+            }
+
+        /// <summary>
+        /// Gets the articles with this tag, newest first.
+        /// </summary>
+        /// <param name="startIndex">The start index.</param>
+        /// <param name="pageSize">Size of the page.</param>
+        /// <param name="tag">The tag.</param>
+        public override IPagedCollection<Article> GetArticleByTag(int startIndex, int pageSize, string tag)
+            {
+            // The tag filter is used both inside the bound query and in the outer query, so paging
+            // stays within the tag's articles; both markers take the tag.
+            string strSql = string.Format(@"select top {0} cat.*,cat.cat_name as cat_Name,art.* FROM (blog_Article art
+            inner join blog_Tag tag on art.log_id=tag.log_id) left join blog_category cat on art.log_catid=cat.cat_id
+            where tag.tag_Name=? and art.log_id<=(select min(log_id) 
+            from (select top {1} log_id from blog_Tag where tag_Name=? order by log_id desc) as T) order by art.log_id desc", pageSize, startIndex);
+            DbCommand dbCommand = db.GetSqlStringCommand("SELECT COUNT(log_id) AS TotalRecords from blog_Tag WHERE tag_Name=?");
+            db.AddInParameter(dbCommand, "tagName", DbType.String, tag);
+            IPagedCollection<Article> logEntries = new PagedCollection<Article>();
+            logEntries.MaxItems = Convert.ToInt32(db.ExecuteScalar(dbCommand));
+            dbCommand = db.GetSqlStringCommand(strSql);
+            db.AddInParameter(dbCommand, "tagName", DbType.String, tag);
+            db.AddInParameter(dbCommand, "tagName2", DbType.String, tag);
+            using (IDataReader dr = db.ExecuteReader(dbCommand))
+                {
+                while (dr.Read())
+                    {
+                    Article entry = CommonDataProvider.PopulateTopAndCommentArticleFromIDataReader(dr);
+                    entry.Category = CommonDataProvider.PopulateCategoryFromIDataReader(dr);
+                    logEntries.Add(entry);
+                    }
+                return logEntries;
                 }
             }
 

@@ -165,16 +165,17 @@ namespace WELLEVAN.Data
                     // bind by position.
                     DbCommand dbCommand = db.GetSqlStringCommand(@"INSERT INTO `blog_Comment` 
            (`comm_content`, `comm_authorID`, `comm_author`, 
-           `comm_editMark`, `comm_hidden`, `comm_ubbFlags`, `comm_postTime`, `comm_ip`) 
-            VALUES (?, ?, ?, ?, ?, ?, ?, ?)");
+           `comm_editMark`, `comm_hidden`, `comm_ubbFlags`, `comm_postTime`, `comm_ip`, `log_id`) 
+            VALUES (?, ?, ?, ?, ?, ?, ?, ?, ?)");
                     db.AddInParameter(dbCommand, "content", DbType.String, comm.Content);
                     db.AddInParameter(dbCommand, "authorID", DbType.Int32, comm.AuthorID);
                     db.AddInParameter(dbCommand, "author", DbType.String, comm.Author);
                     db.AddInParameter(dbCommand, "editMark", DbType.String, comm.EditMark);
                     db.AddInParameter(dbCommand, "hidden", DbType.Boolean, comm.Hidden);
-                    db.AddInParameter(dbCommand, "ubbFlags", DbType.Int32, comm.UbbFlags);
+                    db.AddInParameter(dbCommand, "ubbFlags", DbType.String, comm.UbbFlags);
                     db.AddInParameter(dbCommand, "postTime", DbType.DateTime, comm.PostTime);
                     db.AddInParameter(dbCommand, "ip", DbType.String, comm.IP);
+                    db.AddInParameter(dbCommand, "logID", DbType.Int32, comm.LogID);
                     db.ExecuteNonQuery(dbCommand, tran);
                     dbCommand.Parameters.Clear();
                     // Reads the new comm_id on the same connection and transaction as the insert.
@@ -389,8 +390,37 @@ string.Join(",", commentIDs.ToArray())));
                         comments.Add(comm);
                         }
                     }
+
                 return comments;
                 }
+            }
+
+        /// <summary>
+        /// Gets the number of all comments.
+        /// </summary>
+        public override int GetAllCommentCount()
+            {
+            DbCommand dbCommand = db.GetSqlStringCommand("SELECT COUNT(comm_id) FROM blog_Comment");
+            return Convert.ToInt32(db.ExecuteScalar(dbCommand));
+            }
+
+        /// <summary>
+        /// Recounts the comments of the article, of its author and of the whole blog.
+        /// </summary>
+        /// <param name="logID">The article id.</param>
+        /// <param name="authorID">The comment author id; 0 or less is no registered user.</param>
+        public override void UpdateCommentCount(int logID, int authorID)
+            {
+            UpdateCounter("select count(comm_id) from blog_Comment where log_id=?",
+            "update blog_Article set log_commentCount=? where log_id=?", logID);
+            if (authorID > 0)
+                {
+                UpdateCounter("select count(comm_id) from blog_Comment where comm_authorID=?",
+                "update blog_User set user_commentCount=? where user_id=?", authorID);
+                }
+            DbCommand dbCommand = db.GetSqlStringCommand("update blog_Settings set set_value0=? where set_name='counterComment'");
+            db.AddInParameter(dbCommand, "num", DbType.Int32, GetAllCommentCount());
+            db.ExecuteNonQuery(dbCommand);
             }
         #endregion
         }

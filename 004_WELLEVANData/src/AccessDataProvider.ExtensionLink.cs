@@ -64,7 +64,7 @@ namespace WELLEVAN.Data
             {
             // The new link id is returned through the linkID output parameter.
             DbCommand dbCommand = db.GetSqlStringCommand(@"INSERT INTO [blog_ExtensionLink]  
-            ([Name], [Url], [Extensions], [Type],[orderID]) VALUES (?, ?, ?, ?)
+            ([Name], [Url], [Extensions], [Type],[orderID]) VALUES (?, ?, ?, ?, ?)
             SELECT @linkID=@@IDENTITY");
             db.AddInParameter(dbCommand, "Name", DbType.String, link.LinkName);
             db.AddInParameter(dbCommand, "Url", DbType.String, link.LinkURL);

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Text;
 using System.Data;
 using System.Data.Common;
 using Microsoft.Practices.EnterpriseLibrary.Data;
@@ -69,6 +70,89 @@ namespace WELLEVAN.Data
             DbCommand dbCommand = db.GetSqlStringCommand("delete from blog_trackback where tb_id=?");
             db.AddInParameter(dbCommand, "trackbackID", DbType.Int32, id);
             db.ExecuteNonQuery(dbCommand);
+            }
+
+        /// <summary>
+        /// Gets the track back by id.
+        /// </summary>
+        /// <param name="id">The ID.</param>
+        public override TrackBack GetTrackBackByID(int id)
+            {
+            // Returns null when no trackback has this id.
+            DbCommand dbCommand = db.GetSqlStringCommand("select * from blog_Trackback where tb_id=?");
+            db.AddInParameter(dbCommand, "tbID", DbType.Int32, id);
+            TrackBack tb = null;
+            using (IDataReader dr = db.ExecuteReader(dbCommand))
+                {
+                if (dr.Read())
+                    {
+                    tb = CommonDataProvider.PopulateTrackBackFromIDataReader(dr);
+                    }
+                }
+            return tb;
+            }
+
+        /// <summary>
+        /// Gets the track back with this title and excerpt, or null.
+        /// </summary>
+        public override TrackBack GetTrackBackByName(string title, string excerpt)
+            {
+            DbCommand dbCommand = db.GetSqlStringCommand("select * from blog_Trackback where tb_title=? and tb_excerpt=?");
+            db.AddInParameter(dbCommand, "title", DbType.String, title);
+            db.AddInParameter(dbCommand, "excerpt", DbType.String, excerpt);
+            TrackBack tb = null;
+            using (IDataReader dr = db.ExecuteReader(dbCommand))
+                {
+                if (dr.Read())
+                    {
+                    tb = CommonDataProvider.PopulateTrackBackFromIDataReader(dr);
+                    }
+                }
+            return tb;
+            }
+
+        /// <summary>
+        /// Gets the track backs by search.
+        /// </summary>
+        /// <param name="startIndex">The start index.</param>
+        /// <param name="pageSize">Size of the page.</param>
+        /// <param name="prefix">The prefix.</param>
+        public override IPagedCollection<TrackBack> GetTrackBackBySearch(int startIndex, int pageSize, string prefix)
+            {
+            // One LIKE test on the title per space-separated word, joined with AND; single quotes
+            // are doubled before the word goes into the SQL.
+            StringBuilder sb = new StringBuilder();
+            string[] keywords = prefix.Split(' ');
+            for (int i = 0; i < keywords.Length; i++)
+                {
+                if (i > 0)
+                    {
+                    sb.Append("AND ");
+                    }
+                sb.AppendFormat("tb_title LIKE '%{0}%'", keywords[i].Replace("'", "''"));
+                }
+            // Paging bound and filter as in the comment and guestbook searches; the article's
+            // author, title and category come from the join.
+            DbCommand dbCommand = db.GetSqlStringCommand(string.Format(@"SELECT top {0} tb.*, 
+            tLog.log_authorID, tLog.log_title,tLog.log_catID
+            FROM [blog_Article] tLog, [blog_Trackback] tb
+            WHERE tLog.log_id=tb.log_id AND tb_id<=(select min(tb_id) 
+            from (select top {1} tb_id from blog_Trackback order by tb_id desc) as T) AND {2} 
+            ORDER BY tb_time DESC", pageSize, startIndex, sb.ToString()));
+            IPagedCollection<TrackBack> tbs = new PagedCollection<TrackBack>();
+            tbs.MaxItems = base.ExecuteScalar(string.Format("SELECT COUNT(tb_id) AS TotalRecords from blog_Trackback where {0}", sb.ToString()));
+            using (IDataReader dr = db.ExecuteReader(dbCommand))
+                {
+                while (dr.Read())
+                    {
+                    TrackBack tb = CommonDataProvider.PopulateTrackBackFromIDataReader(dr);
+                    tb.Article.AuthorID = Convert.ToInt32(dr["log_authorID"]);
+                    tb.Article.Title = Convert.ToString(dr["log_title"]);
+                    tb.Article.CategoryID = Convert.ToInt32(dr["log_catID"]);
+                    tbs.Add(tb);
+                    }
+                }
+            return tbs;
             }
         }
     }

@@ -99,7 +99,7 @@ namespace WELLEVAN.Data
             DbCommand dbCommand = db.GetSqlStringCommand(@"UPDATE  blog_User SET user_name = ?, user_password = ?, user_salt = ?, user_groupID = ?, user_gender = ?, user_email = ?, user_hideEmail = ?, user_homepage = ? WHERE   (user_id = ?)");
             db.AddInParameter(dbCommand, "user_Name", DbType.String, user.UserName);
             db.AddInParameter(dbCommand, "user_password", DbType.String, user.Password);
-            db.AddInParameter(dbCommand, "user_salt", DbType.Int32, user.Salt);
+            db.AddInParameter(dbCommand, "user_salt", DbType.String, user.Salt);
             db.AddInParameter(dbCommand, "user_groupID", DbType.Int32, user.GroupID);
             db.AddInParameter(dbCommand, "user_gender", DbType.Int32, user.Gender);
             db.AddInParameter(dbCommand, "user_email", DbType.String, user.Email);
@@ -142,7 +142,7 @@ namespace WELLEVAN.Data
             DbCommand dbCommand = db.GetSqlStringCommand("INSERT INTO `blog_User` (`user_name`, `user_password`, `user_salt`, `user_groupID`, `user_gender`, `user_email`, `user_hideEmail`, `user_homepage`, `user_articleCount`, `user_commentCount`, `user_lastVisit`, `user_ip`) VALUES (?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?)");
             db.AddInParameter(dbCommand, "user_name", DbType.String, user.UserName);
             db.AddInParameter(dbCommand, "user_password", DbType.String, user.Password);
-            db.AddInParameter(dbCommand, "user_salt", DbType.Int32, user.Salt);
+            db.AddInParameter(dbCommand, "user_salt", DbType.String, user.Salt);
             db.AddInParameter(dbCommand, "user_groupID", DbType.Int32, user.GroupID);
             db.AddInParameter(dbCommand, "user_gender", DbType.Int32, user.Gender);
             db.AddInParameter(dbCommand, "user_email", DbType.String, user.Email);

@@ -107,6 +107,31 @@ namespace WELLEVAN.Data
             }
 
         /// <summary>
+        /// Sets cat_articleCount of one category to the real number of articles in it.
+        /// </summary>
+        /// <param name="catID">The category id.</param>
+        public override void UpdateCategoryCounter(int catID)
+            {
+            UpdateCounter("select count(log_id) from blog_Article where log_catID=?",
+            "update blog_Category set cat_articleCount=? where cat_id=?", catID);
+            }
+
+        /// <summary>
+        /// Counts rows for one id and writes the count into a counter column of the same id; the
+        /// count is read first because Jet cannot update from a subquery.
+        /// </summary>
+        private void UpdateCounter(string countSql, string updateSql, int id)
+            {
+            DbCommand dbCommand = db.GetSqlStringCommand(countSql);
+            db.AddInParameter(dbCommand, "id", DbType.Int32, id);
+            int num = Convert.ToInt32(db.ExecuteScalar(dbCommand));
+            dbCommand = db.GetSqlStringCommand(updateSql);
+            db.AddInParameter(dbCommand, "num", DbType.Int32, num);
+            db.AddInParameter(dbCommand, "id", DbType.Int32, id);
+            db.ExecuteNonQuery(dbCommand);
+            }
+
+        /// <summary>
         /// Sets log_commentCount of every article from blog_Comment; the ids are loaded into a
         /// DataSet first so no reader stays open during the updates.
         /// </summary>
@@ -148,11 +173,9 @@ namespace WELLEVAN.Data
         /// </summary>
         public override void CleanInactiveUserAccount()
             {
-            // The cutoff is put into the SQL as a string made with the current culture's
-            // DateTime.ToString().
             DateTime lastday = DateTime.Now.AddDays(-30);
-            DbCommand dbCommand = db.GetSqlStringCommand(string.Format("DELETE FROM [blog_User] WHERE user_commentCount=0 AND user_articleCount=0 AND user_lastVisit<'{0}'",
-            lastday.ToString()));
+            DbCommand dbCommand = db.GetSqlStringCommand("DELETE FROM [blog_User] WHERE user_commentCount=0 AND user_articleCount=0 AND user_lastVisit<?");
+            db.AddInParameter(dbCommand, "lastVisit", DbType.DateTime, lastday);
             db.ExecuteNonQuery(dbCommand);
             DbCommand dbCommand2 = db.GetSqlStringCommand("SELECT count(user_id) as cnt FROM [blog_User]");
             int result = (int)db.ExecuteScalar(dbCommand2);
@@ -172,8 +195,8 @@ namespace WELLEVAN.Data
             {
             // Deletes guestbook entries posted more than 30 days before now.
             DateTime lastday = DateTime.Now.AddDays(-30);
-            DbCommand dbCommand = db.GetSqlStringCommand(string.Format("DELETE FROM [Guestbook] WHERE gb_postTime<'{0}'",
-                lastday.ToString()));
+            DbCommand dbCommand = db.GetSqlStringCommand("DELETE FROM [Guestbook] WHERE gb_postTime<?");
+            db.AddInParameter(dbCommand, "postTime", DbType.DateTime, lastday);
             db.ExecuteNonQuery(dbCommand);
             }        
         #endregion
@@ -259,6 +282,40 @@ namespace WELLEVAN.Data
             DbCommand dbCommand = db.GetSqlStringCommand(@"delete from blog_Smilies where sm_id=?");
             db.AddInParameter(dbCommand, "smID", DbType.Int32, smID);
             db.ExecuteNonQuery(dbCommand);
+            }
+        #endregion
+
+        #region Backup methods
+
+        /// <summary>
+        /// Copies the Access database file to strFileName in backuppath; the server, user,
+        /// password and database name arguments only apply to SQL Server.
+        /// </summary>
+        /// <returns>The backup file.</returns>
+        public override string BackUpDatabase(string backuppath, string ServerName, string UserName, string Password, string strDbName, string strFileName)
+            {
+            string backupFile = System.IO.Path.Combine(backuppath, strFileName);
+            SqlBackObject.Backup(GetDatabaseFile(), backupFile);
+            return backupFile;
+            }
+
+        /// <summary>
+        /// Puts the backup strFileName in backuppath back in place of the Access database file.
+        /// </summary>
+        /// <returns>The backup file that was restored.</returns>
+        public override string RestoreDatabase(string backuppath, string ServerName, string UserName, string Password, string strDbName, string strFileName)
+            {
+            string backupFile = System.IO.Path.Combine(backuppath, strFileName);
+            SqlBackObject.RecoverAccess(backupFile, GetDatabaseFile());
+            return backupFile;
+            }
+
+        private string GetDatabaseFile()
+            {
+            using (DbConnection conn = db.CreateConnection())
+                {
+                return conn.DataSource;
+                }
             }
         #endregion
         }

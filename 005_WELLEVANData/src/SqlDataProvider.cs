@@ -580,6 +580,29 @@ namespace WELLEVAN.Data
             return GetCommentCollection;
         }
 
+        /// <summary>
+        /// 全部评论数
+        /// </summary>
+        public override int GetAllCommentCount()
+        {
+            DbCommand dbCommand = db.GetSqlStringCommand("SELECT COUNT(comm_id) FROM blog_Comment");
+            return Convert.ToInt32(db.ExecuteScalar(dbCommand));
+        }
+
+        /// <summary>
+        /// 重新统计文章、作者和全站的评论数
+        /// </summary>
+        public override void UpdateCommentCount(int logID, int authorID)
+        {
+            // An author id of 0 (no registered author) matches no user row.
+            DbCommand dbCommand = db.GetSqlStringCommand(@"UPDATE blog_Article SET log_commentCount=(SELECT COUNT(comm_id) FROM blog_Comment WHERE log_id=@logID) WHERE log_id=@logID;
+            UPDATE blog_User SET user_commentCount=(SELECT COUNT(comm_id) FROM blog_Comment WHERE comm_authorID=@authorID) WHERE user_id=@authorID;
+            UPDATE blog_Settings SET set_value0=(SELECT COUNT(comm_id) FROM blog_Comment) WHERE set_name='counterComment'");
+            db.AddInParameter(dbCommand, "logID", DbType.Int32, logID);
+            db.AddInParameter(dbCommand, "authorID", DbType.Int32, authorID);
+            db.ExecuteNonQuery(dbCommand);
+        }
+
         #endregion
 
         #region ICommentDao 成员
@@ -1705,6 +1728,16 @@ WHERE tLog.log_id=tComm.log_id AND tLog.log_catid=tCat.cat_id AND tComm.comm_id 
                         db.AddInParameter(dbCommand, "cnt", DbType.Int32, cnt);
                         db.ExecuteNonQuery(dbCommand);
             }
+        }
+
+        /// <summary>
+        /// 更新某个分类的文章计数
+        /// </summary>
+        public override void UpdateCategoryCounter(int catID)
+        {
+            DbCommand dbCommand = db.GetSqlStringCommand("UPDATE blog_Category SET cat_articleCount=(SELECT COUNT(log_id) FROM blog_Article WHERE log_catID=@catID) WHERE cat_id=@catID");
+            db.AddInParameter(dbCommand, "catID", DbType.Int32, catID);
+            db.ExecuteNonQuery(dbCommand);
         }
 
         /// <summary>

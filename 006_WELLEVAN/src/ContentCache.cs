@@ -1,3 +1,6 @@
+using System;
+using System.Collections.Generic;
+
 namespace WELLEVAN
 {
     /// <summary>
@@ -34,6 +37,65 @@ namespace WELLEVAN
             if (c == null) return false;
             c = Value;
             return true;
+        }
+    }
+
+    /// <summary>
+    /// 进程内的无类型缓存，每项按 CacheDuration 的秒数绝对过期
+    /// </summary>
+    public class ContentCache
+    {
+        private static readonly ContentCache instance = new ContentCache();
+        private readonly Dictionary<string, KeyValuePair<DateTime, object>> items =
+            new Dictionary<string, KeyValuePair<DateTime, object>>();
+
+        public static ContentCache Instantiate()
+        {
+            return instance;
+        }
+
+        public object this[string key]
+        {
+            get { return Get(key); }
+        }
+
+        /// <summary>
+        /// 没有或已过期的项为 null
+        /// </summary>
+        public object Get(string key)
+        {
+            lock (items)
+            {
+                KeyValuePair<DateTime, object> item;
+                if (items.TryGetValue(key, out item) && item.Key > DateTime.Now)
+                    return item.Value;
+                items.Remove(key);
+                return null;
+            }
+        }
+
+        public void Insert(string key, object value, CacheDuration duration)
+        {
+            lock (items)
+            {
+                items[key] = new KeyValuePair<DateTime, object>(DateTime.Now.AddSeconds((int)duration), value);
+            }
+        }
+
+        public void Remove(string key)
+        {
+            lock (items)
+            {
+                items.Remove(key);
+            }
+        }
+
+        public void Clear()
+        {
+            lock (items)
+            {
+                items.Clear();
+            }
         }
     }
 }

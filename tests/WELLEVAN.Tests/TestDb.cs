@@ -25,6 +25,9 @@ namespace WELLEVAN.Tests
             p.WaitForExit();
             if (p.ExitCode != 0) throw new InvalidOperationException("schema.sql failed");
             AppDomain.CurrentDomain.SetData("DataDirectory", Folder);
+            // Read the configuration before anything touches HttpRuntime: on Mono that switches
+            // the configuration system to the web one, which doesn't see this App.config.
+            WELLEVAN.Data.DbProvider.Instance();
         }
 
         /// <summary>Touching this runs the static constructor.</summary>

@@ -3,11 +3,9 @@ using System.Web;
 using System.Web.UI;
 using WELLEVAN.Data.Business;
 using WELLEVAN.Entity;
-using WELLEVAN.Utils;
 using WELLEVAN.Web;
 using WELLEVAN.Web.UI;
 
-using WELLEVAN.Framework;
 namespace WELLEVAN.Admin
 {
     public partial class ajaxpage : System.Web.UI.Page

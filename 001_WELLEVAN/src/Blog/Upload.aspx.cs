@@ -5,11 +5,9 @@ using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
-using WELLEVAN.Framework;
 using System.Data.Linq;
 using System.Resources;
 using System.IO;
-using WELLEVAN.Controller;
 using WELLEVAN.Entity;
 using WELLEVAN.Utility;
 

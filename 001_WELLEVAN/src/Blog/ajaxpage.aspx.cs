@@ -4,14 +4,9 @@ using System.Web.UI.HtmlControls;
 using WELLEVAN.Control;
 using WELLEVAN.Entity;
 using WELLEVAN.Data.Business;
-using WELLEVAN.Exceptions;
-using WELLEVAN.Framework;
-using WELLEVAN.Log;
 using WELLEVAN.Utility;
 using WELLEVAN.Web;
 using WELLEVAN.Web.UI;
-using WELLEVAN.Search;
-using WELLEVAN.RSS;
 namespace WELLEVAN.Blog
 {
     public class ajaxpage : System.Web.UI.Page

@@ -2,15 +2,12 @@ using System.Collections.Generic;
 using System.Text;
 using System.Web.UI.WebControls;
 using WELLEVAN.Entity;
-using WELLEVAN.Data.Utility;
 using WELLEVAN.Data.Business;
 using WELLEVAN.Resources;
-using WELLEVAN.Framework;
 using System.Data.SqlClient;
 using WELLEVAN.Control;
 using WELLEVAN.Web;
 using System.Web;
-using WELLEVAN.Web.ObjectManage;
 using WELLEVAN.Utility;
 
 namespace WELLEVAN.Control

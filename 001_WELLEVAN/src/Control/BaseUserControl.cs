@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Web;
 using System.Web.UI;
 using WELLEVAN.Entity;
-using WELLEVAN.Framework;
 using WELLEVAN.Resources;
 using WELLEVAN.Web;
 using WELLEVAN.Web.UI;
@@ -99,7 +98,7 @@ namespace WELLEVAN.Control
         public void ShowError(string error)
         {
             Controls.Clear();
-            Controls.Add(new MessageBox(MessageType.Error, "错误", error, "返回"));
+            Controls.Add(new MessageBox(WELLEVAN.Web.UI.MessageType.Error, "错误", error, "返回"));
         }
     }
 }

@@ -2,7 +2,6 @@ namespace WELLEVAN.Control
 {
     using WELLEVAN;
     using WELLEVAN.Entity;
-    using WELLEVAN.Framework;
     using WELLEVAN.Views;
     using WELLEVAN.Web;
     using System;

@@ -4,10 +4,8 @@ using System.Web.UI.WebControls;
 using WELLEVAN.Data;
 using WELLEVAN.Entity;
 using WELLEVAN.Resources;
-using WELLEVAN.Utils;
 using WELLEVAN.Web;
 using WELLEVAN.Web.UI;
-using WELLEVAN.Web.UI.PagedControl;
 using WELLEVAN.Views;
 
 namespace WELLEVAN.Control

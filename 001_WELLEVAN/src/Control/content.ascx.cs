@@ -5,7 +5,6 @@ using System.Web.UI.WebControls;
 using WELLEVAN.Data;
 using WELLEVAN.Data.Business;
 using WELLEVAN.Entity;
-using WELLEVAN.Utils;
 using WELLEVAN.Web;
 using WELLEVAN.Web.UI;
 using WELLEVAN.Resources; 
@@ -322,6 +321,11 @@ namespace WELLEVAN.Control
         public string q
         {
             get { return RequestWrapper.GetQueryString("q"); }
+        }
+
+        public string tag
+        {
+            get { return RequestWrapper.GetQueryString("tag"); }
         }
 
        

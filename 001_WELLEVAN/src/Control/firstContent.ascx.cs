@@ -4,11 +4,9 @@ using System.Text;
 using System.Web;
 using System.Web.UI.WebControls;
 using WELLEVAN.Entity;
-using WELLEVAN.Utils;
 using WELLEVAN.Resources;
 using WELLEVAN.Web;
 using WELLEVAN.Web.UI;
-using WELLEVAN.Web.UI.PagedControl;
 using WELLEVAN.Views;
 
 namespace WELLEVAN.Control

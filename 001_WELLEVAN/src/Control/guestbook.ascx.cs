@@ -3,7 +3,6 @@ namespace WELLEVAN.Control
     using WELLEVAN;
     using WELLEVAN.Data;
     using WELLEVAN.Entity;
-    using WELLEVAN.Framework;
     using WELLEVAN.Provider;
     using WELLEVAN.Text;
     using WELLEVAN.Views;

@@ -1,7 +1,6 @@
 using System;
 using WELLEVAN.Control;
 using WELLEVAN.Data.Business;
-using WELLEVAN.Framework;
 using WELLEVAN.Web;
  
 

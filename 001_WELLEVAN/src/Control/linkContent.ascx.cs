@@ -3,8 +3,6 @@ using System.Web.UI.WebControls;
 
 using WELLEVAN.Data.Business;
 using WELLEVAN.Entity;
-using WELLEVAN.Framework;
-using WELLEVAN.Search;
 using WELLEVAN.Web;
 
 namespace WELLEVAN.Control

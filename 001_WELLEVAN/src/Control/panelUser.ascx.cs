@@ -7,8 +7,6 @@ using System.Web.UI.WebControls;
 using WELLEVAN.Data;
 using WELLEVAN.Data.Business;
 using WELLEVAN.Entity;
-using WELLEVAN.Framework;
-using WELLEVAN.Exceptions;
 using WELLEVAN.Security;
 using WELLEVAN.Web;
 

@@ -4,11 +4,8 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using WELLEVAN.Resources;
 using WELLEVAN.Security;
-using WELLEVAN.Email;
 using WELLEVAN.Entity;
-using WELLEVAN.Data.Utility;
 using WELLEVAN.Web;
-using WELLEVAN.Controller;
 
 namespace WELLEVAN.Control
 {

@@ -6,7 +6,6 @@ using System.Web.UI.WebControls;
 
 using WELLEVAN.Entity;
 using WELLEVAN.Data;
-using WELLEVAN.Framework;
 using WELLEVAN.Views;
 using WELLEVAN.Web;
 
@@ -19,6 +18,7 @@ namespace WELLEVAN.Control
         private int _catID;
         private int _logID;
         private string _errorMsg;
+        private string[] _errorMsgs;
         protected Wuqi.Webdiyer.AspNetPager AspNetPager1;
         protected Repeater trackbackList;
         protected Wuqi.Webdiyer.AspNetPager AspNetPager2;
@@ -131,6 +131,18 @@ namespace WELLEVAN.Control
             set
             {
                 _errorMsg = value;
+            }
+        }
+
+        public string[] ErrorMsgs
+        {
+            get
+            {
+                return _errorMsgs;
+            }
+            set
+            {
+                _errorMsgs = value;
             }
         }
 

@@ -2,7 +2,6 @@ namespace WELLEVAN.Control
 {
     using WELLEVAN;
     using WELLEVAN.Data;
-    using WELLEVAN.Framework;
     using System;
     using System.Web.UI.WebControls;
     using Wuqi.Webdiyer;

@@ -8,10 +8,8 @@ using System.Web.UI.WebControls;
 
 using WELLEVAN.Data.Business;
 using WELLEVAN.Entity;
-using WELLEVAN.Framework;
 using WELLEVAN.Security;
 using WELLEVAN.Web;
-using WELLEVAN.Web.UpdateControls;
 using WELLEVAN.Web.UI;
 using WELLEVAN.Data;
 

@@ -8,7 +8,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using WELLEVAN.Entity;
 using Entities=WELLEVAN.Entity;
-using WELLEVAN.Security.Authentication;
 
 
 /// <summary>

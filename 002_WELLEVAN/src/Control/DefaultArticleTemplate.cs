@@ -5,15 +5,10 @@ using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 
-using WELLEVAN.FrameHelp.MainDB;
 
-using WELLEVAN.Utilities;
 using WELLEVAN.Entity;
-using WELLEVAN.Configuration;
 using WELLEVAN.Text;
-using WELLEVAN.Exceptions;
 using WELLEVAN.Data.Business;
-using WELLEVAN.ObjectContext;
 
 namespace WELLEVAN.Control
 {

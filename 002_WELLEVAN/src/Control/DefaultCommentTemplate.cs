@@ -4,10 +4,7 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 
 using System.Data.SqlClient;
-using WELLEVAN.FrameHelp.MainDB;
-using WELLEVAN.Utilities;
 using WELLEVAN.Entity;
-using WELLEVAN.Configuration;
 using WELLEVAN.Text;
 using WELLEVAN.Data.Business;
 

@@ -2,7 +2,6 @@ namespace WELLEVAN.Control
 {
     using WELLEVAN.Data;
     using WELLEVAN.Entity;
-    using WELLEVAN.WebControls.Util;
     using System.ComponentModel;
     using System.Web;
     using System.Web.UI;

@@ -3,9 +3,6 @@ using System.Web.UI;
 
 using System.Web.UI.WebControls;
 
-using WELLEVAN.Utilities;
-using WELLEVAN.Configuration;
-using WELLEVAN.FrameHelp;
 
 namespace WELLEVAN.Control
 {

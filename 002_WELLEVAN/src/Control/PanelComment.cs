@@ -1,8 +1,6 @@
 using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
-using WELLEVAN.Utilities;
-using WELLEVAN.Configuration;
 
 namespace WELLEVAN.Control
 {

@@ -2,9 +2,6 @@ using System.ComponentModel;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 
-using WELLEVAN.Utilities;
-using WELLEVAN.Configuration;
-using Loader = WELLEVAN.FrameHelp.Loader;
 
 namespace WELLEVAN.Control
 {

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Web.UI;
-using WELLEVAN.Framework;
 using WELLEVAN.Resources;
 
 namespace WELLEVAN.Control

@@ -1,7 +1,5 @@
 using System.Web.UI;
 using System.Web.UI.WebControls;
-using WELLEVAN.Configuration;
-using WELLEVAN.Domain;
 using WELLEVAN.Resources;
 
 namespace WELLEVAN.Control

@@ -11,6 +11,11 @@ namespace WELLEVAN.Validate
     {
         IPostArticleView articleAction;
 
+        public ArticleValidate(IPostArticleView articleAction)
+        {
+            this.articleAction = articleAction;
+        }
+
         public override void checkPower()
         {
             if (!HttpContext.Current.Request.IsAuthenticated)

@@ -1,7 +1,6 @@
 using System;
 using WELLEVAN.Entity;
 using WELLEVAN.Views;
-using WELLEVAN.Framework;
 using WELLEVAN.Data.Business;
 
 namespace WELLEVAN.Validate

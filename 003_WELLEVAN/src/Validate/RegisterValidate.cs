@@ -1,6 +1,5 @@
 using System;
 using WELLEVAN.Data.Business;
-using WELLEVAN.Framework;
 using WELLEVAN.Entity;
 using WELLEVAN.Views;
 using WELLEVAN.Security;

@@ -2,7 +2,6 @@ using System;
 using WELLEVAN.Entity;
 using WELLEVAN.Views;
 using WELLEVAN.Data.Business;
-using WELLEVAN.Framework;
 using WELLEVAN.Text;
 
 namespace WELLEVAN.Validate

@@ -1,6 +1,5 @@
 using System;
 using WELLEVAN.Entity;
-using WELLEVAN.Framework;
 
 namespace WELLEVAN.Views
 {
@@ -20,5 +19,17 @@ namespace WELLEVAN.Views
     public class CommentUpdateEventArgs : CommentEventArgs
     {
         public CommentUpdateEventArgs(Comment comm) : base(comm) { }
+    }
+    public class CommentSelectEventArgs : CommentEventArgs
+    {
+        public CommentSelectEventArgs(Comment comm) : base(comm) { }
+    }
+    public class CommentInsertEventArgs : CommentEventArgs
+    {
+        public CommentInsertEventArgs(Comment comm) : base(comm) { }
+    }
+    public class CommentDeleteEventArgs : CommentEventArgs
+    {
+        public CommentDeleteEventArgs(Comment comm) : base(comm) { }
     }
 }

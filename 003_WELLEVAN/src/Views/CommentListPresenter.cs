@@ -4,7 +4,6 @@ using System.Web;
 using WELLEVAN.Data;
 using WELLEVAN.Data.Business;
 using WELLEVAN.Entity;
-using WELLEVAN.Framework;
 using WELLEVAN.Resources;
 using WELLEVAN.Security;
 using WELLEVAN.Text;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using WELLEVAN.Data.Business;
 using WELLEVAN.Entity;
-using WELLEVAN.Framework;
 using WELLEVAN.Resources;
 using WELLEVAN.Data;
 

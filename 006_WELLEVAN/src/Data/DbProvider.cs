@@ -7,6 +7,7 @@ using System.Data.SqlClient;
 using System.Collections.Generic;
 using WELLEVAN.Entity;
 using WELLEVAN.Provider;
+using WELLEVAN.Utility;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 
 namespace WELLEVAN.Data

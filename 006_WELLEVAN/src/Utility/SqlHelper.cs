@@ -4,6 +4,9 @@ using System.IO;
 using System.Data.SqlClient;
 using System.Net;
 using System.Data.OleDb;
+using System.Data;
+using System.Data.Common;
+using Microsoft.Practices.EnterpriseLibrary.Data;
 
 namespace WELLEVAN.Utility
 {
@@ -124,6 +127,49 @@ namespace WELLEVAN.Utility
                     }
                 }
             }
+        }
+
+        public static int ExecuteNonQuery(string query, Database db)
+        {
+            return db.ExecuteNonQuery(GetCommand(query, db, null));
+        }
+
+        public static int ExecuteNonQuery(string query, Database db, DbParameter[] parameters)
+        {
+            return db.ExecuteNonQuery(GetCommand(query, db, parameters));
+        }
+
+        /// <summary>
+        /// 返回的Reader关闭时同时关闭连接
+        /// </summary>
+        public static IDataReader ExecuteReader(string query, Database db)
+        {
+            return db.ExecuteReader(GetCommand(query, db, null));
+        }
+
+        public static IDataReader ExecuteReader(string query, Database db, DbParameter[] parameters)
+        {
+            return db.ExecuteReader(GetCommand(query, db, parameters));
+        }
+
+        public static object ExecuteScalar(string query, Database db)
+        {
+            return db.ExecuteScalar(GetCommand(query, db, null));
+        }
+
+        public static object ExecuteScalar(string query, Database db, DbParameter[] parameters)
+        {
+            return db.ExecuteScalar(GetCommand(query, db, parameters));
+        }
+
+        private static DbCommand GetCommand(string query, Database db, DbParameter[] parameters)
+        {
+            DbCommand command = db.GetSqlStringCommand(query);
+            if (parameters != null)
+            {
+                command.Parameters.AddRange(parameters);
+            }
+            return command;
         }
 
     }

@@ -1,7 +1,6 @@
 using System;
 using System.Web.UI;
 using System.Web.UI.WebControls;
-using WELLEVAN.Framework;
 using WELLEVAN.Entity;
 using WELLEVAN.Control;
 using WELLEVAN.Data.Business;

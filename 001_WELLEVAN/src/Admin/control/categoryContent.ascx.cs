@@ -5,9 +5,6 @@ using System.Web.UI.HtmlControls;
 
 using WELLEVAN.Control;
 using WELLEVAN.Entity;
-using WELLEVAN.Exceptions;
-using WELLEVAN.Log;
-using WELLEVAN.Framework;
 using WELLEVAN.Data;
 using WELLEVAN.Data.Business;
 

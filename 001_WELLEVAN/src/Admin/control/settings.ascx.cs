@@ -1,6 +1,5 @@
 using System;
 
-using WELLEVAN.Framework;
 using System.Web;
 using WELLEVAN.Control;
 namespace WELLEVAN.Admin.control

@@ -3,7 +3,6 @@ namespace WELLEVAN.Admin.control
     using WELLEVAN;
     using WELLEVAN.Control;
     using WELLEVAN.Data;
-    using WELLEVAN.Framework;
     using System;
     using System.Web.UI.WebControls;
 

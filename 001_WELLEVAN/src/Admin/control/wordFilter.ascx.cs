@@ -5,9 +5,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 
 using WELLEVAN.Entity;
-using WELLEVAN.Exceptions;
-using WELLEVAN.Log;
-using WELLEVAN.Framework;
 using WELLEVAN.Data;
 
 namespace WELLEVAN.Admin.control

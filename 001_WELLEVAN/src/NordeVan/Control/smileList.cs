@@ -4,9 +4,6 @@ using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
-using WELLEVAN.Data.Debug;
-using WELLEVAN.Framework;
-using WELLEVAN.Utils;
 
 namespace NordeVan.Control
 {

@@ -1,18 +1,12 @@
 using System;
 using System.Collections.Generic;
 using System.Web;
-using WELLEVAN.Tools;
-using WELLEVAN.SmartPager;
 using System.Web.UI;
 using System.Web.Caching;
 using WELLEVAN.Resources;
 using WELLEVAN.Data.Business;
-using WELLEVAN.Configuration;
 using WELLEVAN.Properties;
-using WELLEVAN.Cache;
 using WELLEVAN.WebControls.UI;
-using WELLEVAN.Controls;
-using WELLEVAN.Web.Controls;
 
 namespace WELLEVAN.Web.UI
 {

@@ -3,10 +3,6 @@
 using System;
 using System.Collections.Generic;
 using System.Web.UI;
-using Utilities;
-using Configuration;
-using WELLEVAN.Utilities;
-using WELLEVAN.Configuration;
 
 #endregion
 namespace WELLEVAN.Web.UI

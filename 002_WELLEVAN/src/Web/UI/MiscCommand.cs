@@ -1,9 +1,7 @@
 using System;
 using System.Web;
 using WELLEVAN.WebControls.UI;
-using WELLEVAN.Configuration;
 using WELLEVAN.Resources;
-using WELLEVAN.Domain;
 using System.Security;
 using WELLEVAN.Properties;
 using WELLEVAN.Views.Admin;

@@ -2,7 +2,6 @@ using System;
 using System.Web;
 using System.Xml;
 using WELLEVAN.Control;
-using WELLEVAN.Framework;
 using WELLEVAN.Resources;
 using WELLEVAN.Views;
 using WELLEVAN.Views.Admin;

@@ -1,7 +1,6 @@
 using System;
 using WELLEVAN.Data.Business;
 using WELLEVAN.Entity;
-using WELLEVAN.Framework;
 using WELLEVAN.Views;
 
 namespace WELLEVAN.Web.UI

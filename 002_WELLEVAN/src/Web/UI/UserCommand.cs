@@ -2,12 +2,10 @@ using System;
 using WELLEVAN.Views;
 using WELLEVAN.Entity;
 using WELLEVAN.WebControls.UI;
-using WELLEVAN.Configuration;
 using System.Web.UI;
 using System.Web;
 using System.Web.Security;
 using WELLEVAN.Data.Business;
-using WELLEVAN.Tools;
 using WELLEVAN.Resources;
 
 namespace WELLEVAN.Web.UI

@@ -2,8 +2,6 @@ using System;
 using System.Web;
 using WELLEVAN.Control;
 using System.Xml.Serialization;
-using WELLEVAN.Configuration;
-using WELLEVAN.Domain;
 using System.Web.UI;
 using WELLEVAN.Resources;
 using Control = System.Web.UI.Control;

@@ -1,6 +1,5 @@
 using System;
 using WELLEVAN.Entity;
-using WELLEVAN.Framework;
 using WELLEVAN.Views;
 using WELLEVAN.Views.Admin;
 

@@ -46,7 +46,8 @@ namespace WELLEVAN.Data.Business
             // the next read.
             contentCache.Remove("CategoryKey");
             contentCache.Remove("ArchiveList");
-            contentCache.Remove("DefautltArticlePageKey");
+            contentCache.Remove(string.Format(ArticleArrayKey, 0));
+            Cacher.RemoveArticleKey();
 
            }
 
@@ -71,7 +72,7 @@ namespace WELLEVAN.Data.Business
 		      BlogInfo.Instance().ArticleCount++;
 				//载入缓存通过 artID
 			List<int> artIDs = 
-                   (List<int>)contentCache["DefautltArticlePageKey"];
+                   (List<int>)contentCache[string.Format(ArticleArrayKey, 0)];
 			
 			// Cached id lists get the new id at the front, newest first; an uncached list is left
 			// to load fresh.
@@ -92,6 +93,8 @@ namespace WELLEVAN.Data.Business
 		     List<Article> artList = ArticleData.GetTopArticle();
 		     artList.Insert(0, art);
 		   }
+		 Cacher.RemoveArticleKey();
+		 contentCache.Remove("ArchiveList");
 				
 		}
     }

@@ -25,7 +25,7 @@ namespace WELLEVAN.Data.Business
             //对应文章的引用计数加1
             art.TrackBackCount += i;
             //在Blodinfo中的Pingtrack计数加1
-            WELLEVAN.Data.BlogInfo.Instance().PingTrackCount +=i;
+            BlogInfo.Instance().PingTrackCount +=i;
         }
     }
 }

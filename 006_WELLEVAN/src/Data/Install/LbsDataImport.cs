@@ -4,6 +4,7 @@ using System.Data.OleDb;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 using Microsoft.Practices.EnterpriseLibrary.Data.Sql;
 using WELLEVAN.Entity;
+using WELLEVAN.Utility;
 using System.Data.Common;
 using System.Data;
 using System.Xml;

@@ -1,0 +1,1 @@
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="MarkCode.aspx.cs" Inherits="WELLEVAN.MarkCode" %><form id="form1" runat="server" visible="false"></form>

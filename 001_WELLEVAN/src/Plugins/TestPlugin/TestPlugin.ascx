@@ -1,0 +1,1 @@
+<%@ Control Language="C#" AutoEventWireup="true" CodeBehind="../../Blog/Plugins/TestPlugin/install.ascx.cs" Inherits="WELLEVAN.Blog.Plugins.TestPlugin.Install" %>

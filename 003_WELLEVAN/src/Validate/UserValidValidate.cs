@@ -1,6 +1,0 @@
-namespace WELLEVAN.Validate
-{
-    public class UserValidValidate
-    {
-    }
-}

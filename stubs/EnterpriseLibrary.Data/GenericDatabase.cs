@@ -1,0 +1,14 @@
+// Stand-in for Enterprise Library Data (Microsoft.Practices.EnterpriseLibrary.Data.GenericDatabase):
+// a Database over any ADO.NET provider factory.
+using System.Data.Common;
+
+namespace Microsoft.Practices.EnterpriseLibrary.Data
+{
+    public class GenericDatabase : Database
+    {
+        public GenericDatabase(string connectionString, DbProviderFactory dbProviderFactory)
+            : base(connectionString, dbProviderFactory)
+        {
+        }
+    }
+}

@@ -1,0 +1,245 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Security.Principal;
+using System.Web;
+using WELLEVAN.Data;
+using WELLEVAN.Data.Business;
+using WELLEVAN.Entity;
+using WELLEVAN.Validate;
+using WELLEVAN.Views;
+using WELLEVAN.Views.Admin;
+using Xunit;
+
+namespace WELLEVAN.Tests
+{
+    /// <summary>
+    /// Presenters driven through small view/action objects, as the controls and callback commands drive them.
+    /// </summary>
+    public class PresenterTests : IDisposable
+    {
+        public PresenterTests()
+        {
+            TestDb.Ready();
+            // Opened before any made-up request: while HttpContext.Current is set, Mono reads configuration as a site's web.config.
+            HttpContext.Current = null;
+            DbProvider.Instance();
+            // The language files are found through Server.MapPath, which needs the site; the presenters only hold them.
+            ContentCache.Instantiate().Insert("nlbslanguage", new Dictionary<string, string>(), CacheDuration.Long);
+        }
+
+        public void Dispose()
+        {
+            HttpContext.Current = null;
+        }
+
+        /// <summary>A request as the pages get it, by the named user (null: a visitor).</summary>
+        static void Request(string userName)
+        {
+            HttpContext.Current = new HttpContext(new HttpRequest("", "http://localhost/", ""), new HttpResponse(TextWriter.Null));
+            if (userName != null)
+                HttpContext.Current.User = new GenericPrincipal(new GenericIdentity(userName), new string[0]);
+        }
+
+        class ArticleForm : IPostArticleView
+        {
+            public bool enableTrackBack { get; set; }
+            public Article currentArticle { get; set; }
+            public string act { get { return ""; } }
+            public int articleID { get { return 0; } }
+            public string ErrorMsg { get; set; }
+            public string[] ErrorMsgs { get; set; }
+            public bool trackAgain { get; set; }
+            public void ShowErrorMsg(string error) { ErrorMsg = error; }
+            public event EventHandler CheckActionError, PostArticle, EditArticle, DeleteArticle, InitArticle;
+
+            /// <summary>What article.ascx does on submit of a new article.</summary>
+            public void Submit(string title)
+            {
+                InitArticle(null, null);
+                currentArticle.CategoryID = 1;
+                currentArticle.Mode = 1;
+                currentArticle.Title = title;
+                currentArticle.Content0 = currentArticle.Content1 = "正文";
+                currentArticle.TrackbackURL = currentArticle.EditMark = "";
+                currentArticle.UbbFlags = "111111";
+                PostArticle(null, null);
+            }
+        }
+
+        static Article Post(string title)
+        {
+            ArticleForm form = new ArticleForm();
+            new PostArticlePresenter { View = form }.OnViewLoaded();
+            Assert.True(string.IsNullOrEmpty(form.ErrorMsg));
+            form.Submit(title);
+            return form.currentArticle;
+        }
+
+        class ArticleList : IContentView
+        {
+            public IPagedCollection<Article> artList { get; set; }
+            public int startIndex { get { return 1; } }
+            public int pageSize { get { return 10; } }
+            public string pageUrl { get; set; }
+            public string q { get { return null; } }
+            public string tag { get { return null; } }
+            public int cat { get; set; }
+            public int user { get { return 0; } }
+            public string selected { get { return null; } }
+            public string date { get { return null; } }
+        }
+
+        [Fact]
+        public void ArticleListByCategoryShowsPostedArticle()
+        {
+            Request("admin");
+            Post("分类中的文章");
+            ArticleList list = new ArticleList { cat = 1 };
+            new ContentPresenter { View = list }.OnViewLoaded();
+            Assert.Contains(list.artList, a => a.Title == "分类中的文章");
+            Assert.Equal("javascript:WELLEVANPage.ArticleCall('{0}','cat',1)", list.pageUrl);
+        }
+
+        [Fact]
+        public void ArticleWithoutTitleIsRefused()
+        {
+            Request("admin");
+            Exception e = Assert.Throws<Exception>(() => Post(""));
+            Assert.Contains("请填写所有必填栏目", e.Message);
+            Assert.DoesNotContain(DbProvider.Instance().GetArticle(), a => a.Title == "");
+        }
+
+        class CommentForm : ICommentAction<Comment>, ICommentFormView
+        {
+            public Comment Entity { get; set; }
+            public int keyID { get; set; }
+            public event EventHandler DataInsert, DataUpdate, DataDelete, DataSelectSingle;
+            public string username { get; set; }
+            public string password { get; set; }
+            public bool register { get; set; }
+            public string content { get; set; }
+            public void Insert() { DataInsert(null, null); }
+        }
+
+        [Fact]
+        public void CommentWithEmptyMessageIsRefused()
+        {
+            Request("admin");
+            int articleID = Post("评论的文章").ArticleID;
+            Request(null);
+            CommentForm form = new CommentForm { username = "访客", content = "" };
+            form.Entity = new Comment { Author = "访客", Content = "", LogID = articleID, PostTime = DateTime.Now, UbbFlags = "111111" };
+            new CommentListPresenter { Action = form }.OnActionLoaded();
+            Exception e = Assert.Throws<Exception>(() => form.Insert());
+            Assert.Equal("请填写内容", e.Message);
+            Assert.Empty(CommentData.GetCommentListByArticleID(articleID, CacheDuration.Long));
+        }
+
+        class Registration : IUserAction
+        {
+            public User Entity { get; set; }
+            public int keyID { get; set; }
+            public bool Valid { get; set; }
+            public string repassword { get; set; }
+            public event EventHandler DataInsert, DataUpdate, DataDelete, DataSelectSingle, ValidateUserHandler, DataByName;
+
+            /// <summary>What UserCommand.registerUser does.</summary>
+            public void Register(string name, string password)
+            {
+                Entity = new User { UserName = name };
+                DataByName(null, null);
+                if (Entity != null)
+                    throw new Exception("此用户已存在,请输入其它用户名");
+                Entity = new User { UserName = name, Password = password, GroupID = 3, Salt = "", Email = "", Homepage = "", LastVisit = DateTime.Now };
+                DataInsert(null, null);
+            }
+
+            public bool LogIn(string name, string password)
+            {
+                Entity = new User { UserName = name, Password = password };
+                ValidateUserHandler(null, null);
+                return Valid;
+            }
+        }
+
+        [Fact]
+        public void RegistrationWithTakenNameIsRefused()
+        {
+            Request(null);
+            Registration form = new Registration();
+            new UserDetailPresenter { Action = form }.OnActionLoaded();
+            Assert.Throws<Exception>(() => form.Register("admin", "secret"));
+            form.Register("新用户", "secret");
+            Assert.True(form.LogIn("新用户", "secret"));
+            Assert.True(form.Entity.UserID > 0);
+        }
+
+        class GuestBookForm : ICommentAction<GuestBook>, ICommentFormView
+        {
+            public GuestBook Entity { get; set; }
+            public int keyID { get; set; }
+            public event EventHandler DataInsert, DataUpdate, DataDelete, DataSelectSingle;
+            public string username { get; set; }
+            public string password { get; set; }
+            public bool register { get; set; }
+            public string content { get; set; }
+        }
+
+        class GuestBookPage : IGuestBookView
+        {
+            public List<GuestBook> GBookList { get; set; }
+            public bool EnableGBook { get; set; }
+        }
+
+        static GuestBook Shown(string content)
+        {
+            GuestBookPage page = new GuestBookPage();
+            new GuestBookPresenter { View = page }.OnViewLoaded();
+            Assert.True(page.EnableGBook);
+            return page.GBookList.Find(g => g.Content == content);
+        }
+
+        static void Throw(string error)
+        {
+            throw new Exception(error);
+        }
+
+        [Fact]
+        public void GuestBookEntryIsAddedAndDeleted()
+        {
+            Request(null);
+            GuestBookForm form = new GuestBookForm { username = "留言人", content = "留言板你好" };
+            form.Entity = new GuestBook { UserName = "留言人", Content = "留言板你好", PostTime = DateTime.Now, ReplyTime = DateTime.Now,
+                Reply = "", ReplyUserName = "", EditMark = "", UbbFlags = "111111", IP = "127.0.0.1" };
+            // As GuestBookCommand signs and deletes
+            new GuestBookAddValidate(form, form, null).Validate(delegate { DbProvider.Instance().InsertGuestBook(form.Entity); }, Throw);
+            GuestBook entry = Shown("留言板你好");
+            Assert.NotNull(entry);
+
+            Request("admin");
+            GuestBookAddValidate delete = new GuestBookAddValidate(form, form, null) { keyID = entry.GuestBookID };
+            delete.ValidateDelete(delegate { DbProvider.Instance().DeleteGuestBook(entry.GuestBookID); }, Throw);
+            Assert.Null(delete.Error);
+            Assert.Null(Shown("留言板你好"));
+        }
+
+        class Maintenance : IMiscAction
+        {
+            public event EventHandler UpdateGlobalCounterHandler, UpdateCategoryCounterHandler, UpdateArticleCounterHandler,
+                UpdateUserCounterHandler, CleanInactiveUserAccountHandler, CleanVisitorCounterHandler, CleanGuestBookEntriesHandler;
+            public void Resync() { UpdateGlobalCounterHandler(null, null); }
+        }
+
+        [Fact]
+        public void MaintenanceRecountsGlobalCounters()
+        {
+            Request("admin");
+            BlogInfo.Instance().UserCount = 99;
+            Maintenance misc = new Maintenance();
+            new MiscPresenter { Action = misc }.OnActionLoaded();
+            misc.Resync();
+            Assert.Equal(DbProvider.Instance().GetUser().Count, BlogInfo.Instance().UserCount);
+        }
+    }
+}
