@@ -41,7 +41,8 @@ start() {
     echo $! > "$RUN/fastcgi.pid"
     nginx -p "$RUN/" -c "$ROOT/nginx.conf"
     for i in $(seq 1 60); do
-        if curl -s -o /dev/null http://127.0.0.1:8080/; then echo "site up: http://127.0.0.1:8080/"; return 0; fi
+        code=$(curl -s -o /dev/null -m 120 -w '%{http_code}' http://127.0.0.1:8080/default.aspx || true)
+        if [ "$code" != 000 ] && [ "$code" != 502 ]; then echo "site up: http://127.0.0.1:8080/"; return 0; fi
         sleep 1
     done
     echo "site did not answer; see $RUN/logs" >&2

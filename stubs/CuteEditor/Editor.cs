@@ -82,7 +82,6 @@ namespace CuteEditor
             writer.RenderEndTag();
 
             _frameStyle.AddAttributesToRender(writer);
-            writer.AddStyleAttribute(HtmlTextWriterStyle.Width, "100%");
             writer.AddAttribute(HtmlTextWriterAttribute.Name, UniqueID);
             writer.AddAttribute(HtmlTextWriterAttribute.Id, ClientID + "_text");
             writer.AddAttribute(HtmlTextWriterAttribute.Rows, "15");

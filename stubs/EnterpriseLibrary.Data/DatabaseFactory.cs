@@ -1,6 +1,7 @@
 // Stand-in for Enterprise Library Data (Microsoft.Practices.EnterpriseLibrary.Data.DatabaseFactory):
 // builds a Database from a <connectionStrings> entry and its providerName.
 using System;
+using System.Collections.Generic;
 using System.Configuration;
 using System.Data;
 using System.Data.Common;
@@ -12,12 +13,16 @@ namespace Microsoft.Practices.EnterpriseLibrary.Data
 {
     public static class DatabaseFactory
     {
+        // Like Enterprise Library, the configuration is read once and each named database is
+        // built once.
+        private static readonly DatabaseSettings settings = (DatabaseSettings)ConfigurationManager.GetSection("dataConfiguration");
+        private static readonly Dictionary<string, Database> databases = new Dictionary<string, Database>();
+
         /// <summary>
         /// The database named by &lt;dataConfiguration defaultDatabase="..."/&gt;.
         /// </summary>
         public static Database CreateDatabase()
         {
-            DatabaseSettings settings = (DatabaseSettings)ConfigurationManager.GetSection("dataConfiguration");
             if (settings == null)
             {
                 throw new ConfigurationErrorsException("The dataConfiguration section with a defaultDatabase is missing.");
@@ -27,16 +32,30 @@ namespace Microsoft.Practices.EnterpriseLibrary.Data
 
         public static Database CreateDatabase(string name)
         {
-            ConnectionStringSettings settings = ConfigurationManager.ConnectionStrings[name];
-            if (settings == null)
+            lock (databases)
+            {
+                Database database;
+                if (!databases.TryGetValue(name, out database))
+                {
+                    database = Create(name);
+                    databases.Add(name, database);
+                }
+                return database;
+            }
+        }
+
+        private static Database Create(string name)
+        {
+            ConnectionStringSettings connection = ConfigurationManager.ConnectionStrings[name];
+            if (connection == null)
             {
                 throw new ConfigurationErrorsException("The connection string \"" + name + "\" is missing.");
             }
-            if (settings.ProviderName == "System.Data.SqlClient")
+            if (connection.ProviderName == "System.Data.SqlClient")
             {
-                return new SqlDatabase(settings.ConnectionString);
+                return new SqlDatabase(connection.ConnectionString);
             }
-            return new GenericDatabase(settings.ConnectionString, GetFactory(settings.ProviderName));
+            return new GenericDatabase(connection.ConnectionString, GetFactory(connection.ProviderName));
         }
 
         /// <summary>

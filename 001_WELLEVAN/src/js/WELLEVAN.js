@@ -68,7 +68,7 @@ var WELLEVANCallBack = {
         target.innerHTML = html;
         var scripts = target.getElementsByTagName('script');
         for (var i = 0; i < scripts.length; i++) {
-            if (!scripts[i].src) eval(scripts[i].text);
+            if (!scripts[i].src) window.eval(scripts[i].text);
         }
     }
 };

@@ -67,7 +67,7 @@ namespace WELLEVAN.Control
             string[] array = System.IO.Directory.GetDirectories(HttpContext.Current.Request.PhysicalApplicationPath + "styles");
             foreach (string file in array)
             {
-                ListItem li = new ListItem(file.Substring(file.LastIndexOf("\\") + 1), "styles/" + file.Substring(file.LastIndexOf("\\") + 1) + "/styles.css");
+                ListItem li = new ListItem(System.IO.Path.GetFileName(file), "styles/" + System.IO.Path.GetFileName(file) + "/styles.css");
                 Items.Add(li);
             }
             // Starts on the separator, so picking any real entry, the default included, raises a

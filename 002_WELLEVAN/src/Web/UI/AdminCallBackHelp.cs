@@ -113,18 +113,18 @@ namespace WELLEVAN.Web.UI
             commands.Add("panelGuestBook", new ControlCommand(new WELLEVAN.Control.PanelGuestBook(), this));
             commands.Add("panelLink", new ControlCommand(new WELLEVAN.Control.PanelLink(), this));
             commands.Add("panelStats", new ControlCommand(new WELLEVAN.Control.PanelStatus(), this));
-            commands.Add("panelUser", new ControlCommand("panelUser.ascx", this));
+            commands.Add("panelUser", new ControlCommand("/Control/panelUser.ascx", this));
             ////页面控件
-            commands.Add("articleList", new ControlCommand("content.ascx", this));  //加入相应的command 再区分ascx文档
-            commands.Add("singleArticle", new ControlCommand("firstContent.ascx", this));
+            commands.Add("articleList", new ControlCommand("/Control/content.ascx", this));  //加入相应的command 再区分ascx文档
+            commands.Add("singleArticle", new ControlCommand("/Control/firstContent.ascx", this));
             commands.Add("guestbooklist", new ControlCommand("/Control/guestbook.ascx", this));
             commands.Add("commentlist", new ControlCommand("/Control/comment.ascx", this));
             commands.Add("trackbacklist", new ControlCommand("/Control/trackBack.ascx", this));
-            commands.Add("userlist", new ControlCommand("user.ascx", this));
-            commands.Add("userDetails", new ControlCommand("userDetails.ascx", this));
-            commands.Add("registerView", new ControlCommand("register.ascx", this));
+            commands.Add("userlist", new ControlCommand("/Control/user.ascx", this));
+            commands.Add("userDetails", new ControlCommand("/Control/userDetails.ascx", this));
+            commands.Add("registerView", new ControlCommand("/Control/register.ascx", this));
             
-            commands.Add("articleCommentList", new ControlCommand("commentList.ascx", this));
+            commands.Add("articleCommentList", new ControlCommand("/Control/commentList.ascx", this));
 
             //评论
             commands.Add("addcomment", new CommentCommand(Action.Insert, this));

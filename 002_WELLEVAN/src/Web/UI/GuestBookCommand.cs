@@ -74,7 +74,6 @@ namespace WELLEVAN.Web.UI
                 delegate
                 {
                     DbProvider.Instance().InsertGuestBook(Entity);
-                    ContentCache.Instantiate().Clear(); //留言列表的缓存
                 },
                 delegate(string error)
                 {
@@ -93,7 +92,6 @@ namespace WELLEVAN.Web.UI
                 delegate
                 {
                     DbProvider.Instance().DeleteGuestBook(keyID);
-                    ContentCache.Instantiate().Clear();
                 },
                 delegate(string error)
                 {

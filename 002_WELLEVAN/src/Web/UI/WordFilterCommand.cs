@@ -63,7 +63,6 @@ namespace WELLEVAN.Web.UI
                     }
                     break;
             }
-            ContentCache.Instantiate().Clear(); //过滤词列表的缓存
         }
     }
 }

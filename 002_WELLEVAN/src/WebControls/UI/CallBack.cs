@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
@@ -16,7 +17,10 @@ namespace WELLEVAN.WebControls.UI
         public const string CallBackParamKey = "WELLEVAN_CallBackParam";
         public const string ScriptPath = "/js/WELLEVAN.js";
 
+        private static readonly MethodInfo preRenderRecursive = typeof(System.Web.UI.Control).GetMethod("PreRenderRecursiveInternal", BindingFlags.Instance | BindingFlags.NonPublic);
+
         private string _extendClientID;
+        private bool _rendering;
 
         public string ExtendClientID
         {
@@ -42,6 +46,16 @@ namespace WELLEVAN.WebControls.UI
         }
 
         /// <summary>
+        /// 呈现阶段加入的控件，Mono只补到Load；这里补上PreRender (其中创建子控件)
+        /// </summary>
+        protected override void AddedControl(System.Web.UI.Control control, int index)
+        {
+            base.AddedControl(control, index);
+            if (_rendering && Type.GetType("Mono.Runtime") != null)
+                preRenderRecursive.Invoke(control, null);
+        }
+
+        /// <summary>
         /// 回调在呈现阶段处理：命令加载的控件补齐Init/Load/PreRender后再呈现，且位于服务器窗体之内
         /// </summary>
         protected override void Render(HtmlTextWriter writer)
@@ -49,6 +63,7 @@ namespace WELLEVAN.WebControls.UI
             if (!IsCallBackRequest)
                 return;
 
+            _rendering = true;
             HttpResponse response = Page.Response;
             StringWriter text = new StringWriter();
             CallBackEventArgs args = new CallBackEventArgs(new HtmlTextWriter(text));
