@@ -1,4 +1,5 @@
 using System.Web;
+using System.Web.Security;
 using WELLEVAN.Data;
 using WELLEVAN.Data.Business;
 using WELLEVAN.Entity;
@@ -62,15 +63,36 @@ namespace WELLEVAN
                 {
                     if (context.User != null && context.User.Identity.IsAuthenticated)
                         user = UserData.GetUserByName(context.User.Identity.Name);
+                    else if (context.User == null)
+                        user = GetCookieUser(context);
                     if (user == null)
                         user = CreateGuest();
-                    // BeginRequest 时认证还未进行，那时的游客不保存
+                    // BeginRequest 时认证还未进行，那时读到的用户不保存
                     if (context.User != null)
                         context.Items[CurrentUserKey] = user;
                 }
                 return user;
             }
             set { HttpContext.Current.Items[CurrentUserKey] = value; }
+        }
+
+        /// <summary>
+        /// 认证之前（如 BeginRequest）由 Forms 认证票据取得登录用户
+        /// </summary>
+        private static User GetCookieUser(HttpContext context)
+        {
+            HttpCookie cookie = context.Request.Cookies[FormsAuthentication.FormsCookieName];
+            if (cookie == null || string.IsNullOrEmpty(cookie.Value))
+                return null;
+            try
+            {
+                FormsAuthenticationTicket ticket = FormsAuthentication.Decrypt(cookie.Value);
+                return ticket == null || ticket.Expired ? null : UserData.GetUserByName(ticket.Name);
+            }
+            catch (System.ArgumentException)
+            {
+                return null;
+            }
         }
 
         private static User CreateGuest()

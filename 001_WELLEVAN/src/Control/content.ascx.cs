@@ -235,7 +235,6 @@ namespace WELLEVAN.Control
         public void BindArticleData()
         {
 
-            startIndex = AspNetPager1.StartRecordIndex;
             if (Request.Cookies[StateKey.ArticleModeCookieKey].Value == "normal")
             {
                 AspNetPager1.PageSize = BlogInfo.ArticlePerPageNormal;
@@ -244,6 +243,7 @@ namespace WELLEVAN.Control
             {
                 AspNetPager1.PageSize = BlogInfo.ArticlePerPageList;
             }
+            startIndex = AspNetPager1.StartRecordIndex;
             pageSize = AspNetPager1.PageSize;
             PresenterInit();
             if (Request.Cookies["articleMode"].Value == "normal")

@@ -17,6 +17,9 @@ namespace WELLEVAN.Web.UI
 
         private void AdminCallBack_Callback(object sender, CallBackEventArgs args)
         {
+            // 后台命令只有管理员组可以执行
+            if (BlogInfo.Instance().CurrentUser.GroupID != 1)
+                throw new UnauthorizedAccessException("没有权限");
             AdminCallBackHelp callBack = new AdminCallBackHelp(this, args.Parameters);
             if (callBack.ReadyControl != null)
             {
