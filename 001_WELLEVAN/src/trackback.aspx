@@ -20,6 +20,7 @@
 
         string error = null;
         Article art = ArticleData.GetArticleByID(id);
+        tb.Article = art;
         if (BlogInfo.Instance().EnableTrackbackIn != 1)
             error = "Trackback is disabled";
         else if (String.IsNullOrEmpty(tb.Url))

@@ -15,13 +15,13 @@ namespace WELLEVAN.Data
         /// <param name="pageSize">Size of the page.</param>    
         public override IPagedCollection<Article> GetRssArticleByPage(int pageSize)
             {
-            // The feed reads only rows at or below the 10th-newest log_id, keeps articles with
+            // The feed starts at the newest log_id (start index 1), keeps articles with
             // log_enablerss = 1, and puts pinned articles first, then the newest.
             string strSql = string.Format(@"select top {0} cat.*,cat.cat_name as cat_Name,art.* FROM blog_Article art
             left join blog_category cat on art.log_catid=cat.cat_id where log_id<=(select min(log_id) 
             from (select top {1} log_id from blog_Article order by log_id desc) as T)
             And log_enablerss=1  order by log_isTop desc,log_postTime desc;"
-                        , pageSize, 10);
+                        , pageSize, 1);
             DbCommand dbCommand = db.GetSqlStringCommand(strSql);
             IPagedCollection<Article> logEntries = new PagedCollection<Article>();
             using (IDataReader dr = db.ExecuteReader(dbCommand))

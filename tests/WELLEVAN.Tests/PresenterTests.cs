@@ -21,9 +21,6 @@ namespace WELLEVAN.Tests
         public PresenterTests()
         {
             TestDb.Ready();
-            // Opened before any made-up request: while HttpContext.Current is set, Mono reads configuration as a site's web.config.
-            HttpContext.Current = null;
-            DbProvider.Instance();
             // The language files are found through Server.MapPath, which needs the site; the presenters only hold them.
             ContentCache.Instantiate().Insert("nlbslanguage", new Dictionary<string, string>(), CacheDuration.Long);
         }
@@ -37,8 +34,7 @@ namespace WELLEVAN.Tests
         static void Request(string userName)
         {
             HttpContext.Current = new HttpContext(new HttpRequest("", "http://localhost/", ""), new HttpResponse(TextWriter.Null));
-            if (userName != null)
-                HttpContext.Current.User = new GenericPrincipal(new GenericIdentity(userName), new string[0]);
+            HttpContext.Current.User = new GenericPrincipal(new GenericIdentity(userName ?? ""), new string[0]);
         }
 
         class ArticleForm : IPostArticleView

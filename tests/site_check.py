@@ -1,0 +1,160 @@
+#!/usr/bin/env python3
+"""Site check: starts the site with the README's start command, walks the jobs over HTTP as a browser
+would (pages, postbacks, callbacks), fails on an error status, an ASP.NET error page or missing
+content, and stops the site."""
+import html, http.cookiejar, os, re, subprocess, sys, time, urllib.error, urllib.parse, urllib.request
+import xml.dom.minidom
+
+BASE = 'http://127.0.0.1:8080'
+ROOT = os.path.dirname(os.path.dirname(os.path.abspath(__file__)))
+passed, failed = 0, 0
+
+
+class Browser:
+    def __init__(self):
+        self.opener = urllib.request.build_opener(urllib.request.HTTPCookieProcessor(http.cookiejar.CookieJar()))
+
+    def request(self, path, data=None):
+        body = urllib.parse.urlencode(data, doseq=True).encode() if data is not None else None
+        try:
+            with self.opener.open(BASE + path, body, timeout=180) as r:
+                return r.status, r.read().decode('utf-8', 'replace')
+        except urllib.error.HTTPError as e:
+            return e.code, e.read().decode('utf-8', 'replace')
+
+    def call(self, command, *params, host='/Blog/ajaxpage.aspx', query='', form=None):
+        """A callback as js/WELLEVAN.js sends it."""
+        data = [('WELLEVAN_CallBackID', 'admin' if host.startswith('/Admin') else 'ajax'),
+                ('WELLEVAN_CallBackParam', command)] + [('WELLEVAN_CallBackParam', p) for p in params]
+        return self.request(host + ('?' + query if query else ''), data + list((form or {}).items()))
+
+    def postback(self, path, fields, button):
+        """Loads a page and posts its server form back with some fields changed and a button pressed."""
+        status, page = self.request(path)
+        data = {}
+        for tag in re.findall(r'<input[^>]*>', page):
+            name, value, kind = (re.search(r'%s="([^"]*)"' % a, tag) for a in ('name', 'value', 'type'))
+            kind = kind.group(1) if kind else 'text'
+            if name and kind in ('checkbox', 'radio') and 'checked' in tag:
+                data[html.unescape(name.group(1))] = html.unescape(value.group(1)) if value else 'on'
+            elif name and kind not in ('submit', 'button', 'checkbox', 'radio', 'image', 'file'):
+                data[html.unescape(name.group(1))] = html.unescape(value.group(1)) if value else ''
+        for name, options in re.findall(r'<select name="([^"]*)"[^>]*>(.*?)</select>', page, re.S):
+            chosen = re.search(r'selected="selected" value="([^"]*)"', options) or re.search(r'value="([^"]*)"', options)
+            if chosen:
+                data[html.unescape(name)] = html.unescape(chosen.group(1))
+        for name in re.findall(r'<textarea[^>]*name="([^"]*)"', page):
+            data[html.unescape(name)] = ''
+        for key, value in fields.items():
+            data[next((n for n in data if n.endswith('$' + key)), key)] = value
+        data[button] = 'submit'
+        return self.request(path, data)
+
+
+def check(name, result, *expected, absent=(), refused=False):
+    """refused: the site must answer with an error (a callback's 500 with its message, or an error page)."""
+    global passed, failed
+    status, text = result
+    error = (status < 400) if refused else (status >= 400 or re.search(r'Server Error in|Exception Details|<title>Error', text))
+    missing = [e for e in expected if e not in text] + [a for a in absent if a in text]
+    if error or missing:
+        failed += 1
+        detail = re.search(r'(Exception Details|exceptionMessage")[^\n]*\n?[^\n]*', text)
+        print('FAIL %s: status %d, missing %s %s' % (name, status, missing, detail.group(0)[:300] if detail else text[:200]))
+    else:
+        passed += 1
+    return text
+
+
+def main():
+    guest, admin = Browser(), Browser()
+    stamp = str(int(time.time()))
+    title, word = 'Site check article ' + stamp, 'word' + stamp
+
+    # Reading as a guest
+    check('home page', guest.request('/default.aspx'), '我的博客')
+    check('guest refused admin command', guest.call('settings', host='/Admin/ajaxpage.aspx'), absent=('博客标题',))
+    check('guest refused article form', guest.request('/articleManage.aspx'), absent=('log_title',))
+    check('wrong password refused', guest.call('validateUser', form={'user': 'admin', 'password': 'wrong', 'scode': '', 'cookiesDay': '0'}), absent=('True',))
+
+    # Log in and post an article
+    check('admin login', admin.call('validateUser', form={'user': 'admin', 'password': 'admin', 'scode': '', 'cookiesDay': '0'}), 'True')
+    check('empty title refused', admin.postback('/articleManage.aspx', {'log_title': '', 'richTextEditor': 'x'}, 'ctl00$ContentPlaceHolder$article1$ResourceButton1'), '标题长度在1-255之间', refused=True)
+    check('post article', admin.postback('/articleManage.aspx', {'log_title': title, 'richTextEditor': '<p>Body ' + word + '</p>', 'log_tag': 'tag' + stamp},
+                                         'ctl00$ContentPlaceHolder$article1$ResourceButton1'))
+    home = check('article on home page', guest.request('/default.aspx'), title)
+    art = re.search(r'article(?:\.aspx\?id=|/)(\d+)[^<]*' + re.escape(title), home) or re.search(r'ArticleContent\((\d+)\)[^<]*' + re.escape(title), home)
+    art_id = art.group(1) if art else '1'
+    check('article page', guest.request('/article.aspx?id=' + art_id), title, 'Body ' + word)
+    check('friendly article url', guest.request('/article/%s.aspx' % art_id), title)
+    check('category list', guest.request('/category/1.aspx'), title)
+    check('search by body word', guest.call('articleList', query='q=' + word), title)
+    check('tag list', guest.call('articleList', query='tag=tag' + stamp), title)
+    check('archive month', guest.call('articleList', query='date=' + time.strftime('%Y-%m')), title)
+    check('author list', guest.call('articleList', query='user=1'), title)
+    check('selected list', guest.call('articleList', query='selected=true'))
+    check('list view mode', guest.request('/default.aspx?mode=list'), title)
+    check('single article callback', guest.call('singleArticle', query='ID=' + art_id), title)
+
+    # Comments, guestbook, trackbacks, feeds
+    check('add comment', guest.call('addcomment', form={'name': 'guest' + stamp, 'message': 'Comment ' + stamp, 'scode': '', 'logID': art_id}))
+    check('empty comment refused', guest.call('addcomment', form={'name': 'g', 'message': '', 'scode': '', 'logID': art_id}), '请填写内容', refused=True)
+    check('comment on article', guest.request('/article.aspx?id=' + art_id), 'Comment ' + stamp)
+    check('all comments', guest.call('commentlist'), 'Comment ' + stamp)
+    check('article comments', guest.call('articleCommentList', query='ID=' + art_id), 'Comment ' + stamp)
+    check('sign guestbook', guest.call('addGuestBook', form={'name': 'guest' + stamp, 'message': 'Guestbook ' + stamp, 'scode': ''}))
+    check('guestbook page', guest.request('/gbook.aspx'), 'Guestbook ' + stamp)
+    check('guestbook callback', guest.call('guestbooklist'), 'Guestbook ' + stamp)
+    check('trackback ping', guest.request('/trackback.aspx?id=' + art_id, {'url': 'http://127.0.0.1/' + stamp, 'title': 'Ping ' + stamp, 'blog_name': 'b', 'excerpt': 'e'}), '<error>0</error>')
+    check('trackback list', guest.call('trackbacklist', query='id=' + art_id), 'Ping ' + stamp)
+    for feed in ('/feed.aspx', '/feed.aspx?cat=1', '/feed.aspx?q=comment&id=' + art_id):
+        xml.dom.minidom.parseString(check('feed ' + feed, guest.request(feed), '<rss').encode())
+    check('site feed lists the article', guest.request('/feed.aspx'), title)
+
+    # Users
+    name = 'user' + stamp
+    check('register', guest.call('registerUser', form={'username': name, 'password': 'pw' + stamp, 'gender': '1', 'email': name + '@example.com', 'hideemail': 'true', 'homepage': '', 'scode': ''}))
+    check('name taken refused', Browser().call('registerUser', form={'username': name, 'password': 'x', 'gender': '1', 'email': 'x@example.com', 'hideemail': 'true', 'homepage': '', 'scode': ''}), '此用户已存在', refused=True)
+    check('user list', guest.call('userlist'), name)
+    check('user profile', guest.call('userDetails', query='id=1'), 'admin')
+    member = Browser()
+    check('member login', member.call('validateUser', form={'user': name, 'password': 'pw' + stamp, 'scode': '', 'cookiesDay': '0'}), 'True')
+    check('member box', member.call('panelUser'), name)
+    check('member refused admin command', member.call('settings', host='/Admin/ajaxpage.aspx'), '没有权限', refused=True)
+    for path in ('/login.aspx', '/MarkCode.aspx', '/Blog/Upload.aspx', '/Blog/Install/Default.aspx', '/Blog/Install/step2.aspx'):
+        check('page ' + path, admin.request(path))
+    for command in ('panelCategory', 'panelArticle', 'panelComment', 'panelArchive', 'panelGuestBook', 'panelLink',
+                    'panelStats', 'panelUser', 'tagcloud', 'visitors', 'registerView'):
+        check('callback ' + command, guest.call(command))
+
+    # Administration
+    check('admin page', admin.request('/Admin/default.aspx'), 'adminContent')
+    for command in ('message', 'settings', 'categoryContent', 'group', 'smile', 'wordFilter', 'database', 'attachments',
+                    'announce', 'linkContent', 'misc', 'widget', 'extensionLink', 'plugins', 'comment', 'theme',
+                    'articleList', 'userlist', 'resync_g', 'resync_c', 'resync_a', 'resync_u', 'clearCache'):
+        check('admin ' + command, admin.call(command, host='/Admin/ajaxpage.aspx'))
+    check('announcement', admin.call('updateAnnounce', '1', 'Notice ' + stamp, host='/Admin/ajaxpage.aspx'))
+    check('announcement shown', guest.request('/default.aspx'), 'Notice ' + stamp)
+    check('close site', admin.call('closedSite', host='/Admin/ajaxpage.aspx'))
+    check('closed to guests', guest.request('/default.aspx'), '网站已经关闭')
+    check('open to admin', admin.request('/default.aspx'), title)
+    check('reopen site', admin.call('openSite', host='/Admin/ajaxpage.aspx'))
+    check('reopened', guest.request('/default.aspx'), title)
+    check('logout', admin.request('/login.aspx?act=logout'))
+    check('guest box after logout', admin.call('panelUser'), absent=('admin',))
+
+
+if __name__ == '__main__':
+    os.chdir(ROOT)
+    if subprocess.call(['bash', 'run.sh', 'start']) != 0:
+        subprocess.call(['bash', 'run.sh', 'stop'])
+        sys.exit(1)
+    try:
+        main()
+    except Exception as e:
+        failed += 1
+        print('FAIL site check stopped: %r' % e)
+    finally:
+        subprocess.call(['bash', 'run.sh', 'stop'])
+    print('site-check: %d passed, %d failed' % (passed, failed))
+    sys.exit(1 if failed else 0)
