@@ -1,9 +1,15 @@
 using System;
 using System.Collections.Generic;
+using System.Net;
+using System.Text;
+using System.Text.RegularExpressions;
+using System.Web;
 using WELLEVAN.Data;
 using WELLEVAN.Data.Business;
 using WELLEVAN.Entity;
+using WELLEVAN.Text;
 using WELLEVAN.Validate;
+using WELLEVAN.Web;
 
 namespace WELLEVAN.Views
 {
@@ -19,6 +25,7 @@ namespace WELLEVAN.Views
             View.PostArticle += View_PostArticle;
             View.EditArticle += View_EditArticle;
             View.DeleteArticle += View_DeleteArticle;
+            View.enableTrackBack = BlogInfo.Instance().GetSetting("enableTrackbackOut").Value0 == 1;
             ArticleValidate validate = new ArticleValidate(View);
             validate.checkPower();
             View.ErrorMsg = validate.Error;
@@ -85,6 +92,7 @@ namespace WELLEVAN.Views
                 DbProvider.Instance().SaveTag(art);
                 DbProvider.Instance().UpdateArticleCount(art.CategoryID, art.CategoryID, art.AuthorID);
                 new ArticleFacade(art);
+                SendTrackBack(art);
             });
         }
 
@@ -100,6 +108,7 @@ namespace WELLEVAN.Views
                 DbProvider.Instance().UpdateArticleCount(oldCatID, art.CategoryID, art.AuthorID);
                 DbProvider.Instance().SaveTag(art);
                 new ArticleFacade(art.ArticleID);
+                SendTrackBack(art);
             });
         }
 
@@ -119,6 +128,36 @@ namespace WELLEVAN.Views
             {
                 throw new Exception(error);
             });
+        }
+
+        /// <summary>
+        /// 向文章的引用地址(逗号或换行分隔)发送引用通告;修改时地址未变(trackAgain)则不再发送
+        /// </summary>
+        void SendTrackBack(Article art)
+        {
+            if (!View.enableTrackBack || View.trackAgain || string.IsNullOrEmpty(art.TrackbackURL))
+                return;
+            HttpRequest request = HttpContext.Current.Request;
+            string data = string.Format("title={0}&url={1}&excerpt={2}&blog_name={3}",
+                HttpUtility.UrlEncode(art.Title),
+                HttpUtility.UrlEncode(request.Url.GetLeftPart(UriPartial.Authority) + ReWriteUrls.Instance().ArticleConent(art.ArticleID)),
+                HttpUtility.UrlEncode(StringHelper.SubStr(200, Regex.Replace(art.Content0, "<[^>]*>", ""))),
+                HttpUtility.UrlEncode(BlogInfo.Instance().Title));
+            foreach (string url in art.TrackbackURL.Split(new char[] { ',', '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries))
+            {
+                try
+                {
+                    using (WebClient client = new WebClient())
+                    {
+                        client.Encoding = Encoding.UTF8;
+                        client.Headers[HttpRequestHeader.ContentType] = "application/x-www-form-urlencoded; charset=utf-8";
+                        client.UploadString(url.Trim(), data);
+                    }
+                }
+                catch (WebException)
+                {
+                }
+            }
         }
 
         /// <summary>
