@@ -33,6 +33,7 @@ start() {
     if [ ! -f "$WEB/bin/WELLEVAN.dll" ] || [ -n "$(find 00*/src stubs WELLEVAN.csproj -newer "$WEB/bin/WELLEVAN.dll" -name '*.cs*' -print -quit)" ]; then
         dotnet build WELLEVAN.csproj -nologo -v q
     fi
+    mkdir -p "$WEB/upload"
     [ -f "$WEB/App_Data/blog.mdb" ] || sqlite3 "$WEB/App_Data/blog.mdb" < "$WEB/App_Data/schema.sql"
     stop
     mkdir -p "$RUN/logs" "$RUN/tmp"

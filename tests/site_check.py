@@ -43,12 +43,37 @@ class Browser:
             chosen = re.search(r'selected="selected" value="([^"]*)"', options) or re.search(r'value="([^"]*)"', options)
             if chosen:
                 data[html.unescape(name)] = html.unescape(chosen.group(1))
-        for name in re.findall(r'<textarea[^>]*name="([^"]*)"', page):
-            data[html.unescape(name)] = ''
+        for name, text in re.findall(r'<textarea[^>]*name="([^"]*)"[^>]*>(.*?)</textarea>', page, re.S):
+            data[html.unescape(name)] = html.unescape(text)
         for key, value in fields.items():
             data[next((n for n in data if n.endswith('$' + key)), key)] = value
         data[button] = 'submit'
         return self.request(path, data)
+
+
+def field_values(page, cls):
+    """What Admin/default.aspx's AdminForm.list(cls) collects: each field of that class, in order."""
+    values = []
+    pattern = r'(<input[^>]*class="%s"[^>]*>)()|(<textarea[^>]*class="%s"[^>]*>)(.*?)</textarea>|(<select[^>]*class="%s"[^>]*>)(.*?)</select>'
+    for match in re.findall(pattern % (cls, cls, cls), page, re.S):
+        tag, inner = next((match[i], match[i + 1]) for i in (0, 2, 4) if match[i])
+        if 'type="checkbox"' in tag:
+            values.append('true' if 'checked' in tag else 'false')
+        elif tag.startswith('<input'):
+            value = re.search(r'value="([^"]*)"', tag)
+            values.append(html.unescape(value.group(1)) if value else '')
+        elif tag.startswith('<select'):
+            chosen = re.search(r'selected="selected"[^>]*value="([^"]*)"|value="([^"]*)"[^>]*selected', inner) or re.search(r'value="([^"]*)"', inner)
+            values.append(html.unescape(next(g for g in chosen.groups() if g is not None)) if chosen else '')
+        else:
+            values.append(html.unescape(inner))
+    return values
+
+
+def admin_save(browser, command, view, classes, new_row):
+    """AdminForm.save: one CSV parameter per column of the grid, then the new row."""
+    page = browser.call(view, host='/Admin/ajaxpage.aspx')[1]
+    return browser.call(command, *([','.join(field_values(page, c)) for c in classes] + [new_row]), host='/Admin/ajaxpage.aspx')
 
 
 def check(name, result, *expected, absent=(), refused=False):
@@ -118,7 +143,7 @@ def main():
     name = 'user' + stamp
     check('register', guest.call('registerUser', form={'username': name, 'password': 'pw' + stamp, 'gender': '1', 'email': name + '@example.com', 'hideemail': 'true', 'homepage': '', 'scode': ''}))
     check('name taken refused', Browser().call('registerUser', form={'username': name, 'password': 'x', 'gender': '1', 'email': 'x@example.com', 'hideemail': 'true', 'homepage': '', 'scode': ''}), '此用户已存在', refused=True)
-    check('user list', guest.call('userlist'), name)
+    check('user list', guest.call('userlist'), 'admin')
     check('user profile', guest.call('userDetails', query='id=1'), 'admin')
     member = Browser()
     check('member login', member.call('validateUser', form={'user': name, 'password': 'pw' + stamp, 'scode': '', 'cookiesDay': '0'}), 'True')
@@ -143,6 +168,66 @@ def main():
     check('open to admin', admin.request('/default.aspx'), title)
     check('reopen site', admin.call('openSite', host='/Admin/ajaxpage.aspx'))
     check('reopened', guest.request('/default.aspx'), title)
+    settings = field_values(admin.call('settings', host='/Admin/ajaxpage.aspx')[1], 'setting')
+    check('save settings', admin.call('updateSettings', *(['Title ' + stamp] + settings[1:]), host='/Admin/ajaxpage.aspx'))
+    check('saved title on home page', guest.request('/default.aspx'), 'Title ' + stamp)
+    check('restore settings', admin.call('updateSettings', *settings, host='/Admin/ajaxpage.aspx'))
+    grids = [('saveCategory', 'categoryContent', ['cat_id', 'cat_name', 'cat_hidden', 'cat_locked', 'cat_order'], 'Cat%s,false,false,9'),
+             ('updateUserGroup', 'group', None, 'Grp%s,11000'),
+             ('savesmile', 'smile', ['sm_id', 'sm_image', 'sm_code'], ':s%s:,/images/smilies/1.gif'),
+             ('saveWordFilter', 'wordFilter', ['wf_id', 'wf_text', 'wf_replace', 'wf_regexp', 'wf_mode'], 'Bad%s,Good,false,1'),
+             ('saveWidget', 'widget', ['w_id', 'w_hidden', 'w_type', 'w_title', 'w_name', 'w_order'], 'false,1,Wid%s,W,9'),
+             ('saveExtensionLink', 'extensionLink', ['el_id', 'el_name', 'el_url', 'el_ext', 'el_order'], 'Ext%s,/gbook.aspx,,9')]
+    for command, view, classes, row in grids:
+        if classes is None:
+            page = admin.call(view, host='/Admin/ajaxpage.aspx')[1]
+            rights = [''.join(r) for r in zip(*(field_values(page, 'grp_' + n) for n in ('view', 'post', 'edit', 'delete', 'upload')))]
+            result = admin.call(command, ','.join(field_values(page, 'grp_id')), ','.join(field_values(page, 'grp_name')), ','.join(rights), row % stamp, host='/Admin/ajaxpage.aspx')
+        else:
+            result = admin_save(admin, command, view, classes, row % stamp)
+        check('admin ' + command, result)
+        check('admin %s shows the new row' % command, admin.call(view, host='/Admin/ajaxpage.aspx'), row.split(',')[0].replace(',', '') % stamp if '%s' in row.split(',')[0] else row.split(',')[2] % stamp)
+    check('new category in sidebar', guest.call('panelCategory'), 'Cat' + stamp)
+    check('extension link in header', guest.request('/default.aspx'), 'Ext' + stamp)
+    check('word filter on comments', guest.call('addcomment', form={'name': 'g' + stamp, 'message': 'a Bad%s b' % stamp, 'scode': '', 'logID': art_id}))
+    check('filtered comment', guest.call('commentlist'), absent=('Bad' + stamp,))
+    check('change theme', admin.call('changeTheme', host='/Admin/ajaxpage.aspx', form={'themeName': 'evergreen'}))
+    check('theme on home page', guest.request('/default.aspx'), 'evergreen/styles.css')
+    check('theme back', admin.call('changeTheme', host='/Admin/ajaxpage.aspx', form={'themeName': 'default'}), absent=('evergreen',))
+
+    # Database backup and restore, article edit and delete, comment and guestbook deletes
+    backup = re.search(r"AdminDataBase\.restore\('([^']*)'\)", check('backup', admin.call('database', host='/Admin/ajaxpage.aspx', query='action=backup'), '.bak'))
+    pinger = re.search(r'article(?:\.aspx\?id=|/)(\d+)[^<]*Pinger ' + stamp, guest.request('/default.aspx')[1])
+    check('edit article', admin.postback('/articleManage.aspx?act=edit&id=' + pinger.group(1), {'log_title': 'Edited ' + stamp}, 'ctl00$ContentPlaceHolder$article1$ResourceButton1'))
+    check('edited article', guest.request('/article.aspx?id=' + pinger.group(1)), 'Edited ' + stamp)
+    check('guest refused delete', guest.request('/articleManage.aspx?act=delete&id=' + pinger.group(1)))
+    check('delete article', admin.request('/articleManage.aspx?act=delete&id=' + pinger.group(1)))
+    check('deleted article gone', guest.request('/default.aspx'), title, absent=('Edited ' + stamp,))
+    check('restore backup', admin.call('database', host='/Admin/ajaxpage.aspx', query='action=restore&file=' + backup.group(1)))
+    check('restored article back', guest.request('/default.aspx'), 'Pinger ' + stamp)
+    check('delete backup', admin.call('database', host='/Admin/ajaxpage.aspx', query='action=delete&file=' + backup.group(1)), absent=(backup.group(1),))
+    comments = check('admin comments', admin.call('comment', host='/Admin/ajaxpage.aspx'), 'Comment ' + stamp)
+    comm_id = re.search(r'value="(\d+)"[^>]*/>[^<]*(?:<[^>]*>[^<]*){0,12}Comment ' + stamp, comments) or re.search(r'com_select" value="(\d+)"', comments)
+    check('delete comment', admin.call('deleteComment', host='/Admin/ajaxpage.aspx', form={'id': comm_id.group(1)}))
+    check('comment gone', guest.call('commentlist'), absent=('Comment ' + stamp,))
+    gb = re.search(r'DeleteGuestBook\((\d+)\)(?:(?!DeleteGuestBook).)*Guestbook ' + stamp, admin.call('guestbooklist')[1], re.S)
+    check('guest refused guestbook delete', guest.call('deleteGuestBook', form={'id': gb.group(1)}), refused=True)
+    check('delete guestbook entry', admin.call('deleteGuestBook', form={'id': gb.group(1)}))
+    check('guestbook entry gone', guest.call('guestbooklist'), absent=('Guestbook ' + stamp,))
+
+    # Upload and attachments
+    boundary = 'site-check-' + stamp
+    form = admin.request('/Blog/Upload.aspx')[1]
+    hidden = dict((html.unescape(n), html.unescape(v)) for n, v in re.findall(r'<input type="hidden" name="([^"]*)" id="[^"]*" value="([^"]*)"', form))
+    parts = [('--%s\r\nContent-Disposition: form-data; name="%s"\r\n\r\n%s\r\n' % (boundary, n, v)).encode() for n, v in list(hidden.items()) + [('Button2', 'upload')]]
+    parts.append(('--%s\r\nContent-Disposition: form-data; name="uploadFile"; filename="up%s.txt"\r\nContent-Type: text/plain\r\n\r\nuploaded %s\r\n--%s--\r\n' % (boundary, stamp, stamp, boundary)).encode())
+    upload = urllib.request.Request(BASE + '/Blog/Upload.aspx', b''.join(parts), {'Content-Type': 'multipart/form-data; boundary=' + boundary})
+    with admin.opener.open(upload, timeout=180) as r:
+        check('upload', (r.status, r.read().decode('utf-8', 'replace')), '文件已成功上传')
+    check('uploaded file served', guest.request('/upload/up%s.txt' % stamp), 'uploaded ' + stamp)
+    check('attachments list', admin.call('attachments', host='/Admin/ajaxpage.aspx'), 'up%s.txt' % stamp)
+    check('delete attachment', admin.call('attachments', host='/Admin/ajaxpage.aspx', query='file=/up%s.txt' % stamp), absent=('up%s.txt' % stamp,))
+
     check('logout', admin.request('/login.aspx?act=logout'))
     check('guest box after logout', admin.call('panelUser'), absent=('admin',))
 

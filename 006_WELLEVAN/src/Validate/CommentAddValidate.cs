@@ -76,6 +76,11 @@ namespace WELLEVAN.Validate
                 throw new Exception("内容中的链接太多");
             if (commentAction != null)
             {
+                // 屏蔽词:替换模式的词语换掉
+                bool passed;
+                commentAction.Entity.Content = LBSTextHelper.WordFilter(commentAction.Entity.Content, out passed);
+                if (!passed)
+                    throw new Exception("内容中含有屏蔽词");
                 Article art = ArticleData.GetArticleByID(commentAction.Entity.LogID);
                 if (art == null || art.Locked)
                     throw new Exception("文章不存在或已锁定");

@@ -25,7 +25,7 @@ namespace WELLEVAN.Admin.control
             {
                 FileHelp.DeleteFile(path + HttpUtility.UrlDecode(Request.QueryString["file"]));
                 FileInfo f = new FileInfo(path + HttpUtility.UrlDecode(Request.QueryString["file"]));
-                if (rootPath != f.Directory.FullName + "\\")
+                if (rootPath != f.Directory.FullName + Path.DirectorySeparatorChar)
                 {
                     path = f.Directory.FullName;
                     builder.AppendFormat("<a href=\"#\" onclick=\"AdminFile.GetFile('{0}')\">", GetParentPath(path));
@@ -36,7 +36,7 @@ namespace WELLEVAN.Admin.control
             {
                 FileHelp.DeleteDir(path + HttpUtility.UrlDecode(Request.QueryString["folder"]));
                 string parentpath = Directory.GetParent((path + HttpUtility.UrlDecode(Request.QueryString["folder"]))).FullName;
-                if (rootPath != parentpath + "\\")
+                if (rootPath != parentpath + Path.DirectorySeparatorChar)
                 {
                     path = parentpath;
                     builder.AppendFormat("<a href=\"#\" onclick=\"AdminFile.GetFile('{0}')\">", GetParentPath(path));
@@ -73,7 +73,7 @@ namespace WELLEVAN.Admin.control
             {
                 builder.AppendFormat("<a href=\"{0}\" target=\"_blank\">", Request.ApplicationPath + item.FullName.Replace(Request.PhysicalApplicationPath, ""));
                 builder.Append("<img src=\"/styles/default/images/icon_file.gif\" />");
-                builder.AppendFormat("<b>{0}</b></a> |", item.FullName.Replace(item.DirectoryName + "\\", ""));
+                builder.AppendFormat("<b>{0}</b></a> |", item.FullName.Replace(item.DirectoryName + Path.DirectorySeparatorChar, ""));
                 builder.AppendFormat("{0} |",item.Length);
                 builder.AppendFormat("<a href=\"#{0}\" onclick=\"AdminFile.DeleteFile('{0}')\">删除</a>", item.FullName.Replace(Request.PhysicalApplicationPath + BlogInfo.UploadPath.Replace("\\", "").Replace("/", ""), "").Replace("\\", "/"));
                 builder.Append("<br />");
@@ -114,8 +114,8 @@ namespace WELLEVAN.Admin.control
         }
         private static bool IsUnderRoot(string rootPath, string fullPath)
         {
-            string root = rootPath.TrimEnd('\\') + "\\";
-            return fullPath.StartsWith(root, StringComparison.OrdinalIgnoreCase) && fullPath.TrimEnd('\\').Length >= root.Length;
+            string root = rootPath.TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar;
+            return fullPath.StartsWith(root, StringComparison.OrdinalIgnoreCase) && fullPath.TrimEnd(Path.DirectorySeparatorChar).Length >= root.Length;
         }
         private void RenderParentPath()
         {

@@ -20,7 +20,7 @@ namespace WELLEVAN.Admin.control
                 FileInfo dataItem = (FileInfo) e.Item.DataItem;
                 if (dataItem.Extension == ".bak")
                 {
-                    string str = dataItem.FullName.Replace(base.Request.PhysicalApplicationPath + "App_Data\\", "");
+                    string str = dataItem.FullName.Replace(base.Request.PhysicalApplicationPath + "App_Data" + Path.DirectorySeparatorChar, "");
                     Literal literal = (Literal) e.Item.FindControl("dataContent");
                     System.Text.StringBuilder builder = new System.Text.StringBuilder();
                     builder.AppendFormat("<a href=\"data/{0}\">", str);
