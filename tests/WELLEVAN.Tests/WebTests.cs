@@ -97,5 +97,25 @@ namespace WELLEVAN.Tests
                 HttpContext.Current = null;
             }
         }
+
+        [Fact]
+        public void UnZipExtractsIntoTheFolderOnly()
+        {
+            string dir = Path.Combine(TestDb.Folder, "unzip");
+            Directory.CreateDirectory(dir);
+            using (var zip = new ICSharpCode.SharpZipLib.Zip.ZipOutputStream(File.Create(Path.Combine(dir, "a.zip"))))
+            {
+                foreach (string name in new[] { "sub/a.txt", "../evil.txt" })
+                {
+                    zip.PutNextEntry(new ICSharpCode.SharpZipLib.Zip.ZipEntry(name));
+                    byte[] text = System.Text.Encoding.UTF8.GetBytes("text of " + name);
+                    zip.Write(text, 0, text.Length);
+                }
+            }
+
+            Assert.True(WELLEVAN.Utility.UnZipClass.UnZipFile("a.zip", dir));
+            Assert.Equal("text of sub/a.txt", File.ReadAllText(Path.Combine(dir, "sub", "a.txt")));
+            Assert.False(File.Exists(Path.Combine(TestDb.Folder, "evil.txt")));
+        }
     }
 }
