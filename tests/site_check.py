@@ -119,6 +119,10 @@ def main():
     check('author list', guest.call('articleList', query='user=1'), title)
     check('selected list', guest.call('articleList', query='selected=true'))
     check('list view mode', guest.request('/default.aspx?mode=list'), title)
+    visitor = Browser()
+    select = re.search(r'<select name="([^"]*SkinDropDownList1)"', visitor.request('/default.aspx')[1]).group(1)
+    check('switch skin', visitor.postback('/default.aspx', {'__EVENTTARGET': select, 'SkinDropDownList1': 'styles/evergreen/styles.css'}, 'x'), 'evergreen/styles.css')
+    check('skin kept', visitor.request('/default.aspx'), '/styles/evergreen/styles.css')
     check('single article callback', guest.call('singleArticle', query='ID=' + art_id), title)
 
     # Comments, guestbook, trackbacks, feeds

@@ -76,6 +76,14 @@ namespace WELLEVAN.Control
             this.AutoPostBack = true;
         }
 
+        // Mono raises only SelectedIndexChanged for a new selection; .NET raises TextChanged after it.
+        protected override void OnSelectedIndexChanged(EventArgs e)
+        {
+            base.OnSelectedIndexChanged(e);
+            if (Type.GetType("Mono.Runtime") != null)
+                OnTextChanged(e);
+        }
+
         protected override void OnTextChanged(EventArgs e)
         {
             base.OnTextChanged(e);
