@@ -148,10 +148,17 @@ def main():
     check('register', guest.call('registerUser', form={'username': name, 'password': 'pw' + stamp, 'gender': '1', 'email': name + '@example.com', 'hideemail': 'true', 'homepage': '', 'scode': ''}))
     check('name taken refused', Browser().call('registerUser', form={'username': name, 'password': 'x', 'gender': '1', 'email': 'x@example.com', 'hideemail': 'true', 'homepage': '', 'scode': ''}), '此用户已存在', refused=True)
     check('user list', guest.call('userlist'), 'admin')
+    last = max([1] + [int(n) for n in re.findall(r"ListCall\('userlist','(\d+)'\)", html.unescape(guest.call('userlist')[1]))])
+    member_id = re.search(r'detail\((\d+)\)">' + name, check('user list last page', guest.call('userlist', query='page=%d' % last), name)).group(1)
     check('user profile', guest.call('userDetails', query='id=1'), 'admin')
     member = Browser()
     check('member login', member.call('validateUser', form={'user': name, 'password': 'pw' + stamp, 'scode': '', 'cookiesDay': '0'}), 'True')
     check('member box', member.call('panelUser'), name)
+    check('edit own profile', member.call('updateUser', form={'userID': member_id, 'groupID': '3', 'password': 'pw' + stamp, 'gender': '2',
+        'email': name + '@example.com', 'hideemail': 'false', 'homepage': 'http://127.0.0.1/' + stamp}))
+    check('profile shows the edit', guest.call('userDetails', query='id=' + member_id), 'http://127.0.0.1/' + stamp)
+    check('member refused editing admin', member.call('updateUser', form={'userID': '1', 'groupID': '3', 'password': 'x', 'gender': '0',
+        'email': 'x@example.com', 'hideemail': 'true', 'homepage': ''}), refused=True)
     check('member refused admin command', member.call('settings', host='/Admin/ajaxpage.aspx'), '没有权限', refused=True)
     for path in ('/login.aspx', '/MarkCode.aspx', '/Blog/Upload.aspx', '/Blog/Install/Default.aspx', '/Blog/Install/step2.aspx'):
         check('page ' + path, admin.request(path))
@@ -231,6 +238,20 @@ def main():
     check('uploaded file served', guest.request('/upload/up%s.txt' % stamp), 'uploaded ' + stamp)
     check('attachments list', admin.call('attachments', host='/Admin/ajaxpage.aspx'), 'up%s.txt' % stamp)
     check('delete attachment', admin.call('attachments', host='/Admin/ajaxpage.aspx', query='file=/up%s.txt' % stamp), absent=('up%s.txt' % stamp,))
+
+    check('delete trackback', admin.call('deleteTrackBack', form={'id': re.search(r'DeleteTrackBack\((\d+)\)', admin.call('trackbacklist', query='id=' + art_id)[1]).group(1)}))
+    check('delete user', admin.call('deleteUser', form={'id': member_id}))
+    check('deleted user gone', guest.call('userlist', query='page=%d' % last), absent=(name,))
+
+    # Comment edit (comment.aspx postback) and login through login.aspx
+    edit = Browser()
+    check('login page', edit.postback('/login.aspx', {'username': 'admin', 'password': 'admin'}, 'ctl00$ContentPlaceHolder$agree'))
+    check('signed in by login page', edit.call('panelUser'), 'admin')
+    comm = re.search(r'EditComment\((\d+),(\d+)\)', edit.call('commentlist')[1])
+    path = '/comment.aspx?act=edit&id=%s&logid=%s' % comm.groups()
+    button = re.search(r'name="([^"]*btnSubmit)"', edit.request(path)[1]).group(1)
+    check('edit comment', edit.postback(path, {'message': 'Changed ' + stamp}, button))
+    check('edited comment', edit.request(path), 'Changed ' + stamp)
 
     check('logout', admin.request('/login.aspx?act=logout'))
     check('guest box after logout', admin.call('panelUser'), absent=('admin',))

@@ -88,11 +88,14 @@ namespace WELLEVAN.Views
         }
 
         /// <summary>
-        /// 从数据库读出,修改它不会改动缓存中的用户
+        /// 管理员和用户自己得到缓存中的用户(修改后缓存随之更新),其他人得到数据库中读出的副本
         /// </summary>
         void Action_DataSelectSingle(object sender, EventArgs e)
         {
-            Action.Entity = DbProvider.Instance().GetUserByID(Action.keyID);
+            User current = BlogInfo.Instance().CurrentUser;
+            Action.Entity = current.GroupID == 1 || current.UserID == Action.keyID
+                ? UserData.GetUserByID(Action.keyID)
+                : DbProvider.Instance().GetUserByID(Action.keyID);
         }
     }
 }
