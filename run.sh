@@ -22,7 +22,9 @@ install_tools() {
 stop() {
     for p in nginx fastcgi; do
         if [ -f "$RUN/$p.pid" ]; then
-            kill "$(cat "$RUN/$p.pid")" 2>/dev/null || true
+            pid=$(cat "$RUN/$p.pid")
+            kill "$pid" 2>/dev/null || true
+            for i in $(seq 1 50); do kill -0 "$pid" 2>/dev/null || break; sleep 0.2; done
             rm -f "$RUN/$p.pid"
         fi
     done
