@@ -183,8 +183,11 @@ def main():
     check('reopen site', admin.call('openSite', host='/Admin/ajaxpage.aspx'))
     check('reopened', guest.request('/default.aspx'), title)
     settings = field_values(admin.call('settings', host='/Admin/ajaxpage.aspx')[1], 'setting')
-    check('save settings', admin.call('updateSettings', *(['Title ' + stamp] + settings[1:]), host='/Admin/ajaxpage.aspx'))
+    check('save settings', admin.call('updateSettings', *(['Title ' + stamp] + settings[1:8] + ['1'] + settings[9:]), host='/Admin/ajaxpage.aspx'))
     check('saved title on home page', guest.request('/default.aspx'), 'Title ' + stamp)
+    reader = Browser()
+    check('home list page 1', reader.call('articleList', query='page=1'), 'Pinger ' + stamp, absent=(title,))
+    check('home list page 2 has the older article', reader.call('articleList', query='page=2'), title, absent=('Pinger ' + stamp,))
     check('restore settings', admin.call('updateSettings', *settings, host='/Admin/ajaxpage.aspx'))
     grids = [('saveCategory', 'categoryContent', ['cat_id', 'cat_name', 'cat_hidden', 'cat_locked', 'cat_order'], 'Cat%s,false,false,9'),
              ('updateUserGroup', 'group', None, 'Grp%s,11000'),
