@@ -188,6 +188,8 @@ def main():
     reader = Browser()
     check('home list page 1', reader.call('articleList', query='page=1'), 'Pinger ' + stamp, absent=(title,))
     check('home list page 2 has the older article', reader.call('articleList', query='page=2'), title, absent=('Pinger ' + stamp,))
+    check('check code on', admin.call('updateSettings', *(settings[:21] + ['1'] + settings[22:]), host='/Admin/ajaxpage.aspx'))
+    check('wrong check code refused', guest.call('addcomment', form={'name': 'g', 'message': 'm', 'scode': 'wrong', 'logID': art_id}), '验证码错误', refused=True)
     check('restore settings', admin.call('updateSettings', *settings, host='/Admin/ajaxpage.aspx'))
     grids = [('saveCategory', 'categoryContent', ['cat_id', 'cat_name', 'cat_hidden', 'cat_locked', 'cat_order'], 'Cat%s,false,false,9'),
              ('updateUserGroup', 'group', None, 'Grp%s,11000'),
