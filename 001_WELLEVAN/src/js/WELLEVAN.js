@@ -88,8 +88,13 @@ var WELLEVANPage = {
     },
 
     // 重新加载主区域最后一次的内容
+    // 重新载入主栏上一次的内容；还没有回调载入过主栏时重新载入页面
     Reload: function () {
-        var last = WELLEVANPage.Last || { command: 'articleList', query: null };
+        var last = WELLEVANPage.Last;
+        if (!last) {
+            location.reload();
+            return false;
+        }
         return WELLEVANPage.Call(last.command, null, WELLEVANPage.Main, last.query);
     },
 
