@@ -71,63 +71,44 @@ namespace WELLEVAN.Data.Business
 
         public static IPagedCollection<Article> GetPageArticleByUserID(int startIndex, int pageSize, int user)
         {
-            string key = string.Format(ArticleUserPageKey, startIndex, pageSize, user);
-            ContentCache cache = ContentCache.Instantiate();
-            IPagedCollection<Article> list = (IPagedCollection<Article>)cache[key];
-            if (list == null)
-            {
-                list = DbProvider.Instance().GetArticleByUserID(startIndex, pageSize, user);
-                AddArticleKey(key, list, CacheDuration.Long);
-            }
-            return list;
+            return GetCachedPage(string.Format(ArticleUserPageKey, startIndex, pageSize, user), CacheDuration.Long,
+                () => DbProvider.Instance().GetArticleByUserID(startIndex, pageSize, user));
         }
 
         public static IPagedCollection<Article> GetArticleByYear(int startIndex, int pageSize, int year, CacheDuration cacheDuration)
         {
-            string key = string.Format(ArticleDatePageKey, startIndex, pageSize, year);
-            ContentCache cache = ContentCache.Instantiate();
-            IPagedCollection<Article> list = (IPagedCollection<Article>)cache[key];
-            if (list == null)
-            {
-                list = DbProvider.Instance().GetPagedArticleByYear(startIndex, pageSize, year);
-                AddArticleKey(key, list, cacheDuration);
-            }
-            return list;
+            return GetCachedPage(string.Format(ArticleDatePageKey, startIndex, pageSize, year), cacheDuration,
+                () => DbProvider.Instance().GetPagedArticleByYear(startIndex, pageSize, year));
         }
 
         public static IPagedCollection<Article> GetArticleByMonth(int startIndex, int pageSize, int year, int month, CacheDuration cacheDuration)
         {
-            string key = string.Format(ArticleDatePageKey, startIndex, pageSize, year + "-" + month);
-            ContentCache cache = ContentCache.Instantiate();
-            IPagedCollection<Article> list = (IPagedCollection<Article>)cache[key];
-            if (list == null)
-            {
-                list = DbProvider.Instance().GetPagedArticleByMonth(startIndex, pageSize, year, month);
-                AddArticleKey(key, list, cacheDuration);
-            }
-            return list;
+            return GetCachedPage(string.Format(ArticleDatePageKey, startIndex, pageSize, year + "-" + month), cacheDuration,
+                () => DbProvider.Instance().GetPagedArticleByMonth(startIndex, pageSize, year, month));
         }
 
         public static IPagedCollection<Article> GetArticleByDay(int startIndex, int pageSize, DateTime date, CacheDuration cacheDuration)
         {
-            string key = string.Format(ArticleDatePageKey, startIndex, pageSize, date.ToString("yyyy-MM-dd"));
-            ContentCache cache = ContentCache.Instantiate();
-            IPagedCollection<Article> list = (IPagedCollection<Article>)cache[key];
-            if (list == null)
-            {
-                list = DbProvider.Instance().GetPagedArticleByDay(startIndex, pageSize, date);
-                AddArticleKey(key, list, cacheDuration);
-            }
-            return list;
+            return GetCachedPage(string.Format(ArticleDatePageKey, startIndex, pageSize, date.ToString("yyyy-MM-dd")), cacheDuration,
+                () => DbProvider.Instance().GetPagedArticleByDay(startIndex, pageSize, date));
         }
 
-        private static void AddArticleKey(string key, IPagedCollection<Article> list, CacheDuration cacheDuration)
+        /// <summary>
+        /// 缓存中没有时由 load 读出，并记入文章缓存键（文章变动时一起清除）
+        /// </summary>
+        private static IPagedCollection<Article> GetCachedPage(string key, CacheDuration cacheDuration, Func<IPagedCollection<Article>> load)
         {
-            if (list != null)
+            IPagedCollection<Article> list = (IPagedCollection<Article>)ContentCache.Instantiate()[key];
+            if (list == null)
             {
-                ContentCache.Instantiate().Insert(key, list, cacheDuration);
-                Cacher.GetArticleKey().Add(key);
+                list = load();
+                if (list != null)
+                {
+                    ContentCache.Instantiate().Insert(key, list, cacheDuration);
+                    Cacher.GetArticleKey().Add(key);
+                }
             }
+            return list;
         }
 
         /// <summary>
