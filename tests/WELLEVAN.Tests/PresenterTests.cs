@@ -106,9 +106,10 @@ namespace WELLEVAN.Tests
             Assert.DoesNotContain(DbProvider.Instance().GetArticle(), a => a.Title == "");
         }
 
-        class CommentForm : ICommentAction<Comment>, ICommentFormView
+        /// <summary>A comment or guestbook form with its action, as CommentCommand and GuestBookCommand are.</summary>
+        class CommentForm<T> : ICommentAction<T>, ICommentFormView
         {
-            public Comment Entity { get; set; }
+            public T Entity { get; set; }
             public int keyID { get; set; }
             public event EventHandler DataInsert, DataUpdate, DataDelete, DataSelectSingle;
             public string username { get; set; }
@@ -124,7 +125,7 @@ namespace WELLEVAN.Tests
             Request("admin");
             int articleID = Post("评论的文章").ArticleID;
             Request(null);
-            CommentForm form = new CommentForm { username = "访客", content = "" };
+            CommentForm<Comment> form = new CommentForm<Comment> { username = "访客", content = "" };
             form.Entity = new Comment { Author = "访客", Content = "", LogID = articleID, PostTime = DateTime.Now, UbbFlags = "111111" };
             new CommentListPresenter { Action = form }.OnActionLoaded();
             Exception e = Assert.Throws<Exception>(() => form.Insert());
@@ -171,17 +172,6 @@ namespace WELLEVAN.Tests
             Assert.True(form.Entity.UserID > 0);
         }
 
-        class GuestBookForm : ICommentAction<GuestBook>, ICommentFormView
-        {
-            public GuestBook Entity { get; set; }
-            public int keyID { get; set; }
-            public event EventHandler DataInsert, DataUpdate, DataDelete, DataSelectSingle;
-            public string username { get; set; }
-            public string password { get; set; }
-            public bool register { get; set; }
-            public string content { get; set; }
-        }
-
         class GuestBookPage : IGuestBookView
         {
             public List<GuestBook> GBookList { get; set; }
@@ -205,7 +195,7 @@ namespace WELLEVAN.Tests
         public void GuestBookEntryIsAddedAndDeleted()
         {
             Request(null);
-            GuestBookForm form = new GuestBookForm { username = "留言人", content = "留言板你好" };
+            CommentForm<GuestBook> form = new CommentForm<GuestBook> { username = "留言人", content = "留言板你好" };
             form.Entity = new GuestBook { UserName = "留言人", Content = "留言板你好", PostTime = DateTime.Now, ReplyTime = DateTime.Now,
                 Reply = "", ReplyUserName = "", EditMark = "", UbbFlags = "111111", IP = "127.0.0.1" };
             // As GuestBookCommand signs and deletes
