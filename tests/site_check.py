@@ -165,6 +165,7 @@ def main():
     check('member refused admin command', member.call('settings', host='/Admin/ajaxpage.aspx'), '没有权限', refused=True)
     for path in ('/login.aspx', '/MarkCode.aspx', '/Blog/Upload.aspx', '/Blog/Install/Default.aspx', '/Blog/Install/step2.aspx'):
         check('page ' + path, admin.request(path))
+    check('install with no server', guest.postback('/Blog/Install/step2.aspx', {'dataSource': '127.0.0.1,1'}, 'install'), '安装失败：')
     for command in ('panelCategory', 'panelArticle', 'panelComment', 'panelArchive', 'panelGuestBook', 'panelLink',
                     'panelStats', 'panelUser', 'tagcloud', 'visitors', 'registerView'):
         check('callback ' + command, guest.call(command))

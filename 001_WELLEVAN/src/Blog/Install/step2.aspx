@@ -14,6 +14,7 @@
 <p>管理员密码：<input type="password" name="adminPassword" /></p>
 <p>博客标题：<input type="text" name="blogTitle" /></p>
 <p><input type="submit" value="安装" /></p>
+<p><asp:Label ID="Label1" runat="server" /></p>
 </form>
 </body>
 </html>

@@ -11,5 +11,7 @@ namespace WELLEVAN.Blog.Install {
         /// To modify move field declaration from designer file to code-behind file.
         /// </remarks>
         protected global::System.Web.UI.HtmlControls.HtmlForm form1;
+
+        protected global::System.Web.UI.WebControls.Label Label1;
     }
 }
