@@ -25,9 +25,9 @@ namespace WELLEVAN.Install
                                                     "uid={2};" +
                                                     "password={3}",
                                                     dataSource, dataName, userName, password);
-            string sql1 = HttpContext.Current.Server.MapPath("Install/sqlServer/Installation01.sql");
-            string sql2 = HttpContext.Current.Server.MapPath("Install/sqlServer/Installation02.sql");
-            string sql3 = HttpContext.Current.Server.MapPath("Install/sqlServer/Installation03.sql");
+            string sql1 = HttpContext.Current.Server.MapPath("~/Install/sqlServer/Installation01.sql");
+            string sql2 = HttpContext.Current.Server.MapPath("~/Install/sqlServer/Installation02.sql");
+            string sql3 = HttpContext.Current.Server.MapPath("~/Install/sqlServer/Installation03.sql");
             //执行SQL脚本的超时时间
             int timeOut = 600;
 
