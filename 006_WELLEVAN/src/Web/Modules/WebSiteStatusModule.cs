@@ -24,7 +24,7 @@ namespace WELLEVAN.Web.Modules
 
         void context_BeginRequest(object sender, EventArgs e)
         {
-            if (BlogInfo.Instance().CurrentUser.GroupID != 1 && HttpContext.Current.Application["WellevanSiteClosed"] != null)
+            if (HttpContext.Current.Application["WellevanSiteClosed"] != null && BlogInfo.Instance().CurrentUser.GroupID != 1)
             {
                 HttpContext.Current.Response.Clear();
                 HttpContext.Current.Response.Write("网站已经关闭");
