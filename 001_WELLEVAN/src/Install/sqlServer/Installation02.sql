@@ -1,4 +1,4 @@
--- SQL Server default rows (script 2 of 3): the same rows as App_Data/schema.sql.
+-- SQL Server default rows (script 2 of 3): the same rows as App_Data/schema.sql, except the administrator.
 
 -- Settings: set_type 0 = number in set_value0, 1 = text in set_value1.
 INSERT INTO blog_Settings (set_name, set_type, set_value0, set_value1) VALUES
@@ -49,7 +49,7 @@ INSERT INTO blog_Settings (set_name, set_type, set_value0, set_value1) VALUES
 ('links', 1, 0, N'<a href="/">首页</a>'),
 ('counterArticle', 0, 0, ''),
 ('counterComment', 0, 0, ''),
-('counterUser', 0, 1, ''),
+('counterUser', 0, 0, ''),
 ('counterVisitor', 0, 0, ''),
 ('counterTrackback', 0, 0, '');
 
@@ -62,11 +62,7 @@ INSERT INTO blog_UserGroup (group_id, group_name, group_rights) VALUES
 (4, N'高级用户', '22111');
 SET IDENTITY_INSERT [dbo].[blog_UserGroup] OFF
 
--- Administrator: name admin, password admin (uppercase hex SHA1 of the UTF-8 bytes, no salt).
-INSERT INTO blog_User (user_name, user_password, user_salt, user_groupID, user_gender, user_email, user_hideEmail,
-    user_homepage, user_articleCount, user_commentCount, user_lastVisit, user_ip) VALUES
-('admin', 'D033E22AE348AEB5660FC2140AEC35850C4DA997', '', 1, 0, 'admin@example.com', 1,
-    '', 0, 0, '2026-12-13 00:00:00', '127.0.0.1');
+-- No administrator here: InitBlog adds the one entered in the install form (and counts it in counterUser).
 
 INSERT INTO blog_Category (cat_name, cat_order, cat_articleCount, cat_hidden, cat_locked) VALUES
 (N'默认分类', 1, 0, 0, 0);
