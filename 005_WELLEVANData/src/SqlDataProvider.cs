@@ -1059,7 +1059,7 @@ WHERE tLog.log_id=tComm.log_id AND tLog.log_catid=tCat.cat_id AND tComm.comm_id 
 
             db.AddInParameter(dbCommand, "user_name", DbType.String, user.UserName);
             db.AddInParameter(dbCommand, "user_password", DbType.String, user.Password);
-            db.AddInParameter(dbCommand, "user_salt", DbType.Int32, user.Salt);
+            db.AddInParameter(dbCommand, "user_salt", DbType.String, user.Salt);
             db.AddInParameter(dbCommand, "user_groupID", DbType.Int32, user.GroupID);
 
             db.AddInParameter(dbCommand, "user_gender", DbType.Int32, user.Gender);
