@@ -264,6 +264,7 @@ def main():
     button = re.search(r'name="([^"]*btnSubmit)"', edit.request(path)[1]).group(1)
     check('edit comment', edit.postback(path, {'message': 'Changed ' + stamp}, button))
     check('edited comment', edit.request(path), 'Changed ' + stamp)
+    check('edited comment in cached list', edit.call('commentlist'), 'Changed ' + stamp)
 
     check('logout', admin.request('/login.aspx?act=logout'))
     check('guest box after logout', admin.call('panelUser'), absent=('admin',))

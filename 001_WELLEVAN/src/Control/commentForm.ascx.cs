@@ -96,7 +96,7 @@ namespace WELLEVAN.Control
             else if (Action == MessageType.EditComment)
             {
                 Comment.Content = message.Value;
-                DbProvider.Instance().UpdateComment(Comment);
+                CommentData.UpdateComment(Comment);
                 Response.Redirect("comment.aspx?act=update&logid=" + Comment.LogID.ToString());
             }
         }

@@ -118,8 +118,17 @@ namespace WELLEVAN.Data.Business
        /// <param name="commment"></param>
         public static void UpdateComment(Comment commment)
         {
-            // Only the database is written. Cached lists keep the earlier text until they expire.
+            // The edited comment replaces its copy in the cached full list; the paged and top
+            // lists are read again.
             DbProvider.Instance().UpdateComment(commment);
+            int i = CommentList.FindIndex(c => c.CommentID == commment.CommentID);
+            if (i >= 0)
+            {
+                commment.Article = commment.Article ?? CommentList[i].Article;
+                CommentList[i] = commment;
+            }
+            ContentCache.Instantiate().Remove(TopArticleComment);
+            RemoveKeyList(CacheCommentListKey);
         }
        /// <summary>
        /// 删除评论
