@@ -126,11 +126,15 @@ namespace WELLEVAN.Data
         /// <param name="gbook">The guest book entry.</param>
         public override void UpdateGuestBook(GuestBook gbook)
             {
-            // Changes only the reply fields; the original post stays as it was.
+            // The reply fields, then the entry's text (as edited on gbook.aspx?act=edit).
             DbCommand dbCommand = db.GetSqlStringCommand("UPDATE  Guestbook SET gb_replyUsername = ?, gb_reply = ?, gb_replyTime = ? WHERE   (gb_id = ?)");
             db.AddInParameter(dbCommand, "replyUserName", DbType.String, gbook.ReplyUserName);
             db.AddInParameter(dbCommand, "reply", DbType.String, gbook.Reply);
             db.AddInParameter(dbCommand, "replyTime", DbType.DateTime, gbook.ReplyTime);
+            db.AddInParameter(dbCommand, "gbookID", DbType.Int32, gbook.GuestBookID);
+            db.ExecuteNonQuery(dbCommand);
+            dbCommand = db.GetSqlStringCommand("UPDATE Guestbook SET gb_content = ? WHERE (gb_id = ?)");
+            db.AddInParameter(dbCommand, "content", DbType.String, gbook.Content);
             db.AddInParameter(dbCommand, "gbookID", DbType.Int32, gbook.GuestBookID);
             db.ExecuteNonQuery(dbCommand);
             }

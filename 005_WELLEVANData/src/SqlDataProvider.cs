@@ -1358,6 +1358,11 @@ WHERE tLog.log_id=tComm.log_id AND tLog.log_catid=tCat.cat_id AND tComm.comm_id 
             db.AddInParameter(dbCommand, "replyTime", DbType.DateTime, gbook.ReplyTime);
 
             db.ExecuteNonQuery(dbCommand);
+
+            dbCommand = db.GetSqlStringCommand("UPDATE Guestbook SET gb_content = @content WHERE (gb_id = @gbookID)");
+            db.AddInParameter(dbCommand, "content", DbType.String, gbook.Content);
+            db.AddInParameter(dbCommand, "gbookID", DbType.Int32, gbook.GuestBookID);
+            db.ExecuteNonQuery(dbCommand);
         }
 
         public override void DeleteGuestBook(int gbookID)

@@ -89,6 +89,7 @@ namespace WELLEVAN.Control
             }
             else if (Action == MessageType.EditGuestBook)
             {
+                GuestBook.Content = message.Value;
                 GuestBook.ReplyTime = DateTime.Now;
                 DbProvider.Instance().UpdateGuestBook(GuestBook);
                 Response.Redirect("gbook.aspx?act=update");

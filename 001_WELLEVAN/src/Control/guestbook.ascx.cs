@@ -105,10 +105,9 @@ namespace WELLEVAN.Control
         {
             if (BlogInfo.CurrentUser != null)
             {
-                int edit = Power.Edit;
-                if ((edit > 1) || ((edit == 1) && (BlogInfo.CurrentUser.UserID == item.UserID)) || (BlogInfo.CurrentUser.UserID == item.UserID))
+                if (this.CanEdit(item))
                 {
-                    sb.AppendFormat("<a href=\"#\" title=\"{1}\">", item.GuestBookID, this.lang["edit"]);
+                    sb.AppendFormat("<a href=\"/gbook.aspx?act=edit&amp;id={0}\" title=\"{1}\">", item.GuestBookID, this.lang["edit"]);
                     sb.AppendFormat("<img src=\"/styles/default/images/icon_edit.gif\" alt=\"{0}\" /></a> ", this.lang["edit"]);
                 }
                 int delete = Power.Delete;
@@ -118,6 +117,12 @@ namespace WELLEVAN.Control
                     sb.AppendFormat("<img src=\"/styles/default/images/icon_del.gif\" alt=\"{0}\" /></a>", this.lang["delete"]);
                 }
             }
+        }
+
+        public bool CanEdit(GuestBook item)
+        {
+            int edit = Power.Edit;
+            return (edit > 1) || ((edit == 1) && (BlogInfo.CurrentUser.UserID == item.UserID)) || (BlogInfo.CurrentUser.UserID == item.UserID);
         }
 
         public GuestBookPresenter Presenter
