@@ -140,6 +140,7 @@ def main():
     gb_edit = '/gbook.aspx?' + html.unescape(re.search(r'gbook\.aspx\?(act=edit&amp;id=\d+)(?:(?!act=edit).)*Guestbook ' + stamp, admin.request('/gbook.aspx')[1], re.S).group(1))
     check('edit guestbook entry', admin.postback(gb_edit, {'message': 'Guestbook %s edited' % stamp}, re.search(r'name="([^"]*btnSubmit)"', admin.request(gb_edit)[1]).group(1)), '更新留言成功')
     check('edited guestbook entry', guest.request('/gbook.aspx'), 'Guestbook %s edited' % stamp)
+    check('newest guestbook entry in panel', guest.call('panelGuestBook'), 'Guestbook %s edited' % stamp, 'href="/gbook.aspx"')
     check('trackback ping', guest.request('/trackback.aspx?id=' + art_id, {'url': 'http://127.0.0.1/' + stamp, 'title': 'Ping ' + stamp, 'blog_name': 'b', 'excerpt': 'e'}), '<error>0</error>')
     check('trackback list', guest.call('trackbacklist', query='id=' + art_id), 'Ping ' + stamp)
     check('post article with trackback', admin.postback('/articleManage.aspx', {'log_title': 'Pinger ' + stamp, 'richTextEditor': 'Pinging',

@@ -22,9 +22,10 @@ namespace WELLEVAN.Data
         /// <returns></returns>
         public override IList<GuestBook> GetGuestBook()
             {
-            // All guestbook entries in table order.
+            // All guestbook entries, sorted newest first after reading (as the SQL Server provider
+            // orders them).
             DbCommand dbCommand = db.GetSqlStringCommand("SELECT * FROM Guestbook");
-            IList<GuestBook> gbooks = new List<GuestBook>();
+            List<GuestBook> gbooks = new List<GuestBook>();
             using (IDataReader dr = db.ExecuteReader(dbCommand))
                 {
                 while (dr.Read())
@@ -33,6 +34,11 @@ namespace WELLEVAN.Data
                     gbooks.Add(gbook);
                     }
                 }
+            gbooks.Sort(delegate(GuestBook a, GuestBook b)
+                {
+                int c = b.PostTime.CompareTo(a.PostTime);
+                return c != 0 ? c : b.GuestBookID.CompareTo(a.GuestBookID);
+                });
             return gbooks;
             }
 

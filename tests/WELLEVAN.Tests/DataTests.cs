@@ -171,6 +171,7 @@ namespace WELLEVAN.Tests
             Assert.Equal(recent, Db.GetAllGuestBookByPage(1, 1).Single().GuestBookID);
             Assert.Equal(2, Db.GetGuestBookBySearch(1, 10, "留言").MaxItems);
             Assert.Contains(Db.GetTopGuestBook(), g => g.GuestBookID == old);
+            Assert.Equal(recent, Db.GetGuestBook().First().GuestBookID);
 
             Db.CleanGuestBookEntries();
             Assert.Null(Db.GetGuestBookByID(old));

@@ -52,13 +52,12 @@ namespace WELLEVAN.Control
         public void InstantiateIn(System.Web.UI.Control container)
         {
             container.Controls.Add(new LiteralControl("<ul>"));
-            // The first entry is skipped and at most the next 10 are shown; with 11 entries,
-            // GetRange(1, 10).
+            // The newest 10 entries (the list comes newest first).
             List<GuestBook> allGuestBooks = GuestBookData.GetPageGuestBook();
             IList<GuestBook> guestbooks = null;
-            // A null list, or a list with only one entry, renders an empty list.
-            if (allGuestBooks != null && allGuestBooks.Count > 1)
-                guestbooks = allGuestBooks.GetRange(1, Math.Min(10, allGuestBooks.Count - 1));
+            // A null list renders an empty list.
+            if (allGuestBooks != null)
+                guestbooks = allGuestBooks.GetRange(0, Math.Min(10, allGuestBooks.Count));
             if (guestbooks != null)
             {
                 string format;
@@ -66,7 +65,7 @@ namespace WELLEVAN.Control
                 {
                     container.Controls.Add(new LiteralControl("<li>"));
                     format = string.Format("<a href=\"{0}\" title=\"{2}\">{1}</a>",
-                        "gbook.aspx",HttpUtility.HtmlEncode(StringHelper.SubStr(15,entity.Content)),HttpUtility.HtmlEncode(entity.Content));
+                        "/gbook.aspx",HttpUtility.HtmlEncode(StringHelper.SubStr(15,entity.Content)),HttpUtility.HtmlEncode(entity.Content));
                     container.Controls.Add(new LiteralControl(format));
                     container.Controls.Add(new LiteralControl("</li>"));
                 }
