@@ -180,7 +180,7 @@ def main():
                     'articleList', 'userlist', 'resync_g', 'resync_c', 'resync_a', 'resync_u', 'clearCache'):
         check('admin ' + command, admin.call(command, host='/Admin/ajaxpage.aspx'))
     check('announcement', admin.call('updateAnnounce', '1', 'Notice ' + stamp, host='/Admin/ajaxpage.aspx'))
-    check('announcement shown', guest.request('/default.aspx'), 'Notice ' + stamp)
+    check('announcement shown', guest.request('/default.aspx'), '<span style="font-family:Georgia;">Notice ' + stamp)
     check('close site', admin.call('closedSite', host='/Admin/ajaxpage.aspx'))
     check('closed to guests', guest.request('/default.aspx'), '网站已经关闭')
     check('open to admin', admin.request('/default.aspx'), title)

@@ -26,10 +26,8 @@ namespace WELLEVAN.Control
             write.Write(bInfo.AnnounceDate);
             write.RenderEndTag();
 
-            write.RenderBeginTag(HtmlTextWriterTag.Span);
-            // This style is added after the span tag is already open, so it is held over to the
-            // next tag opened on this writer.
             write.AddStyleAttribute(HtmlTextWriterStyle.FontFamily, "Georgia");
+            write.RenderBeginTag(HtmlTextWriterTag.Span);
             // The announcement text is converted from UBB markup according to the stored flags.
             write.Write(WELLEVAN.Text.LBSTextHelper.lbsUBB(bInfo.Announce, bInfo.announceUBBFlags));
             write.RenderEndTag();
