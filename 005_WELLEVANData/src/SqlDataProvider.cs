@@ -1848,7 +1848,7 @@ WHERE tLog.log_id=tComm.log_id AND tLog.log_catid=tCat.cat_id AND tComm.comm_id 
             left join blog_category cat on art.log_catid=cat.cat_id where log_id<=(select min(log_id) 
             from (select top {1} log_id from blog_Article order by log_id desc) as T)
             And log_enablerss=1  order by log_isTop desc,log_postTime desc;
-            SELECT COUNT(log_id) AS TotalRecords from blog_Article where log_enablerss=1", pageSize, 10);
+            SELECT COUNT(log_id) AS TotalRecords from blog_Article where log_enablerss=1", pageSize, 1);
 
             DbCommand dbCommand = db.GetSqlStringCommand(strSql);
 
