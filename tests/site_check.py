@@ -137,6 +137,10 @@ def main():
     check('sign guestbook', guest.call('addGuestBook', form={'name': 'guest' + stamp, 'message': 'Guestbook ' + stamp, 'scode': ''}))
     check('guestbook page', guest.request('/gbook.aspx'), 'Guestbook ' + stamp)
     check('guestbook callback', guest.call('guestbooklist'), 'Guestbook ' + stamp)
+    gb_edit = '/gbook.aspx?' + html.unescape(re.search(r'gbook\.aspx\?(act=edit&amp;id=\d+)(?:(?!act=edit).)*Guestbook ' + stamp, admin.request('/gbook.aspx')[1], re.S).group(1))
+    check('edit guestbook entry', admin.postback(gb_edit, {'message': 'Guestbook %s edited' % stamp}, re.search(r'name="([^"]*btnSubmit)"', admin.request(gb_edit)[1]).group(1)), '更新留言成功')
+    check('edited guestbook entry', guest.request('/gbook.aspx'), 'Guestbook %s edited' % stamp)
+    check('newest guestbook entry in panel', guest.call('panelGuestBook'), 'Guestbook %s edited' % stamp, 'href="/gbook.aspx"')
     check('trackback ping', guest.request('/trackback.aspx?id=' + art_id, {'url': 'http://127.0.0.1/' + stamp, 'title': 'Ping ' + stamp, 'blog_name': 'b', 'excerpt': 'e'}), '<error>0</error>')
     check('trackback list', guest.call('trackbacklist', query='id=' + art_id), 'Ping ' + stamp)
     check('post article with trackback', admin.postback('/articleManage.aspx', {'log_title': 'Pinger ' + stamp, 'richTextEditor': 'Pinging',
@@ -177,7 +181,7 @@ def main():
                     'articleList', 'userlist', 'resync_g', 'resync_c', 'resync_a', 'resync_u', 'clearCache'):
         check('admin ' + command, admin.call(command, host='/Admin/ajaxpage.aspx'))
     check('announcement', admin.call('updateAnnounce', '1', 'Notice ' + stamp, host='/Admin/ajaxpage.aspx'))
-    check('announcement shown', guest.request('/default.aspx'), 'Notice ' + stamp)
+    check('announcement shown', guest.request('/default.aspx'), '<span style="font-family:Georgia;">Notice ' + stamp)
     check('close site', admin.call('closedSite', host='/Admin/ajaxpage.aspx'))
     check('closed to guests', guest.request('/default.aspx'), '网站已经关闭')
     check('open to admin', admin.request('/default.aspx'), title)
@@ -265,6 +269,7 @@ def main():
     button = re.search(r'name="([^"]*btnSubmit)"', edit.request(path)[1]).group(1)
     check('edit comment', edit.postback(path, {'message': 'Changed ' + stamp}, button))
     check('edited comment', edit.request(path), 'Changed ' + stamp)
+    check('edited comment in cached list', edit.call('commentlist'), 'Changed ' + stamp)
 
     check('logout', admin.request('/login.aspx?act=logout'))
     check('guest box after logout', admin.call('panelUser'), absent=('admin',))

@@ -22,9 +22,10 @@ namespace WELLEVAN.Data
         /// <returns></returns>
         public override IList<GuestBook> GetGuestBook()
             {
-            // All guestbook entries in table order.
+            // All guestbook entries, sorted newest first after reading (as the SQL Server provider
+            // orders them).
             DbCommand dbCommand = db.GetSqlStringCommand("SELECT * FROM Guestbook");
-            IList<GuestBook> gbooks = new List<GuestBook>();
+            List<GuestBook> gbooks = new List<GuestBook>();
             using (IDataReader dr = db.ExecuteReader(dbCommand))
                 {
                 while (dr.Read())
@@ -33,6 +34,11 @@ namespace WELLEVAN.Data
                     gbooks.Add(gbook);
                     }
                 }
+            gbooks.Sort(delegate(GuestBook a, GuestBook b)
+                {
+                int c = b.PostTime.CompareTo(a.PostTime);
+                return c != 0 ? c : b.GuestBookID.CompareTo(a.GuestBookID);
+                });
             return gbooks;
             }
 
@@ -126,11 +132,15 @@ namespace WELLEVAN.Data
         /// <param name="gbook">The guest book entry.</param>
         public override void UpdateGuestBook(GuestBook gbook)
             {
-            // Changes only the reply fields; the original post stays as it was.
+            // The reply fields, then the entry's text (as edited on gbook.aspx?act=edit).
             DbCommand dbCommand = db.GetSqlStringCommand("UPDATE  Guestbook SET gb_replyUsername = ?, gb_reply = ?, gb_replyTime = ? WHERE   (gb_id = ?)");
             db.AddInParameter(dbCommand, "replyUserName", DbType.String, gbook.ReplyUserName);
             db.AddInParameter(dbCommand, "reply", DbType.String, gbook.Reply);
             db.AddInParameter(dbCommand, "replyTime", DbType.DateTime, gbook.ReplyTime);
+            db.AddInParameter(dbCommand, "gbookID", DbType.Int32, gbook.GuestBookID);
+            db.ExecuteNonQuery(dbCommand);
+            dbCommand = db.GetSqlStringCommand("UPDATE Guestbook SET gb_content = ? WHERE (gb_id = ?)");
+            db.AddInParameter(dbCommand, "content", DbType.String, gbook.Content);
             db.AddInParameter(dbCommand, "gbookID", DbType.Int32, gbook.GuestBookID);
             db.ExecuteNonQuery(dbCommand);
             }

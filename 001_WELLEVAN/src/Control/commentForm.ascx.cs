@@ -89,6 +89,7 @@ namespace WELLEVAN.Control
             }
             else if (Action == MessageType.EditGuestBook)
             {
+                GuestBook.Content = message.Value;
                 GuestBook.ReplyTime = DateTime.Now;
                 DbProvider.Instance().UpdateGuestBook(GuestBook);
                 Response.Redirect("gbook.aspx?act=update");
@@ -96,7 +97,7 @@ namespace WELLEVAN.Control
             else if (Action == MessageType.EditComment)
             {
                 Comment.Content = message.Value;
-                DbProvider.Instance().UpdateComment(Comment);
+                CommentData.UpdateComment(Comment);
                 Response.Redirect("comment.aspx?act=update&logid=" + Comment.LogID.ToString());
             }
         }
