@@ -97,7 +97,7 @@ def main():
     title, word = 'Site check article ' + stamp, 'word' + stamp
 
     # Reading as a guest
-    check('home page', guest.request('/default.aspx'), '我的博客')
+    check('home page', guest.request('/default.aspx'), '我的博客', 'href="/feed.aspx"', 'href="/feed.aspx?cat=1"')
     check('guest refused admin command', guest.call('settings', host='/Admin/ajaxpage.aspx'), absent=('博客标题',))
     check('guest refused article form', guest.request('/articleManage.aspx'), absent=('log_title',))
     check('wrong password refused', guest.call('validateUser', form={'user': 'admin', 'password': 'wrong', 'scode': '', 'cookiesDay': '0'}), absent=('True',))
@@ -112,7 +112,7 @@ def main():
     art_id = art.group(1) if art else '1'
     check('article page', guest.request('/article.aspx?id=' + art_id), title, 'Body ' + word)
     check('friendly article url', guest.request('/article/%s.aspx' % art_id), title)
-    check('category list', guest.request('/category/1.aspx'), title)
+    check('category list', guest.request('/category/1.aspx'), title, '/article/%s.aspx">永久链接' % art_id)
     check('search by body word', guest.call('articleList', query='q=' + word), title)
     check('tag list', guest.call('articleList', query='tag=tag' + stamp), title)
     check('archive month', guest.call('articleList', query='date=' + time.strftime('%Y-%m')), title)
@@ -129,9 +129,9 @@ def main():
     check('single article callback', guest.call('singleArticle', query='ID=' + art_id), title)
 
     # Comments, guestbook, trackbacks, feeds
-    check('add comment', guest.call('addcomment', form={'name': 'guest' + stamp, 'message': 'Comment ' + stamp, 'scode': '', 'logID': art_id}))
+    check('add comment', guest.call('addcomment', form={'name': 'guest' + stamp, 'message': 'Comment ' + stamp + ' [swf]/x.swf[/swf]', 'scode': '', 'logID': art_id}))
     check('empty comment refused', guest.call('addcomment', form={'name': 'g', 'message': '', 'scode': '', 'logID': art_id}), '请填写内容', refused=True)
-    check('comment on article', guest.request('/article.aspx?id=' + art_id), 'Comment ' + stamp)
+    check('comment on article', guest.request('/article.aspx?id=' + art_id), 'Comment ' + stamp, 'src="/styles/default/images/icon_media.gif"')
     check('all comments', guest.call('commentlist'), 'Comment ' + stamp)
     check('article comments', guest.call('articleCommentList', query='ID=' + art_id), 'Comment ' + stamp)
     check('sign guestbook', guest.call('addGuestBook', form={'name': 'guest' + stamp, 'message': 'Guestbook ' + stamp, 'scode': ''}))
@@ -154,6 +154,7 @@ def main():
     last = max([1] + [int(n) for n in re.findall(r"ListCall\('userlist','(\d+)'\)", html.unescape(guest.call('userlist')[1]))])
     member_id = re.search(r'detail\((\d+)\)">' + name, check('user list last page', guest.call('userlist', query='page=%d' % last), name)).group(1)
     check('user profile', guest.call('userDetails', query='id=1'), 'admin')
+    check('profile edit form', admin.call('userDetails', query='id=1&act=edit'), 'src="/styles/default/images/icon_del.gif"')
     member = Browser()
     check('member login', member.call('validateUser', form={'user': name, 'password': 'pw' + stamp, 'scode': '', 'cookiesDay': '0'}), 'True')
     check('member box', member.call('panelUser'), name)

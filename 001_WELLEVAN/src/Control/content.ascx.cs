@@ -165,7 +165,7 @@ namespace WELLEVAN.Control
             }
             sb.AppendFormat("<a onclick=\"{0}\" href=\"#\">", urlFormats.ArticleCategoryUrl(item.CategoryID));
             sb.AppendFormat("{0}:{1}</a> | ", lang["category"], HttpUtility.HtmlEncode(item.CategoryName));
-            sb.AppendFormat("<a  href=\"article.aspx?id={0}\">{1}</a> | ", item.ArticleID, lang["permalink"]);
+            sb.AppendFormat("<a  href=\"{0}\">{1}</a> | ", reUrlFormats.ArticleConent(item.ArticleID), lang["permalink"]);
             sb.AppendFormat("<a onclick=\"{0}\" href=\"#commentbox\" title=\"评论\">", urlFormats.ArticleConent(item.ArticleID));
             sb.AppendFormat("{0}:{1}</a> | ", lang["comments"], item.CommentCount);
             sb.AppendFormat("<a href=\"#\" onclick=\"{2}\">{0}:{1}</a> | ", lang["trackbacks"], item.TrackBackCount, urlFormats.ArticleTrackBack(item.ArticleID));

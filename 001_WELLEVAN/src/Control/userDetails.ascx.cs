@@ -197,7 +197,7 @@ namespace WELLEVAN.Control
                 if ( BlogInfo.CurrentUser.GroupID == 1 || BlogInfo.CurrentUser.UserID == editUser.UserID)
                 {
                     sb.AppendFormat(" &nbsp;&nbsp; <a href=\"#\" onclick=\"WELLEVANUser.deleteUser('{0}')\">", editUser.UserID);
-                    sb.Append("<img src=\"styles/default/images/icon_del.gif\" title=\"删除\" /></a>"); 
+                    sb.Append("<img src=\"/styles/default/images/icon_del.gif\" title=\"删除\" /></a>"); 
                 }
              }
             return sb.ToString();

@@ -24,7 +24,7 @@ namespace WELLEVAN.Control
                                                                     lang["visitors"], System.Web.HttpContext.Current.Application["TotalCount"].ToString(), UrlFormatsProvider.Instance().Visitors())));
             container.Controls.Add(new LiteralControl(string.Format("{0}:{1}<br><br>", lang["online_user"],
                                                                     System.Web.HttpContext.Current.Application["OnLine"].ToString())));
-            WriteRssImage(container, "feed.aspx", "Articles RSS Feed", "/styles/default/images/rss_article.png");
+            WriteRssImage(container, "/feed.aspx", "Articles RSS Feed", "/styles/default/images/rss_article.png");
         }
 
         public Dictionary<String, String> lang

@@ -100,7 +100,7 @@ namespace WELLEVAN.Control
         public string getRssLink(int categoryID)
         {
             StringBuilder sb = new StringBuilder();
-            sb.Append(string.Format("<a href=\"feed.aspx?cat={0}\" title=\"Words++ RSS Feed\" target=\"_blank\">", categoryID));
+            sb.Append(string.Format("<a href=\"/feed.aspx?cat={0}\" title=\"Words++ RSS Feed\" target=\"_blank\">", categoryID));
             sb.Append("<img src=\"/styles/default/images/rss.png\" class=\"meta-button\" alt=\"Words++ RSS Feed\" />");
             sb.Append("</a>");
             return sb.ToString();

@@ -401,7 +401,7 @@ namespace WELLEVAN.Text
                 _sb.AppendFormat("<input id=\"bShow{0}\" type=\"hidden\" value=\"-1\"/>", _id);
                 string _swfUrl = UbbUrl(ma.Groups[1].ToString()).Replace("\\", "\\\\").Replace("'", "\\'").Replace("\r", "").Replace("\n", "");
                 _sb.AppendFormat("<a href=\"javascript:ubbShowObj('swf','{0}','{1}','400','300');\">", _id, HtmlText(_swfUrl));
-                _sb.Append("<img alt=\"Media\" src=\"styles/default/images/icon_media.gif\"/><b>点此显示/隐藏媒体</b></a>");
+                _sb.Append("<img alt=\"Media\" src=\"/styles/default/images/icon_media.gif\"/><b>点此显示/隐藏媒体</b></a>");
                 _sb.AppendFormat("<div id=\"{0}\"></div>", _id);
                 _sb.Append("</div>");
 
