@@ -97,7 +97,7 @@ def main():
     title, word = 'Site check article ' + stamp, 'word' + stamp
 
     # Reading as a guest
-    check('home page', guest.request('/default.aspx'), '我的博客', 'href="/feed.aspx"', 'href="/feed.aspx?cat=1"')
+    check('home page', guest.request('/default.aspx'), '我的博客', 'WELLEVANPage.TagCloud()', 'href="/feed.aspx"', 'href="/feed.aspx?cat=1"')
     check('guest refused admin command', guest.call('settings', host='/Admin/ajaxpage.aspx'), absent=('博客标题',))
     check('guest refused article form', guest.request('/articleManage.aspx'), absent=('log_title',))
     check('wrong password refused', guest.call('validateUser', form={'user': 'admin', 'password': 'wrong', 'scode': '', 'cookiesDay': '0'}), absent=('True',))

@@ -91,6 +91,8 @@ namespace WELLEVAN.Control
                     container.Controls.Add(new LiteralControl("</li>"));//关掉标签
                 }
             }
+            container.Controls.Add(new LiteralControl(string.Format("<li><a href=\"#\" onclick=\"{0}\">标签云</a></li>",
+                UrlFormatsProvider.Instance().TagCloud())));
             container.Controls.Add(new LiteralControl("</ul>"));
         }
         /// <summary>

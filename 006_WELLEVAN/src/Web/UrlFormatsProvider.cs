@@ -100,6 +100,11 @@ namespace WELLEVAN.Web
             return "return WELLEVANPage.Visitors()";
         }
 
+        public string TagCloud()
+        {
+            return "return WELLEVANPage.TagCloud()";
+        }
+
         public string CommentEditUrl(int commentID, int logID)
         {
             return string.Format("return WELLEVANPage.EditComment({0},{1})", commentID, logID);
