@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using WELLEVAN.Data;
 using WELLEVAN.Data.Business;
 using WELLEVAN.Entity;
 using WELLEVAN.Resources;
@@ -49,6 +50,11 @@ namespace WELLEVAN.Views
             ArticleLs.Add(ae.CurrentArticle);
             View.contentList = ArticleLs;
             View.articleView = ViewHelp.checkViewPermission(art);
+            if (View.articleView)
+            {
+                DbProvider.Instance().UpdateArticleViewCount(art.ArticleID);
+                art.ViewCount++;
+            }
             View.commentView = BlogInfo.Instance().EnableComment == 1 && !art.Locked;
 
             OnSelected(new ArticleSelectEventArgs(ae.CurrentArticle));
