@@ -112,6 +112,7 @@ def main():
     art_id = art.group(1) if art else '1'
     check('article page', guest.request('/article.aspx?id=' + art_id), title, 'Body ' + word)
     check('friendly article url', guest.request('/article/%s.aspx' % art_id), title)
+    check('missing article', guest.request('/article.aspx?id=999999'), '日志不存在')
     check('category list', guest.request('/category/1.aspx'), title, '/article/%s.aspx">永久链接' % art_id, 'TrackBackCall(%s)">引用:0</a> | 浏览:2' % art_id)
     check('search by body word', guest.call('articleList', query='q=' + word), title)
     check('tag list', guest.call('articleList', query='tag=tag' + stamp), title)

@@ -40,8 +40,9 @@ namespace WELLEVAN.Views
                 return;
 
             Article art = ArticleData.GetArticleByID(View.articleID);
-            if (art != null)
-                art.Category = CategoryData.GetCategoryByID(
+            if (art == null)
+                return;
+            art.Category = CategoryData.GetCategoryByID(
                                 art.CategoryID);
             ArticleSelectEventArgs ae = new ArticleSelectEventArgs(art);
             OnSelecting(ae);
