@@ -143,6 +143,7 @@ def main():
     check('post article with trackback', admin.postback('/articleManage.aspx', {'log_title': 'Pinger ' + stamp, 'richTextEditor': 'Pinging',
         'log_trackbackurl': BASE + '/trackback.aspx?id=' + art_id}, 'ctl00$ContentPlaceHolder$article1$ResourceButton1'))
     check('trackback sent on posting', guest.call('trackbacklist', query='id=' + art_id), 'Pinger ' + stamp)
+    check('next article link', guest.request('/article.aspx?id=' + art_id), 'class="next-article"')
     for feed in ('/feed.aspx', '/feed.aspx?cat=1', '/feed.aspx?q=comment&id=' + art_id):
         xml.dom.minidom.parseString(check('feed ' + feed, guest.request(feed), '<rss').encode())
     check('site feed lists the article', guest.request('/feed.aspx'), title)

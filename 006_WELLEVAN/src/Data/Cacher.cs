@@ -53,6 +53,7 @@ namespace WELLEVAN.Data
                 if(linkList != null)
                 {
                     cache.Insert(cacheKey, linkList, CacheDuration.Long);
+                    GetArticleKey().Add(cacheKey);
                 }
             }
             return linkList;
