@@ -98,8 +98,8 @@ def main():
 
     # Reading as a guest
     check('home page', guest.request('/default.aspx'), '我的博客', 'WELLEVANPage.TagCloud()', 'href="/feed.aspx"', 'href="/feed.aspx?cat=1"')
-    for image in ('icon_edit', 'icon_del', 'icon_quote', 'icon_quote_author', 'icon_lock', 'icon_star', 'icon_trackback', 'icon_media'):
-        check('image ' + image, guest.request('/styles/default/images/%s.gif' % image), 'GIF89a\x10\x00\x10\x00')
+    for image in ('logo', 'icon_edit', 'icon_del', 'icon_quote', 'icon_quote_author', 'icon_lock', 'icon_star', 'icon_trackback', 'icon_media'):
+        check('image ' + image, guest.request('/styles/default/images/%s.gif' % image), 'GIF89a' if image == 'logo' else 'GIF89a\x10\x00\x10\x00')
     check('guest refused admin command', guest.call('settings', host='/Admin/ajaxpage.aspx'), absent=('博客标题',))
     check('guest refused article form', guest.request('/articleManage.aspx'), absent=('log_title',))
     check('wrong password refused', guest.call('validateUser', form={'user': 'admin', 'password': 'wrong', 'scode': '', 'cookiesDay': '0'}), absent=('True',))
