@@ -245,6 +245,7 @@ def main():
 
     # Upload and attachments
     boundary = 'site-check-' + stamp
+    check('upload link on article form', admin.request('/articleManage.aspx'), 'href="/Blog/Upload.aspx"')
     form = admin.request('/Blog/Upload.aspx')[1]
     hidden = dict((html.unescape(n), html.unescape(v)) for n, v in re.findall(r'<input type="hidden" name="([^"]*)" id="[^"]*" value="([^"]*)"', form))
     parts = [('--%s\r\nContent-Disposition: form-data; name="%s"\r\n\r\n%s\r\n' % (boundary, n, v)).encode() for n, v in list(hidden.items()) + [('Button2', 'upload')]]

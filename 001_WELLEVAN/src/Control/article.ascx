@@ -11,6 +11,7 @@
 <input id="log_enableRss" type="checkbox" runat="server" checked="checked" />输出到RSS
 <input id="log_enableComment" type="checkbox" runat="server" checked="checked" />允许评论</p>
 <WELLEVAN:RichTextEditor ID="richTextEditor" runat="server" />
+<p><a href="/Blog/Upload.aspx" target="_blank">上传文件</a></p>
 <p>标签：<input id="log_tag" type="text" runat="server" size="60" />（用逗号分隔）</p>
 <p>引用通告地址：<input id="log_trackbackurl" type="text" runat="server" size="60" /></p>
 <p><WELLEVAN:ResourceButton ID="ResourceButton1" runat="server" ResourceName="submit" OnClick="btnSubmit_Click" />
