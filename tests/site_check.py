@@ -142,6 +142,7 @@ def main():
     check('guestbook callback', guest.call('guestbooklist'), 'Guestbook ' + stamp)
     check('trackback ping', guest.request('/trackback.aspx?id=' + art_id, {'url': 'http://127.0.0.1/' + stamp, 'title': 'Ping ' + stamp, 'blog_name': 'b', 'excerpt': 'e'}), '<error>0</error>')
     check('trackback list', guest.call('trackbacklist', query='id=' + art_id), 'Ping ' + stamp)
+    time.sleep(1)  # neighbours go by post time, to the second: the next article must come a second later
     check('post article with trackback', admin.postback('/articleManage.aspx', {'log_title': 'Pinger ' + stamp, 'richTextEditor': 'Pinging',
         'log_trackbackurl': BASE + '/trackback.aspx?id=' + art_id}, 'ctl00$ContentPlaceHolder$article1$ResourceButton1'))
     check('trackback sent on posting', guest.call('trackbacklist', query='id=' + art_id), 'Pinger ' + stamp)
