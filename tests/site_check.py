@@ -97,7 +97,9 @@ def main():
     title, word = 'Site check article ' + stamp, 'word' + stamp
 
     # Reading as a guest
-    check('home page', guest.request('/default.aspx'), '我的博客')
+    check('home page', guest.request('/default.aspx'), '我的博客', 'WELLEVANPage.TagCloud()', 'href="/feed.aspx"', 'href="/feed.aspx?cat=1"')
+    for image in ('logo', 'icon_edit', 'icon_del', 'icon_quote', 'icon_quote_author', 'icon_lock', 'icon_star', 'icon_trackback', 'icon_media'):
+        check('image ' + image, guest.request('/styles/default/images/%s.gif' % image), 'GIF89a' if image == 'logo' else 'GIF89a\x10\x00\x10\x00')
     check('guest refused admin command', guest.call('settings', host='/Admin/ajaxpage.aspx'), absent=('博客标题',))
     check('guest refused article form', guest.request('/articleManage.aspx'), absent=('log_title',))
     check('wrong password refused', guest.call('validateUser', form={'user': 'admin', 'password': 'wrong', 'scode': '', 'cookiesDay': '0'}), absent=('True',))
@@ -112,7 +114,8 @@ def main():
     art_id = art.group(1) if art else '1'
     check('article page', guest.request('/article.aspx?id=' + art_id), title, 'Body ' + word)
     check('friendly article url', guest.request('/article/%s.aspx' % art_id), title)
-    check('category list', guest.request('/category/1.aspx'), title)
+    check('missing article', guest.request('/article.aspx?id=999999'), '日志不存在')
+    check('category list', guest.request('/category/1.aspx'), title, '/article/%s.aspx">永久链接' % art_id, 'TrackBackCall(%s)">引用:0</a> | 浏览:2' % art_id)
     check('search by body word', guest.call('articleList', query='q=' + word), title)
     check('tag list', guest.call('articleList', query='tag=tag' + stamp), title)
     check('archive month', guest.call('articleList', query='date=' + time.strftime('%Y-%m')), title)
@@ -129,9 +132,9 @@ def main():
     check('single article callback', guest.call('singleArticle', query='ID=' + art_id), title)
 
     # Comments, guestbook, trackbacks, feeds
-    check('add comment', guest.call('addcomment', form={'name': 'guest' + stamp, 'message': 'Comment ' + stamp, 'scode': '', 'logID': art_id}))
+    check('add comment', guest.call('addcomment', form={'name': 'guest' + stamp, 'message': 'Comment ' + stamp + ' [swf]/x.swf[/swf]', 'scode': '', 'logID': art_id}))
     check('empty comment refused', guest.call('addcomment', form={'name': 'g', 'message': '', 'scode': '', 'logID': art_id}), '请填写内容', refused=True)
-    check('comment on article', guest.request('/article.aspx?id=' + art_id), 'Comment ' + stamp)
+    check('comment on article', guest.request('/article.aspx?id=' + art_id), 'Comment ' + stamp, 'src="/styles/default/images/icon_media.gif"')
     check('all comments', guest.call('commentlist'), 'Comment ' + stamp)
     check('article comments', guest.call('articleCommentList', query='ID=' + art_id), 'Comment ' + stamp)
     check('sign guestbook', guest.call('addGuestBook', form={'name': 'guest' + stamp, 'message': 'Guestbook ' + stamp, 'scode': ''}))
@@ -143,9 +146,11 @@ def main():
     check('newest guestbook entry in panel', guest.call('panelGuestBook'), 'Guestbook %s edited' % stamp, 'href="/gbook.aspx"')
     check('trackback ping', guest.request('/trackback.aspx?id=' + art_id, {'url': 'http://127.0.0.1/' + stamp, 'title': 'Ping ' + stamp, 'blog_name': 'b', 'excerpt': 'e'}), '<error>0</error>')
     check('trackback list', guest.call('trackbacklist', query='id=' + art_id), 'Ping ' + stamp)
+    time.sleep(1)  # neighbours go by post time, to the second: the next article must come a second later
     check('post article with trackback', admin.postback('/articleManage.aspx', {'log_title': 'Pinger ' + stamp, 'richTextEditor': 'Pinging',
         'log_trackbackurl': BASE + '/trackback.aspx?id=' + art_id}, 'ctl00$ContentPlaceHolder$article1$ResourceButton1'))
     check('trackback sent on posting', guest.call('trackbacklist', query='id=' + art_id), 'Pinger ' + stamp)
+    check('next article link', guest.request('/article.aspx?id=' + art_id), 'class="next-article"')
     for feed in ('/feed.aspx', '/feed.aspx?cat=1', '/feed.aspx?q=comment&id=' + art_id):
         xml.dom.minidom.parseString(check('feed ' + feed, guest.request(feed), '<rss').encode())
     check('site feed lists the article', guest.request('/feed.aspx'), title)
@@ -158,6 +163,7 @@ def main():
     last = max([1] + [int(n) for n in re.findall(r"ListCall\('userlist','(\d+)'\)", html.unescape(guest.call('userlist')[1]))])
     member_id = re.search(r'detail\((\d+)\)">' + name, check('user list last page', guest.call('userlist', query='page=%d' % last), name)).group(1)
     check('user profile', guest.call('userDetails', query='id=1'), 'admin')
+    check('profile edit form', admin.call('userDetails', query='id=1&act=edit'), 'src="/styles/default/images/icon_del.gif"')
     member = Browser()
     check('member login', member.call('validateUser', form={'user': name, 'password': 'pw' + stamp, 'scode': '', 'cookiesDay': '0'}), 'True')
     check('member box', member.call('panelUser'), name)
@@ -226,7 +232,9 @@ def main():
     # Database backup and restore, article edit and delete, comment and guestbook deletes
     backup = re.search(r"AdminDataBase\.restore\('([^']*)'\)", check('backup', admin.call('database', host='/Admin/ajaxpage.aspx', query='action=backup'), '.bak'))
     pinger = re.search(r'article(?:\.aspx\?id=|/)(\d+)[^<]*Pinger ' + stamp, guest.request('/default.aspx')[1])
-    check('edit article', admin.postback('/articleManage.aspx?act=edit&id=' + pinger.group(1), {'log_title': 'Edited ' + stamp}, 'ctl00$ContentPlaceHolder$article1$ResourceButton1'))
+    os.chmod(os.path.join(ROOT, 'run', 'tmp'), 0o700)  # as in a checkout nginx's worker can't enter: a long postback stays in memory
+    check('edit article', admin.postback('/articleManage.aspx?act=edit&id=' + pinger.group(1), {'log_title': 'Edited ' + stamp, 'richTextEditor': 'Long ' * 5000}, 'ctl00$ContentPlaceHolder$article1$ResourceButton1'))
+    os.chmod(os.path.join(ROOT, 'run', 'tmp'), 0o755)
     check('edited article', guest.request('/article.aspx?id=' + pinger.group(1)), 'Edited ' + stamp)
     check('guest refused delete', guest.request('/articleManage.aspx?act=delete&id=' + pinger.group(1)))
     check('delete article', admin.request('/articleManage.aspx?act=delete&id=' + pinger.group(1)))
@@ -245,6 +253,7 @@ def main():
 
     # Upload and attachments
     boundary = 'site-check-' + stamp
+    check('upload link on article form', admin.request('/articleManage.aspx'), 'href="/Blog/Upload.aspx"')
     form = admin.request('/Blog/Upload.aspx')[1]
     hidden = dict((html.unescape(n), html.unescape(v)) for n, v in re.findall(r'<input type="hidden" name="([^"]*)" id="[^"]*" value="([^"]*)"', form))
     parts = [('--%s\r\nContent-Disposition: form-data; name="%s"\r\n\r\n%s\r\n' % (boundary, n, v)).encode() for n, v in list(hidden.items()) + [('Button2', 'upload')]]

@@ -91,6 +91,8 @@ namespace WELLEVAN.Control
                     container.Controls.Add(new LiteralControl("</li>"));//关掉标签
                 }
             }
+            container.Controls.Add(new LiteralControl(string.Format("<li><a href=\"#\" onclick=\"{0}\">标签云</a></li>",
+                UrlFormatsProvider.Instance().TagCloud())));
             container.Controls.Add(new LiteralControl("</ul>"));
         }
         /// <summary>
@@ -100,7 +102,7 @@ namespace WELLEVAN.Control
         public string getRssLink(int categoryID)
         {
             StringBuilder sb = new StringBuilder();
-            sb.Append(string.Format("<a href=\"feed.aspx?cat={0}\" title=\"Words++ RSS Feed\" target=\"_blank\">", categoryID));
+            sb.Append(string.Format("<a href=\"/feed.aspx?cat={0}\" title=\"Words++ RSS Feed\" target=\"_blank\">", categoryID));
             sb.Append("<img src=\"/styles/default/images/rss.png\" class=\"meta-button\" alt=\"Words++ RSS Feed\" />");
             sb.Append("</a>");
             return sb.ToString();

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using WELLEVAN.Data;
 using WELLEVAN.Data.Business;
 using WELLEVAN.Entity;
 using WELLEVAN.Resources;
@@ -39,8 +40,9 @@ namespace WELLEVAN.Views
                 return;
 
             Article art = ArticleData.GetArticleByID(View.articleID);
-            if (art != null)
-                art.Category = CategoryData.GetCategoryByID(
+            if (art == null)
+                return;
+            art.Category = CategoryData.GetCategoryByID(
                                 art.CategoryID);
             ArticleSelectEventArgs ae = new ArticleSelectEventArgs(art);
             OnSelecting(ae);
@@ -49,6 +51,11 @@ namespace WELLEVAN.Views
             ArticleLs.Add(ae.CurrentArticle);
             View.contentList = ArticleLs;
             View.articleView = ViewHelp.checkViewPermission(art);
+            if (View.articleView)
+            {
+                DbProvider.Instance().UpdateArticleViewCount(art.ArticleID);
+                art.ViewCount++;
+            }
             View.commentView = BlogInfo.Instance().EnableComment == 1 && !art.Locked;
 
             OnSelected(new ArticleSelectEventArgs(ae.CurrentArticle));
