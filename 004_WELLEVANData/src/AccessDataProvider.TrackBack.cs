@@ -31,6 +31,12 @@ namespace WELLEVAN.Data
                     tbs.Add(tb);
                     }
                 }
+            // Each row gets its article (author, title, category), as the SQL Server provider joins it in.
+            List<Article> arts = new List<Article>(GetArticle());
+            foreach (TrackBack tb in tbs)
+                {
+                tb.Article = arts.Find(a => a.ArticleID == tb.LogID);
+                }
             return tbs;
             }
 

@@ -192,7 +192,9 @@ namespace WELLEVAN.Tests
             Assert.Equal(2, found.MaxItems);
             Assert.Equal("引用文章", found[0].Article.Title);
             Db.DeleteTrackBack(tb.ID);
-            Assert.Single(Db.GetTrackBack(), t => t.LogID == art.ArticleID);
+            TrackBack left = Assert.Single(Db.GetTrackBack(), t => t.LogID == art.ArticleID);
+            Assert.Equal(art.CategoryID, left.Article.CategoryID);
+            Assert.Equal(14, left.Article.AuthorID);
         }
 
         [Fact]

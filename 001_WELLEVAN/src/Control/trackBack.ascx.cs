@@ -67,9 +67,9 @@ namespace WELLEVAN.Control
             StringBuilder sb = new StringBuilder();
             sb.Append("<div class=\"trackbackbox\">");
             sb.Append("<div class=\"trackbackbox-title\">");
-            sb.Append("<img src=\"styles/default/images/icon_trackback.gif\" alt=\"引用\" />");
+            sb.Append("<img src=\"/styles/default/images/icon_trackback.gif\" alt=\"引用\" />");
             sb.AppendFormat("<b><a href=\"{0}\" title=\"{1}\" target=\"_blank\">{1}</a></b>",
-                HttpUtility.HtmlEncode(tb.Excerpt),
+                HttpUtility.HtmlEncode(tb.Url),
                 HttpUtility.HtmlEncode(tb.Title));
             sb.Append("<div class=\"trackbackbox-label\">");
             sb.AppendFormat("[  {0} | {1} | {2} ]&nbsp;",
@@ -77,12 +77,12 @@ namespace WELLEVAN.Control
                 tb.Time.ToString(),
                 HttpUtility.HtmlEncode(tb.IP));
             if( tb.Article.AuthorID == BlogInfo.CurrentUser.UserID || Power.Delete > 2 )
-                sb.AppendFormat("<a href=\"#\" onclick=\"{0}\"><img src=\"styles/default/images/icon_del.gif\" alt=\"删除\"></a>", urlFormats.TrackBackDeleteUrl(tb.ID));
+                sb.AppendFormat("<a href=\"#\" onclick=\"{0}\"><img src=\"/styles/default/images/icon_del.gif\" alt=\"删除\"></a>", urlFormats.TrackBackDeleteUrl(tb.ID));
             sb.Append("</div></div>");
             sb.Append("<div class=\"trackbackbox-content\">");
-            sb.Append(HttpUtility.HtmlEncode(tb.Title));
+            sb.Append(HttpUtility.HtmlEncode(tb.Excerpt));
             sb.Append("<br /><br />");
-            sb.AppendFormat("<a href=\"{0}\">&raquo; {1}</a>",tb.LogID,tb.Article.Title);
+            sb.AppendFormat("<a href=\"{0}\">&raquo; {1}</a>",reUrlFormats.ArticleConent(tb.LogID),tb.Article.Title);
             sb.Append("</div></div>");
             return sb.ToString();
         }
