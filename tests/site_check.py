@@ -251,7 +251,9 @@ def main():
     check('attachments list', admin.call('attachments', host='/Admin/ajaxpage.aspx'), 'up%s.txt' % stamp)
     check('delete attachment', admin.call('attachments', host='/Admin/ajaxpage.aspx', query='file=/up%s.txt' % stamp), absent=('up%s.txt' % stamp,))
 
-    check('delete trackback', admin.call('deleteTrackBack', form={'id': re.search(r'DeleteTrackBack\((\d+)\)', admin.call('trackbacklist', query='id=' + art_id)[1]).group(1)}))
+    tb_id = re.search(r'DeleteTrackBack\((\d+)\)', admin.call('trackbacklist', query='id=' + art_id)[1]).group(1)
+    check('guest refused trackback delete', guest.call('deleteTrackBack', form={'id': tb_id}), '没有权限', refused=True)
+    check('delete trackback', admin.call('deleteTrackBack', form={'id': tb_id}))
     check('delete user', admin.call('deleteUser', form={'id': member_id}))
     check('deleted user gone', guest.call('userlist', query='page=%d' % last), absent=(name,))
 

@@ -47,15 +47,27 @@ namespace WELLEVAN.Data
         public override void InsertTrackBack(TrackBack tb)
             {
             // Stores one trackback received for the article given by LogID.
-            DbCommand dbCommand = db.GetSqlStringCommand(@"INSERT INTO [dbo].[blog_Trackback] ([log_id], [tb_url], [tb_title], [tb_blog], [tb_excerpt], [tb_time], [tb_ip]) VALUES (@log_id, @tb_url, @tb_title, @tb_blog, @tb_excerpt, @tb_time, @tb_ip)");
-            db.AddInParameter(dbCommand, "log_id", DbType.Int32, tb.LogID);
-            db.AddInParameter(dbCommand, "tb_url", DbType.String, tb.Url);
-            db.AddInParameter(dbCommand, "tb_title", DbType.String, tb.Title);
-            db.AddInParameter(dbCommand, "tb_blog", DbType.String, tb.BlogName);
-            db.AddInParameter(dbCommand, "tb_excerpt", DbType.String, tb.Excerpt);
-            db.AddInParameter(dbCommand, "tb_time", DbType.DateTime, tb.Time);
-            db.AddInParameter(dbCommand, "tb_ip", DbType.String, tb.IP);
-            db.ExecuteNonQuery(dbCommand);
+            using (DbConnection conn = db.CreateConnection())
+                {
+                conn.Open();
+                DbTransaction tran = conn.BeginTransaction();
+                DbCommand dbCommand = db.GetSqlStringCommand(@"INSERT INTO [dbo].[blog_Trackback] ([log_id], [tb_url], [tb_title], [tb_blog], [tb_excerpt], [tb_time], [tb_ip]) VALUES (@log_id, @tb_url, @tb_title, @tb_blog, @tb_excerpt, @tb_time, @tb_ip)");
+                db.AddInParameter(dbCommand, "log_id", DbType.Int32, tb.LogID);
+                db.AddInParameter(dbCommand, "tb_url", DbType.String, tb.Url);
+                db.AddInParameter(dbCommand, "tb_title", DbType.String, tb.Title);
+                db.AddInParameter(dbCommand, "tb_blog", DbType.String, tb.BlogName);
+                db.AddInParameter(dbCommand, "tb_excerpt", DbType.String, tb.Excerpt);
+                db.AddInParameter(dbCommand, "tb_time", DbType.DateTime, tb.Time);
+                db.AddInParameter(dbCommand, "tb_ip", DbType.String, tb.IP);
+                db.ExecuteNonQuery(dbCommand, tran);
+                dbCommand.Parameters.Clear();
+                // Reads the new tb_id on the same connection and transaction as the insert.
+                dbCommand.CommandText = "SELECT @@IDENTITY";
+                tb.ID = (int)db.ExecuteScalar(dbCommand, tran);
+                tran.Commit();
+                }
+            UpdateCounter("select count(tb_id) from blog_Trackback where log_id=?",
+            "update blog_Article set log_trackbackCount=? where log_id=?", tb.LogID);
             }
 
         /// <summary>
@@ -72,10 +84,16 @@ namespace WELLEVAN.Data
         /// <param name="id">The ID.</param>
         public override void DeleteTrackBack(int id)
             {
-            // Removes one trackback by tb_id; the article's trackback counter is not changed here.
+            // Removes one trackback by tb_id, then recounts its article's trackbacks.
+            TrackBack tb = GetTrackBackByID(id);
             DbCommand dbCommand = db.GetSqlStringCommand("delete from blog_trackback where tb_id=?");
             db.AddInParameter(dbCommand, "trackbackID", DbType.Int32, id);
             db.ExecuteNonQuery(dbCommand);
+            if (tb != null)
+                {
+                UpdateCounter("select count(tb_id) from blog_Trackback where log_id=?",
+                "update blog_Article set log_trackbackCount=? where log_id=?", tb.LogID);
+                }
             }
 
         /// <summary>

@@ -182,12 +182,15 @@ namespace WELLEVAN.Tests
         public void TrackBacks()
         {
             Article art = NewArticle(NewCategory("引用"), "引用文章", new DateTime(2014, 1, 1), 14);
+            TrackBack tb = null;
             foreach (string title in new[] { "引用标题一", "引用标题二" })
             {
-                Db.InsertTrackBack(new TrackBack { LogID = art.ArticleID, Url = "http://example.com/", Title = title, BlogName = "别人的博客", Excerpt = title + "摘要", Time = DateTime.Now, IP = "127.0.0.1" });
+                tb = new TrackBack { LogID = art.ArticleID, Url = "http://example.com/", Title = title, BlogName = "别人的博客", Excerpt = title + "摘要", Time = DateTime.Now, IP = "127.0.0.1" };
+                Db.InsertTrackBack(tb);
             }
-            TrackBack tb = Db.GetTrackBackByName("引用标题二", "引用标题二摘要");
+            Assert.Equal(Db.GetTrackBackByName("引用标题二", "引用标题二摘要").ID, tb.ID);
             Assert.Equal(art.ArticleID, Db.GetTrackBackByID(tb.ID).LogID);
+            Assert.Equal(2, Db.GetArticleByID(art.ArticleID).TrackBackCount);
             IPagedCollection<TrackBack> found = Db.GetTrackBackBySearch(1, 10, "引用标题");
             Assert.Equal(2, found.MaxItems);
             Assert.Equal("引用文章", found[0].Article.Title);
@@ -195,6 +198,7 @@ namespace WELLEVAN.Tests
             TrackBack left = Assert.Single(Db.GetTrackBack(), t => t.LogID == art.ArticleID);
             Assert.Equal(art.CategoryID, left.Article.CategoryID);
             Assert.Equal(14, left.Article.AuthorID);
+            Assert.Equal(1, Db.GetArticleByID(art.ArticleID).TrackBackCount);
         }
 
         [Fact]

@@ -4,6 +4,7 @@ using WELLEVAN.Data.Business;
 using WELLEVAN.Entity;
 using WELLEVAN.Resources;
 using WELLEVAN.Data;
+using WELLEVAN.Validate;
 
 namespace WELLEVAN.Views
 {
@@ -30,7 +31,10 @@ namespace WELLEVAN.Views
 
         void Action_DataDelete(object sender, EventArgs e)
         {
-            TrackBackData.DeleteTrackBack(this.Action.keyID);
+            int keyID = this.Action.keyID;
+            new TrackBackValidate(WELLEVAN.Action.delete, keyID).Validate(TrackBackData.GetTrackBackByID(keyID),
+                delegate { TrackBackData.DeleteTrackBack(keyID); },
+                delegate(string error) { throw new Exception(error); });
         }
 
         private void DataList()

@@ -62,11 +62,10 @@ namespace WELLEVAN.Data.Business
 		{
 			DbProvider.Instance().DeleteTrackBack(id);
 			// The lookup reads the cache, not the database, so the entry is still found after the
-			// database delete above.
+			// database delete above; an entry not in the cache changes no counter.
 			WELLEVAN.Entity.TrackBack tb = GetTrackBackByID(id);
-			new TrackBackFacade(tb, false);			//外观模式 记录更新状态
-			// Uses the entry found before removal; if none matched, Remove(null) removes nothing
-			// and leaves the cached list unchanged.
+			if (tb != null)
+				new TrackBackFacade(tb, false);			//外观模式 记录更新状态
 			GetTrackBack().Remove(tb);
 
 		}
