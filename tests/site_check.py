@@ -138,6 +138,7 @@ def main():
     check('guestbook page', guest.request('/gbook.aspx'), 'Guestbook ' + stamp)
     check('guestbook callback', guest.call('guestbooklist'), 'Guestbook ' + stamp)
     check('trackback ping', guest.request('/trackback.aspx?id=' + art_id, {'url': 'http://127.0.0.1/' + stamp, 'title': 'Ping ' + stamp, 'blog_name': 'b', 'excerpt': 'e'}), '<error>0</error>')
+    check('duplicate trackback refused', guest.request('/trackback.aspx?id=' + art_id, {'url': 'http://127.0.0.1/' + stamp, 'title': 'Ping ' + stamp, 'blog_name': 'b', 'excerpt': 'e'}), '<error>1</error><message>Trackback is already saved')
     check('trackback list', guest.call('trackbacklist', query='id=' + art_id), 'Ping ' + stamp, 'href="http://127.0.0.1/%s"' % stamp, 'href="/article/%s.aspx"' % art_id, 'src="/styles/default/images/icon_trackback.gif"')
     check('post article with trackback', admin.postback('/articleManage.aspx', {'log_title': 'Pinger ' + stamp, 'richTextEditor': 'Pinging',
         'log_trackbackurl': BASE + '/trackback.aspx?id=' + art_id}, 'ctl00$ContentPlaceHolder$article1$ResourceButton1'))

@@ -1,4 +1,5 @@
 using System;
+using System.Web;
 using WELLEVAN.Entity;
 using WELLEVAN.Views;
 using WELLEVAN.Data.Business;
@@ -20,6 +21,15 @@ namespace WELLEVAN.Validate
         /// </param>
         public void trackbackResponse(int errorNum, string error)
         {
+            // 应答写完即结束请求,引用不再保存
+            HttpResponse response = HttpContext.Current.Response;
+            response.Clear();
+            response.ContentType = "text/xml";
+            response.Write("<?xml version=\"1.0\" encoding=\"utf-8\"?><response><error>" + errorNum + "</error>");
+            if (!string.IsNullOrEmpty(error))
+                response.Write("<message>" + HttpUtility.HtmlEncode(error) + "</message>");
+            response.Write("</response>");
+            response.End();
         }
 
         public override void checkPower()
@@ -99,7 +109,7 @@ namespace WELLEVAN.Validate
                 trackbackResponse(1, "Excerpt contains too many urls");
             //检查相关文章是否存在
             Article art = ArticleData.GetArticleByID(Entity.LogID);
-            if (!art.Locked && art.Mode == 4)
+            if (art.Locked || art.Mode == 4)
                 trackbackResponse(1, "Article does not exist or is locked");
 
             //检查TrackBack是否保存
