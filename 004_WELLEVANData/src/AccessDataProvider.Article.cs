@@ -223,8 +223,8 @@ namespace WELLEVAN.Data
         /// <param name="articleID">To delete the log item number.</param>
         public override void DeleteArticle(int articleID)
             {
-            // Comments, trackbacks and tags are deleted before the article. Comment, user and
-            // setting comment counters are not changed by these deletes.
+            // Comments, trackbacks and tags are deleted before the article; the comment, user and
+            // trackback counters are recounted at the end.
             base.ExecuteNonQuery(string.Format("DELETE FROM blog_comment where log_id={0}", articleID));
             base.ExecuteNonQuery(string.Format("DELETE FROM blog_Trackback where log_id={0}", articleID));
             base.ExecuteNonQuery(string.Format("DELETE FROM blog_Tag where log_ID={0}", articleID));
@@ -245,7 +245,11 @@ namespace WELLEVAN.Data
             // The same category id is passed twice so that only the current category, the author
             // and the total are recounted.
             this.UpdateArticleCount(catID, catID, authorID);
-
+            UpdateGlobalCounter();
+            UpdateUserCounter();
+            DbCommand dbCommand = db.GetSqlStringCommand("update blog_Settings set set_value0=? where set_name='counterTrackback'");
+            db.AddInParameter(dbCommand, "num", DbType.Int32, this.ExecuteScalar("select count(tb_id) from blog_Trackback"));
+            db.ExecuteNonQuery(dbCommand);
             }       
 
         #endregion

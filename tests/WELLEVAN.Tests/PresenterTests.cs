@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Security.Principal;
 using System.Web;
 using WELLEVAN.Data;
@@ -41,8 +42,8 @@ namespace WELLEVAN.Tests
         {
             public bool enableTrackBack { get; set; }
             public Article currentArticle { get; set; }
-            public string act { get { return ""; } }
-            public int articleID { get { return 0; } }
+            public string act { get; set; }
+            public int articleID { get; set; }
             public string ErrorMsg { get; set; }
             public string[] ErrorMsgs { get; set; }
             public bool trackAgain { get; set; }
@@ -50,10 +51,10 @@ namespace WELLEVAN.Tests
             public event EventHandler CheckActionError, PostArticle, EditArticle, DeleteArticle, InitArticle;
 
             /// <summary>What article.ascx does on submit of a new article.</summary>
-            public void Submit(string title)
+            public void Submit(string title, int catID)
             {
                 InitArticle(null, null);
-                currentArticle.CategoryID = 1;
+                currentArticle.CategoryID = catID;
                 currentArticle.Mode = 1;
                 currentArticle.Title = title;
                 currentArticle.Content0 = currentArticle.Content1 = "正文";
@@ -61,14 +62,17 @@ namespace WELLEVAN.Tests
                 currentArticle.UbbFlags = "111111";
                 PostArticle(null, null);
             }
+
+            /// <summary>What article.ascx does for act=delete.</summary>
+            public void Delete() { CheckActionError(null, null); }
         }
 
-        static Article Post(string title)
+        static Article Post(string title, int catID = 1)
         {
             ArticleForm form = new ArticleForm();
             new PostArticlePresenter { View = form }.OnViewLoaded();
             Assert.True(string.IsNullOrEmpty(form.ErrorMsg));
-            form.Submit(title);
+            form.Submit(title, catID);
             return form.currentArticle;
         }
 
@@ -95,6 +99,32 @@ namespace WELLEVAN.Tests
             new ContentPresenter { View = list }.OnViewLoaded();
             Assert.Contains(list.artList, a => a.Title == "分类中的文章");
             Assert.Equal("javascript:WELLEVANPage.ArticleCall('{0}','cat',1)", list.pageUrl);
+        }
+
+        [Fact]
+        public void DeletedArticleLeavesNoStaleCountsOrCategoryPages()
+        {
+            Request("admin");
+            CategoryData.InsertCategory(new Category { Name = "删除分类", Order = 9 });
+            int cat = CategoryData.GetCategory().Find(c => c.Name == "删除分类").CategoryID;
+            Post("删一", cat);
+            Article gone = Post("删二", cat);
+            Post("删三", cat);
+            CommentData.InsertComment(new Comment { LogID = gone.ArticleID, AuthorID = 1, Author = "admin", Content = "评论", EditMark = "", UbbFlags = "111111", PostTime = DateTime.Now, IP = "" });
+            Assert.Equal(DbProvider.Instance().GetUserByID(1).CommentCount, UserData.GetUserByID(1).CommentCount);
+            TrackBackData.InsertTrackBack(new TrackBack { LogID = gone.ArticleID, Article = gone, Url = "", Title = "删引用", BlogName = "", Excerpt = "", Time = DateTime.Now, IP = "" });
+            ArticleList list = new ArticleList { cat = cat };
+            new ContentPresenter { View = list }.OnViewLoaded();
+
+            ArticleForm form = new ArticleForm { act = "delete", articleID = gone.ArticleID };
+            new PostArticlePresenter { View = form }.OnViewLoaded();
+            form.Delete();
+            new ContentPresenter { View = list }.OnViewLoaded();
+            new ContentPresenter { View = list }.OnViewLoaded();
+            Assert.Equal(new[] { "删三", "删一" }, list.artList.Select(a => a.Title));
+            Assert.Equal(DbProvider.Instance().GetAllCommentCount(), BlogInfo.Instance().CommentCount);
+            Assert.Equal(DbProvider.Instance().GetTrackBack().Count, BlogInfo.Instance().PingTrackCount);
+            Assert.Equal(DbProvider.Instance().GetUserByID(1).CommentCount, UserData.GetUserByID(1).CommentCount);
         }
 
         [Fact]

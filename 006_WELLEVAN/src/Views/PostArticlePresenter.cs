@@ -117,7 +117,6 @@ namespace WELLEVAN.Views
             DbProvider.Instance().DeleteArticle(View.articleID);
             new ArticleFacade(View.articleID);
             CommentData.GetPageComment().RemoveAll(delegate(Comment c) { return c.LogID == View.articleID; });
-            BlogInfo.Instance().ArticleCount--;
         }
 
         void ValidateArticle(CallValid valid)

@@ -42,8 +42,14 @@ namespace WELLEVAN.Data.Business
           
             ContentCache contentCache = ContentCache.Instantiate();
              contentCache.Remove(string.Format(OneArticleKey, artID));
-            // The category, archive and default page entries are dropped whole, so they rebuild on
-            // the next read.
+            // The category, archive, default and category page entries are dropped whole, so they
+            // rebuild on the next read; so are the settings (counters), users and trackbacks, which
+            // the provider recounts when it deletes an article.
+            foreach (Category cat in CategoryData.GetCategory())
+                contentCache.Remove(string.Format(ArticleArrayKey, cat.CategoryID));
+            contentCache.Remove("settings");
+            contentCache.Remove("UserList");
+            contentCache.Remove("TrackBackKey");
             contentCache.Remove("CategoryKey");
             contentCache.Remove("ArchiveList");
             contentCache.Remove(string.Format(ArticleArrayKey, 0));

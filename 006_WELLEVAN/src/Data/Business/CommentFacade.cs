@@ -16,9 +16,10 @@ namespace WELLEVAN.Data.Business
             DbProvider.Instance().UpdateCommentCount(comment.LogID, comment.AuthorID);
 
             ContentCache cache = ContentCache.Instantiate();
-            // 文章与设置（全站评论数）从数据库重新读取
+            // 文章、设置（全站评论数）与用户（评论数）从数据库重新读取
             cache.Remove(string.Format(ArticleFacade.OneArticleKey, comment.LogID));
             cache.Remove("settings");
+            cache.Remove("UserList");
             cache.Remove("TopArticleCommentKey");
             RemoveKeyList("WELLEVANComment");
         }

@@ -106,7 +106,8 @@ namespace WELLEVAN.Data.Business
             var cache = ContentCache.Instantiate();
             var idList = (List<int>)cache[string.Format(ArticleArrayKey, CatID)];
             // An existing array is kept so that IDs cached by other pages survive. It keeps its
-            // old length even if MaxItems has since changed.
+            // old length even if MaxItems has since changed, so ArticleFacade drops the arrays when
+            // an article is deleted or edited (moved).
             if (idList == null)
             {
                 idList = new List<int>();
