@@ -158,9 +158,12 @@ def main():
     member = Browser()
     check('member login', member.call('validateUser', form={'user': name, 'password': 'pw' + stamp, 'scode': '', 'cookiesDay': '0'}), 'True')
     check('member box', member.call('panelUser'), name)
-    check('edit own profile', member.call('updateUser', form={'userID': member_id, 'groupID': '3', 'password': 'pw' + stamp, 'gender': '2',
+    check('edit own profile', member.call('updateUser', form={'userID': member_id, 'groupID': '3', 'password': '', 'gender': '2',
         'email': name + '@example.com', 'hideemail': 'false', 'homepage': 'http://127.0.0.1/' + stamp}))
     check('profile shows the edit', guest.call('userDetails', query='id=' + member_id), 'http://127.0.0.1/' + stamp)
+    check('empty password box keeps the password', Browser().call('validateUser', form={'user': name, 'password': 'pw' + stamp, 'scode': '', 'cookiesDay': '0'}), 'True')
+    check('admin moves user to group 4', admin.call('updateUser', form={'userID': member_id, 'groupID': '4', 'password': '', 'gender': '2', 'email': name + '@example.com', 'hideemail': 'false', 'homepage': ''}))
+    check('profile shows the new group', guest.call('userDetails', query='id=' + member_id), '高级用户')
     check('member refused editing admin', member.call('updateUser', form={'userID': '1', 'groupID': '3', 'password': 'x', 'gender': '0',
         'email': 'x@example.com', 'hideemail': 'true', 'homepage': ''}), refused=True)
     check('member refused admin command', member.call('settings', host='/Admin/ajaxpage.aspx'), '没有权限', refused=True)

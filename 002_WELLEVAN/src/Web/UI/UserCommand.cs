@@ -109,8 +109,13 @@ namespace WELLEVAN.Web.UI
             DataSelectSingle(null, null);
             User user = this.Entity; //引用user表所对应的对象
             if (BlogInfo.Instance().CurrentUser.GroupID == 1 && user.GroupID != 1) //管理员可修改用户组
+            {
               user.GroupID = Int32.Parse(request.Form["groupID"]);
-            user.Password = WELLEVAN.Security.StringSecurity.StringToSHA1Hash(request.Form["password"]);
+              user.Group = UserGroupData.GetUserGroupByID(user.GroupID);
+              user.GroupName = user.Group.Name;
+            }
+            if (!string.IsNullOrEmpty(request.Form["password"])) //密码留空则不修改
+              user.Password = WELLEVAN.Security.StringSecurity.StringToSHA1Hash(request.Form["password"]);
             user.Gender = Int32.Parse(request.Form["gender"]);
             user.Email = request.Form["email"];
             user.HideEmail =Boolean.Parse(request.Form["hideemail"]);
