@@ -149,7 +149,8 @@ def main():
 
     # Users
     name = 'user' + stamp
-    check('register', guest.call('registerUser', form={'username': name, 'password': 'pw' + stamp, 'gender': '1', 'email': name + '@example.com', 'hideemail': 'true', 'homepage': '', 'scode': ''}))
+    check('passwords that differ refused', Browser().call('registerUser', form={'username': name, 'password': 'pw' + stamp, 'repassword': 'other', 'gender': '1', 'email': name + '@example.com', 'hideemail': 'true', 'homepage': '', 'scode': ''}), '密码不匹配', refused=True)
+    check('register', guest.call('registerUser', form={'username': name, 'password': 'pw' + stamp, 'repassword': 'pw' + stamp, 'gender': '1', 'email': name + '@example.com', 'hideemail': 'true', 'homepage': '', 'scode': ''}))
     check('name taken refused', Browser().call('registerUser', form={'username': name, 'password': 'x', 'gender': '1', 'email': 'x@example.com', 'hideemail': 'true', 'homepage': '', 'scode': ''}), '此用户已存在', refused=True)
     check('user list', guest.call('userlist'), 'admin')
     last = max([1] + [int(n) for n in re.findall(r"ListCall\('userlist','(\d+)'\)", html.unescape(guest.call('userlist')[1]))])

@@ -197,6 +197,9 @@ namespace WELLEVAN.Tests
             Registration form = new Registration();
             new UserDetailPresenter { Action = form }.OnActionLoaded();
             Assert.Throws<Exception>(() => form.Register("admin", "secret"));
+            form.repassword = "other";
+            Assert.Contains("密码不匹配", Assert.Throws<Exception>(() => form.Register("新用户", "secret")).Message);
+            form.repassword = "secret";
             form.Register("新用户", "secret");
             Assert.True(form.LogIn("新用户", "secret"));
             Assert.True(form.Entity.UserID > 0);

@@ -10,6 +10,11 @@ namespace WELLEVAN.Validate
     {
         IUserAction userAction;
 
+        public RegisterValidate(IUserAction userAction)
+        {
+            this.userAction = userAction;
+        }
+
         public override void checkPower()
         {
             if (BlogInfo.Instance().EnableRegister == 0)
@@ -20,6 +25,7 @@ namespace WELLEVAN.Validate
 
         public override void checkArgument()
         {
+            checkpassword();
         }
 
         public void checkRequireField()

@@ -54,10 +54,10 @@ namespace WELLEVAN.Views
             User user = Action.Entity;
             if (string.IsNullOrEmpty(user.UserName) || string.IsNullOrEmpty(user.Password))
                 throw new Exception("请填写所有必填栏目.");
-            new RegisterValidate().Validate(user,
+            // 两次输入的密码相同时 RegisterValidate.checkpassword 把密码换成 SHA1
+            new RegisterValidate(Action).Validate(user,
                 delegate
                 {
-                    user.Password = StringSecurity.StringToSHA1Hash(user.Password);
                     UserData.InsertUser(user);
                     // 缓存中的是这个对象,补上数据库生成的ID和用户组
                     User saved = DbProvider.Instance().GetUserByName(user.UserName);

@@ -144,6 +144,7 @@ namespace WELLEVAN.Web.UI
             User user = new User();
             user.UserName = request.Form["username"];
             user.Password = request.Form["password"];
+            repassword = request.Form["repassword"];
             user.Gender = Int32.Parse(request.Form["gender"]);
             user.Email = request.Form["email"];
             user.HideEmail = Boolean.Parse(request.Form["hideemail"]);
