@@ -145,7 +145,8 @@ def main():
     check('edited guestbook entry', guest.request('/gbook.aspx'), 'Guestbook %s edited' % stamp)
     check('newest guestbook entry in panel', guest.call('panelGuestBook'), 'Guestbook %s edited' % stamp, 'href="/gbook.aspx"')
     check('trackback ping', guest.request('/trackback.aspx?id=' + art_id, {'url': 'http://127.0.0.1/' + stamp, 'title': 'Ping ' + stamp, 'blog_name': 'b', 'excerpt': 'e'}), '<error>0</error>')
-    check('trackback list', guest.call('trackbacklist', query='id=' + art_id), 'Ping ' + stamp)
+    check('duplicate trackback refused', guest.request('/trackback.aspx?id=' + art_id, {'url': 'http://127.0.0.1/' + stamp, 'title': 'Ping ' + stamp, 'blog_name': 'b', 'excerpt': 'e'}), '<error>1</error><message>Trackback is already saved')
+    check('trackback list', guest.call('trackbacklist', query='id=' + art_id), 'Ping ' + stamp, 'href="http://127.0.0.1/%s"' % stamp, 'href="/article/%s.aspx"' % art_id, 'src="/styles/default/images/icon_trackback.gif"')
     time.sleep(1)  # neighbours go by post time, to the second: the next article must come a second later
     check('post article with trackback', admin.postback('/articleManage.aspx', {'log_title': 'Pinger ' + stamp, 'richTextEditor': 'Pinging',
         'log_trackbackurl': BASE + '/trackback.aspx?id=' + art_id}, 'ctl00$ContentPlaceHolder$article1$ResourceButton1'))
@@ -157,7 +158,8 @@ def main():
 
     # Users
     name = 'user' + stamp
-    check('register', guest.call('registerUser', form={'username': name, 'password': 'pw' + stamp, 'gender': '1', 'email': name + '@example.com', 'hideemail': 'true', 'homepage': '', 'scode': ''}))
+    check('passwords that differ refused', Browser().call('registerUser', form={'username': name, 'password': 'pw' + stamp, 'repassword': 'other', 'gender': '1', 'email': name + '@example.com', 'hideemail': 'true', 'homepage': '', 'scode': ''}), '密码不匹配', refused=True)
+    check('register', guest.call('registerUser', form={'username': name, 'password': 'pw' + stamp, 'repassword': 'pw' + stamp, 'gender': '1', 'email': name + '@example.com', 'hideemail': 'true', 'homepage': '', 'scode': ''}))
     check('name taken refused', Browser().call('registerUser', form={'username': name, 'password': 'x', 'gender': '1', 'email': 'x@example.com', 'hideemail': 'true', 'homepage': '', 'scode': ''}), '此用户已存在', refused=True)
     check('user list', guest.call('userlist'), 'admin')
     last = max([1] + [int(n) for n in re.findall(r"ListCall\('userlist','(\d+)'\)", html.unescape(guest.call('userlist')[1]))])
@@ -167,9 +169,12 @@ def main():
     member = Browser()
     check('member login', member.call('validateUser', form={'user': name, 'password': 'pw' + stamp, 'scode': '', 'cookiesDay': '0'}), 'True')
     check('member box', member.call('panelUser'), name)
-    check('edit own profile', member.call('updateUser', form={'userID': member_id, 'groupID': '3', 'password': 'pw' + stamp, 'gender': '2',
+    check('edit own profile', member.call('updateUser', form={'userID': member_id, 'groupID': '3', 'password': '', 'gender': '2',
         'email': name + '@example.com', 'hideemail': 'false', 'homepage': 'http://127.0.0.1/' + stamp}))
     check('profile shows the edit', guest.call('userDetails', query='id=' + member_id), 'http://127.0.0.1/' + stamp)
+    check('empty password box keeps the password', Browser().call('validateUser', form={'user': name, 'password': 'pw' + stamp, 'scode': '', 'cookiesDay': '0'}), 'True')
+    check('admin moves user to group 4', admin.call('updateUser', form={'userID': member_id, 'groupID': '4', 'password': '', 'gender': '2', 'email': name + '@example.com', 'hideemail': 'false', 'homepage': ''}))
+    check('profile shows the new group', guest.call('userDetails', query='id=' + member_id), '高级用户')
     check('member refused editing admin', member.call('updateUser', form={'userID': '1', 'groupID': '3', 'password': 'x', 'gender': '0',
         'email': 'x@example.com', 'hideemail': 'true', 'homepage': ''}), refused=True)
     check('member refused admin command', member.call('settings', host='/Admin/ajaxpage.aspx'), '没有权限', refused=True)
@@ -265,7 +270,9 @@ def main():
     check('attachments list', admin.call('attachments', host='/Admin/ajaxpage.aspx'), 'up%s.txt' % stamp)
     check('delete attachment', admin.call('attachments', host='/Admin/ajaxpage.aspx', query='file=/up%s.txt' % stamp), absent=('up%s.txt' % stamp,))
 
-    check('delete trackback', admin.call('deleteTrackBack', form={'id': re.search(r'DeleteTrackBack\((\d+)\)', admin.call('trackbacklist', query='id=' + art_id)[1]).group(1)}))
+    tb_id = re.search(r'DeleteTrackBack\((\d+)\)', admin.call('trackbacklist', query='id=' + art_id)[1]).group(1)
+    check('guest refused trackback delete', guest.call('deleteTrackBack', form={'id': tb_id}), '没有权限', refused=True)
+    check('delete trackback', admin.call('deleteTrackBack', form={'id': tb_id}))
     check('delete user', admin.call('deleteUser', form={'id': member_id}))
     check('deleted user gone', guest.call('userlist', query='page=%d' % last), absent=(name,))
 
