@@ -97,6 +97,24 @@ namespace WELLEVAN.Tests
         }
 
         [Fact]
+        public void ListCommandsSaveASingleRow()
+        {
+            DbProvider db = DbProvider.Instance();
+            string cat = db.InsertCategory(new Category { Name = "单行", Order = 9 }).ToString();
+            new AdminCallBackHelp(Post("admin"), new string[] { "saveCategory", cat, "单行改", "false", "false", "9" });
+            Assert.Equal("单行改", db.GetCategoryByID(int.Parse(cat)).Name);
+            string sm = db.InsertSmile(new Smile { Image = "1.gif", Code = ":one:" }).ToString();
+            new AdminCallBackHelp(Post("admin"), new string[] { "savesmile", sm, "2.gif", ":two:" });
+            Assert.Equal(":two:", db.GetSmileByID(int.Parse(sm)).Code);
+            string w = db.InsertWidget(new Widget { Title = "部件", Name = "W", Type = 1, Content = "", InstallTime = DateTime.Now }).ToString();
+            new AdminCallBackHelp(Post("admin"), new string[] { "saveWidget", w, "false", "1", "部件改", "W", "9" });
+            Assert.Equal("部件改", db.GetWidgetDetail(int.Parse(w)).Title);
+            string el = db.InsertExtensionLink(new ExtensionLink { LinkName = "链接", LinkURL = "/", Extensions = "", Type = 1 }).ToString();
+            new AdminCallBackHelp(Post("admin"), new string[] { "saveExtensionLink", el, "链接改", "/", "", "9" });
+            Assert.Equal("链接改", db.GetExtensionLinkDetail(int.Parse(el)).LinkName);
+        }
+
+        [Fact]
         public void GuestBookCommandAddsAndDeletes()
         {
             new CallBackHelp(Post(null, "name", "访客", "message", "你好<script>", "scode", ""), "addGuestBook");

@@ -25,7 +25,7 @@ namespace WELLEVAN.Web.UI
                     return;
 
                 case "updateCategory":
-                    if (e.Parameters[1].IndexOf(",") > 0)
+                    if (e.Parameters[1].Length > 0)
                     {
                         string[] categoryIds = e.Parameters[1].Split(new char[] { ',' });
                         string[] categoryNames = e.Parameters[2].Split(new char[] { ',' });

@@ -63,7 +63,7 @@ namespace WELLEVAN.Web.UI
 
         private void saveCategory()
         {
-            if (parameters[1].IndexOf(",") > 0)
+            if (parameters[1].Length > 0)
             {
                 string[] ids = parameters[1].Split(',');
                 string[] names = parameters[2].Split(',');

@@ -121,9 +121,7 @@ namespace WELLEVAN.Web.UI
         }
         private void UpdateAction()
         {
-            // Updates run only when a comma appears after index 0 of the id list, so a single id
-            // with no comma is never updated.
-            int pr = parameters[1].IndexOf(",");
+            int pr = parameters[1].Length;
             if (pr > 0)
             {
                 string[] lists = parameters[2].Split(',');

@@ -44,7 +44,7 @@ namespace WELLEVAN.Web.UI
             {
                 case Action.Insert:
 
-                    int length = parameters[1].IndexOf(",");
+                    int length = parameters[1].Length;
                     if (length > 0)
                     {
                         String[] keyIDArray = parameters[1].Split(new char[] {','});

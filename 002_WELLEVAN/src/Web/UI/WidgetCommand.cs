@@ -91,7 +91,7 @@ namespace WELLEVAN.Web.UI
 
         private void UpdateAction()
         {
-            int length = parameters[1].IndexOf(",");
+            int length = parameters[1].Length;
             if (length > 0)
             {
                 String[] hiddenArray = parameters[2].Split(new char[] {','});

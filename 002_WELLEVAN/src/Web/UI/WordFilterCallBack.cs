@@ -46,7 +46,7 @@ namespace WELLEVAN.Web.UI
                     return;
                 }
                 case "updateWordFilter":
-                    if (e.Parameters[1].IndexOf(",") > 0)
+                    if (e.Parameters[1].Length > 0)
                     {
                         string[] filterIds = e.Parameters[1].Split(new char[] { ',' });
                         string[] filterTexts = e.Parameters[2].Split(new char[] { ',' });
