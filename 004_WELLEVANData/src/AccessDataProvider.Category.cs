@@ -21,10 +21,10 @@ namespace WELLEVAN.Data
         /// <returns></returns>
         public override IList<Category> GetCategory()
             {
-            // Returns all categories in table order; the populate helper reads the columns from
-            // SELECT *.
+            // Returns all categories by cat_order, then id (sorted after reading); the populate
+            // helper reads the columns from SELECT *.
             DbCommand dbCommand = db.GetSqlStringCommand("SELECT * FROM  blog_Category");
-            IList<Category> categories = new List<Category>();
+            List<Category> categories = new List<Category>();
             using (IDataReader dr = db.ExecuteReader(dbCommand))
                 {
                 while (dr.Read())
@@ -33,6 +33,7 @@ namespace WELLEVAN.Data
                     categories.Add(cat);
                     }
                 }
+            categories.Sort((x, y) => x.Order != y.Order ? x.Order.CompareTo(y.Order) : x.CategoryID.CompareTo(y.CategoryID));
             return categories;
             }
 

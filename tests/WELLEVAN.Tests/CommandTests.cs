@@ -9,6 +9,7 @@ using System.Web.Hosting;
 using System.Web.UI;
 using System.Xml.Linq;
 using WELLEVAN.Data;
+using WELLEVAN.Data.Business;
 using WELLEVAN.Entity;
 using WELLEVAN.Web.UI;
 using Xunit;
@@ -100,13 +101,16 @@ namespace WELLEVAN.Tests
         public void ListCommandsSaveASingleRow()
         {
             DbProvider db = DbProvider.Instance();
-            string cat = db.InsertCategory(new Category { Name = "单行", Order = 9 }).ToString();
+            CategoryData.InsertCategory(new Category { Name = "单行", Order = 9 });
+            string cat = CategoryData.GetCategory().Find(c => c.Name == "单行").CategoryID.ToString();
             new AdminCallBackHelp(Post("admin"), new string[] { "saveCategory", cat, "单行改", "false", "false", "9" });
             Assert.Equal("单行改", db.GetCategoryByID(int.Parse(cat)).Name);
             string sm = db.InsertSmile(new Smile { Image = "1.gif", Code = ":one:" }).ToString();
             new AdminCallBackHelp(Post("admin"), new string[] { "savesmile", sm, "2.gif", ":two:" });
             Assert.Equal(":two:", db.GetSmileByID(int.Parse(sm)).Code);
-            string w = db.InsertWidget(new Widget { Title = "部件", Name = "W", Type = 1, Content = "", InstallTime = DateTime.Now }).ToString();
+            Widget widget = new Widget { Title = "部件", Name = "W", Type = 1, Content = "", InstallTime = DateTime.Now };
+            WidgetData.InsertWidget(widget);
+            string w = widget.WidgetID.ToString();
             new AdminCallBackHelp(Post("admin"), new string[] { "saveWidget", w, "false", "1", "部件改", "W", "9" });
             Assert.Equal("部件改", db.GetWidgetDetail(int.Parse(w)).Title);
             string el = db.InsertExtensionLink(new ExtensionLink { LinkName = "链接", LinkURL = "/", Extensions = "", Type = 1 }).ToString();

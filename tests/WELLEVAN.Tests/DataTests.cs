@@ -55,8 +55,11 @@ namespace WELLEVAN.Tests
             Assert.True(from > 0 && to > from);
             Category cat = Db.GetCategoryByID(to);
             cat.Name = "分类丙";
+            cat.Order = 8;
             Db.UpdateCategory(cat);
-            Assert.Contains(Db.GetCategory(), c => c.CategoryID == to && c.Name == "分类丙");
+            List<Category> cats = Db.GetCategory().ToList();
+            Assert.Contains(cats, c => c.CategoryID == to && c.Name == "分类丙");
+            Assert.True(cats.FindIndex(c => c.CategoryID == to) < cats.FindIndex(c => c.CategoryID == from), "by cat_order");
             NewArticle(from, "待移动", new DateTime(2011, 5, 1), 11);
             NewArticle(from, "待移动二", new DateTime(2011, 5, 2), 11);
             Db.MoveCategory(from + ",x", to);
