@@ -46,6 +46,10 @@ namespace WELLEVAN.Views
 
         void View_DataDelete(object sender, EventArgs e)
         {
+              // 分类下的文章随分类删除
+              foreach (Article art in DbProvider.Instance().GetArticle())
+                  if (art.CategoryID == Action.keyID)
+                      PostArticlePresenter.DeleteArticle(art.ArticleID);
               CategoryData.DeleteCategory(Action.keyID);
         }
     }

@@ -114,9 +114,17 @@ namespace WELLEVAN.Views
 
         void View_DeleteArticle(object sender, EventArgs e)
         {
-            DbProvider.Instance().DeleteArticle(View.articleID);
-            new ArticleFacade(View.articleID);
-            CommentData.GetPageComment().RemoveAll(delegate(Comment c) { return c.LogID == View.articleID; });
+            DeleteArticle(View.articleID);
+        }
+
+        /// <summary>
+        /// 删除文章及其评论、引用、标签 (删除分类时也用)
+        /// </summary>
+        public static void DeleteArticle(int articleID)
+        {
+            DbProvider.Instance().DeleteArticle(articleID);
+            new ArticleFacade(articleID);
+            CommentData.GetPageComment().RemoveAll(delegate(Comment c) { return c.LogID == articleID; });
             BlogInfo.Instance().ArticleCount--;
         }
 
