@@ -51,18 +51,23 @@ namespace WELLEVAN.Tests
         }
 
         [Fact]
-        public void WordFilterReplacesWords()
+        public void WordFilterReplacesAndBlocksWords()
         {
             TestDb.Ready();
             int id = DbProvider.Instance().InsertWordFilter(new WordFilter { Mode = 1, Text = "坏话", Replace = "**", RegExp = false });
+            int block = DbProvider.Instance().InsertWordFilter(new WordFilter { Mode = 0, Text = "禁词", Replace = "", RegExp = false });
             try
             {
                 bool match;
                 Assert.Equal("这是**。", LBSTextHelper.WordFilter("这是坏话。", out match));
+                Assert.True(match);
+                LBSTextHelper.WordFilter("这是禁词。", out match);
+                Assert.False(match);
             }
             finally
             {
                 DbProvider.Instance().DeleteWordFilter(id);
+                DbProvider.Instance().DeleteWordFilter(block);
             }
         }
 

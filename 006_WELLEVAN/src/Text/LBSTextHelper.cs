@@ -70,8 +70,8 @@ namespace WELLEVAN.Text
                         }
                         else
                         {
-                            Match m = r.Match(_wordfiltertext_regexp);
-                            MathchResult = m.Success;
+                            Match m = r.Match(str);
+                            MathchResult = !m.Success;
                             if (!MathchResult) break;
                         }
                     }
