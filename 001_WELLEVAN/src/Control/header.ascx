@@ -10,6 +10,7 @@
 <div id="header">
 <asp:PlaceHolder ID="blogHeader" runat="server" />
 <div id="menu">
+<%= WELLEVAN.SiteConfig.GetLinks("Menu") %>
 <asp:Repeater ID="Repeater1" runat="server">
 <HeaderTemplate><ul></HeaderTemplate>
 <ItemTemplate><li><a href="<%# Eval("LinkURL") %>"><%# Eval("LinkName") %></a></li></ItemTemplate>
