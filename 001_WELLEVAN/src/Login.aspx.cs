@@ -41,6 +41,9 @@ namespace WELLEVAN
             bool success = DbProvider.Instance().ValidateUser(username.Value, StringSecurity.StringToSHA1Hash(password.Value));
             if (success)
             {
+                User user = WELLEVAN.Data.Business.UserData.GetUserByName(username.Value);
+                if (user != null)
+                    user.LastVisit = DateTime.Now; // 缓存中的用户也记下这次访问
                 FormsAuthentication.SetAuthCookie(username.Value, true);
                 Response.Redirect("/default.aspx");
             }

@@ -208,20 +208,22 @@ namespace WELLEVAN.Tests
             Db.UpdateUserGroup(g);
             Assert.Equal("22222", Db.GetUserGroupByID(group).Rights);
 
-            foreach (int days in new[] { 0, 60 })
+            foreach (int days in new[] { 40, 60 })
             {
                 Db.InsertUser(new User { UserName = "用户" + days, Password = "PW", Salt = "", GroupID = group, Email = "u@example.com", Homepage = "", LastVisit = DateTime.Now.AddDays(-days), IP = "127.0.0.1" });
             }
-            User user = Db.GetUserByName("用户0");
+            User user = Db.GetUserByName("用户40");
             Assert.Equal("测试组", user.GroupName);
-            Assert.True(Db.ValidateUser("用户0", "PW"));
-            Assert.False(Db.ValidateUser("用户0", "pw"));
             user.Email = "new@example.com";
             Db.UpdateUser(user);
             Assert.Equal("new@example.com", Db.GetUserByID(user.UserID).Email);
             Assert.Equal(3, Db.GetUser().Count(u => u.UserName.StartsWith("用户") || u.UserName == "admin"));
+            Assert.True(Db.ValidateUser("用户40", "PW"));
+            Assert.False(Db.ValidateUser("用户40", "pw"));
 
+            // 用户40 has just signed in, so only 用户60 is inactive
             Db.CleanInactiveUserAccount();
+            Assert.NotNull(Db.GetUserByName("用户40"));
             Assert.Null(Db.GetUserByName("用户60"));
             Assert.NotNull(Db.GetUserByName("admin"));
             Db.DeleteUser(user.UserID);

@@ -57,6 +57,9 @@ namespace WELLEVAN.Control
             bool validateSuccess = DbProvider.Instance().ValidateUser(username.Value, StringSecurity.StringToSHA1Hash(password.Value));
             if (validateSuccess)
             {
+                User user = UserData.GetUserByName(username.Value);
+                if (user != null)
+                    user.LastVisit = DateTime.Now; // 缓存中的用户也记下这次访问
                 FormsAuthentication.SetAuthCookie(username.Value, true);
                 Response.Redirect("default.aspx");
             }

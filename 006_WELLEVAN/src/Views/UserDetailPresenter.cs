@@ -41,7 +41,10 @@ namespace WELLEVAN.Views
         {
             Action.Valid = DbProvider.Instance().ValidateUser(Action.Entity.UserName, StringSecurity.StringToSHA1Hash(Action.Entity.Password));
             if (Action.Valid)
+            {
                 Action.Entity = UserData.GetUserByName(Action.Entity.UserName);
+                Action.Entity.LastVisit = DateTime.Now; // 缓存中的用户也记下这次访问
+            }
         }
 
         void Action_DataByName(object sender, EventArgs e)
