@@ -113,9 +113,12 @@ namespace WELLEVAN.Tests
             string w = widget.WidgetID.ToString();
             new AdminCallBackHelp(Post("admin"), new string[] { "saveWidget", w, "false", "1", "部件改", "W", "9" });
             Assert.Equal("部件改", db.GetWidgetDetail(int.Parse(w)).Title);
-            string el = db.InsertExtensionLink(new ExtensionLink { LinkName = "链接", LinkURL = "/", Extensions = "", Type = 1 }).ToString();
-            new AdminCallBackHelp(Post("admin"), new string[] { "saveExtensionLink", el, "链接改", "/", "", "9" });
-            Assert.Equal("链接改", db.GetExtensionLinkDetail(int.Parse(el)).LinkName);
+            ExtensionLinkData.GetExtensionLink(1); // cached, as the header has it
+            ExtensionLink link = new ExtensionLink { LinkName = "链接", LinkURL = "/", Extensions = "", Type = 1 };
+            ExtensionLinkData.InsertExtensionLink(link);
+            new AdminCallBackHelp(Post("admin"), new string[] { "saveExtensionLink", link.LinkID.ToString(), "链接改", "/", "", "9" });
+            Assert.Equal("链接改", db.GetExtensionLinkDetail(link.LinkID).LinkName);
+            Assert.Contains(ExtensionLinkData.GetExtensionLink(1), l => l.LinkName == "链接改");
         }
 
         [Fact]

@@ -71,7 +71,17 @@ namespace WELLEVAN.Data.Business
         {
             int id = DbProvider.Instance().InsertExtensionLink(link);
             link.LinkID = id;
-            GetExtensionLink(link.Type).Add(link);
+            RemoveCache(link.Type, id);
+        }
+
+        /// <summary>
+        /// 写入后清除缓存的列表和该链接
+        /// </summary>
+        private static void RemoveCache(int type, int id)
+        {
+            ContentCache cache = ContentCache.Instantiate();
+            cache.Remove(string.Format(ExtensionLinkListKey, type));
+            cache.Remove(string.Format(ExtensionLinkKey, id));
         }
         //进行类型排序的方法
         public static int Compare(ExtensionLink x, ExtensionLink y)
@@ -114,6 +124,7 @@ namespace WELLEVAN.Data.Business
         public static void UpdateExtensionLink(ExtensionLink link)
         {
             DbProvider.Instance().UpdateExtensionLink(link);
+            RemoveCache(link.Type, link.LinkID);
         }
         /// <summary>
         /// 删除扩展链接
@@ -122,11 +133,7 @@ namespace WELLEVAN.Data.Business
         public static void DeleteExtensionLink(int linkid)
         {
             DbProvider.Instance().DeleteExtensionLink(linkid);
-            List<ExtensionLink> list = GetExtensionLink(1);
-            list.RemoveAll(delegate(ExtensionLink link)
-            {
-                return link.LinkID == linkid;
-            });
+            RemoveCache(1, linkid);
         }
     }
 }
