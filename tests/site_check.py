@@ -224,6 +224,7 @@ def main():
     check('plugin uninstalled', admin.call('plugins', host='/Admin/ajaxpage.aspx'), "AdminPlugin.Install('TestPlugin')")
     check('change theme', admin.call('changeTheme', host='/Admin/ajaxpage.aspx', form={'themeName': 'evergreen'}))
     check('theme on home page', guest.request('/default.aspx'), 'evergreen/styles.css')
+    check('theme in use preselected', admin.call('theme', host='/Admin/ajaxpage.aspx'), '<option value="evergreen" selected="selected">')
     check('theme back', admin.call('changeTheme', host='/Admin/ajaxpage.aspx', form={'themeName': 'default'}), absent=('evergreen',))
 
     # Database backup and restore, article edit and delete, comment and guestbook deletes
