@@ -170,7 +170,7 @@ def main():
         check('callback ' + command, guest.call(command))
 
     # Administration
-    check('admin page', admin.request('/Admin/default.aspx'), 'adminContent')
+    check('admin page', admin.request('/Admin/default.aspx'), 'adminContent', "WELLEVANPage.ID = 'admin'")
     for command in ('message', 'settings', 'categoryContent', 'group', 'smile', 'wordFilter', 'database', 'attachments',
                     'announce', 'linkContent', 'misc', 'widget', 'extensionLink', 'plugins', 'comment', 'theme',
                     'articleList', 'userlist', 'resync_g', 'resync_c', 'resync_a', 'resync_u', 'clearCache'):

@@ -9,6 +9,11 @@
 <link rel="stylesheet" type="text/css" href="/styles/default/styles.css" />
 <script type="text/javascript" src="/js/WELLEVAN.js"></script>
 <script type="text/javascript">
+// 后台中浏览的前台视图：其中的链接经后台回调载入工作区
+WELLEVANPage.Host = WELLEVANAdmin.Host;
+WELLEVANPage.ID = 'admin';
+WELLEVANPage.Main = WELLEVANAdmin.Main;
+
 // 后台表单：按 class 收集工作区内各行的值，拼成管理命令的参数
 var AdminForm = {
     list: function (cls) {

@@ -76,6 +76,7 @@ var WELLEVANCallBack = {
 // 前台 (/Blog/ajaxpage.aspx, WELLEVANCallBack ExtendClientID="ajax")
 var WELLEVANPage = {
     Host: '/Blog/ajaxpage.aspx',
+    ID: 'ajax',
     Main: 'mainContent',
     Last: null,
 
@@ -84,7 +85,7 @@ var WELLEVANPage = {
             WELLEVANPage.Last = { command: command, query: query };
             window.scrollTo(0, 0);
         }
-        return WELLEVANCallBack.Send(WELLEVANPage.Host, 'ajax', command, params, targetId, query, form, onDone);
+        return WELLEVANCallBack.Send(WELLEVANPage.Host, WELLEVANPage.ID, command, params, targetId, query, form, onDone);
     },
 
     // 重新加载主区域最后一次的内容
