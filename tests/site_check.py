@@ -186,7 +186,7 @@ def main():
         check('callback ' + command, guest.call(command))
 
     # Administration
-    check('admin page', admin.request('/Admin/default.aspx'), 'adminContent')
+    check('admin page', admin.request('/Admin/default.aspx'), 'adminContent', "WELLEVANPage.ID = 'admin'")
     for command in ('message', 'settings', 'categoryContent', 'group', 'smile', 'wordFilter', 'database', 'attachments',
                     'announce', 'linkContent', 'misc', 'widget', 'extensionLink', 'plugins', 'comment', 'theme',
                     'articleList', 'userlist', 'resync_g', 'resync_c', 'resync_a', 'resync_u', 'clearCache'):
@@ -223,7 +223,15 @@ def main():
         check('admin ' + command, result)
         check('admin %s shows the new row' % command, admin.call(view, host='/Admin/ajaxpage.aspx'), row.split(',')[0].replace(',', '') % stamp if '%s' in row.split(',')[0] else row.split(',')[2] % stamp)
     check('new category in sidebar', guest.call('panelCategory'), 'Cat' + stamp)
+    new_cat = re.search(r'cat_id" value="(\d+)"[^\n]*\n<td><input type="text" class="cat_name" value="Cat' + stamp, admin.call('categoryContent', host='/Admin/ajaxpage.aspx')[1]).group(1)
+    check('post in new category', admin.postback('/articleManage.aspx', {'log_title': 'InCat ' + stamp, 'richTextEditor': 'x', 'CategoryDropDownList1': new_cat}, 'ctl00$ContentPlaceHolder$article1$ResourceButton1'))
+    check('delete category with articles', admin.call('deleteCategory', new_cat, host='/Admin/ajaxpage.aspx'))
+    check('home page after category delete', guest.request('/default.aspx'), title, absent=('InCat ' + stamp,))
     check('extension link in header', guest.request('/default.aspx'), 'Ext' + stamp)
+    links = open('001_WELLEVAN/src/App_Data/Links.xml', 'rb').read()
+    check('save menu link', admin.call('updateLink', '<a href="/gbook.aspx">Menu%s</a>' % stamp, '<ul></ul>', host='/Admin/ajaxpage.aspx'))
+    check('menu link in header', guest.request('/default.aspx'), 'Menu' + stamp)
+    open('001_WELLEVAN/src/App_Data/Links.xml', 'wb').write(links)
     check('word filter on comments', guest.call('addcomment', form={'name': 'g' + stamp, 'message': 'a Bad%s b' % stamp, 'scode': '', 'logID': art_id}))
     check('filtered comment', guest.call('commentlist'), absent=('Bad' + stamp,))
     check('install plugin', admin.call('Install', 'TestPlugin', host='/Admin/ajaxpage.aspx'))
@@ -232,6 +240,7 @@ def main():
     check('plugin uninstalled', admin.call('plugins', host='/Admin/ajaxpage.aspx'), "AdminPlugin.Install('TestPlugin')")
     check('change theme', admin.call('changeTheme', host='/Admin/ajaxpage.aspx', form={'themeName': 'evergreen'}))
     check('theme on home page', guest.request('/default.aspx'), 'evergreen/styles.css')
+    check('theme in use preselected', admin.call('theme', host='/Admin/ajaxpage.aspx'), '<option value="evergreen" selected="selected">')
     check('theme back', admin.call('changeTheme', host='/Admin/ajaxpage.aspx', form={'themeName': 'default'}), absent=('evergreen',))
 
     # Database backup and restore, article edit and delete, comment and guestbook deletes
