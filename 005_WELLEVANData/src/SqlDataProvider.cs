@@ -2492,6 +2492,11 @@ WHERE tLog.log_id=tComm.log_id AND tLog.log_catid=tCat.cat_id AND tComm.comm_id 
             db.AddInParameter(dbCommand, "articleID", DbType.Int32, articleID);
 
             db.ExecuteNonQuery(dbCommand);
+            // The comment, user and trackback counters are recounted, as the Access provider does.
+            UpdateGlobalCounter();
+            UpdateUserCounter();
+            db.ExecuteNonQuery(db.GetSqlStringCommand(@"UPDATE blog_Settings SET set_value0=(SELECT COUNT(tb_id) FROM blog_Trackback)
+            WHERE set_name='counterTrackback'"));
         }
 
         /// <summary>
