@@ -106,9 +106,11 @@ def main():
 
     # Log in and post an article
     check('admin login', admin.call('validateUser', form={'user': 'admin', 'password': 'admin', 'scode': '', 'cookiesDay': '0'}), 'True')
+    check('tag cloud before the post', guest.call('tagcloud'), absent=('tag' + stamp,))
     check('empty title refused', admin.postback('/articleManage.aspx', {'log_title': '', 'richTextEditor': 'x'}, 'ctl00$ContentPlaceHolder$article1$ResourceButton1'), '标题长度在1-255之间', refused=True)
     check('post article', admin.postback('/articleManage.aspx', {'log_title': title, 'richTextEditor': '<p>Body ' + word + '</p>', 'log_tag': 'tag' + stamp},
                                          'ctl00$ContentPlaceHolder$article1$ResourceButton1'))
+    check('tag cloud follows the post', Browser().call('tagcloud'), 'tag%s</a>(1)' % stamp)
     home = check('article on home page', guest.request('/default.aspx'), title)
     art = re.search(r'article(?:\.aspx\?id=|/)(\d+)[^<]*' + re.escape(title), home) or re.search(r'ArticleContent\((\d+)\)[^<]*' + re.escape(title), home)
     art_id = art.group(1) if art else '1'

@@ -25,6 +25,7 @@ namespace WELLEVAN.Data.Business
                 // database again.
                 if (tagCol != null) {
                     cache.Insert(TagKey, tagCol, CacheDuration.Long);
+                    Cacher.GetArticleKey().Add(TagKey);
                 }
             }
             return tagCol;
