@@ -143,8 +143,8 @@ namespace WELLEVAN.Data
         /// <param name="prefix">The prefix.</param>
         public override IPagedCollection<TrackBack> GetTrackBackBySearch(int startIndex, int pageSize, string prefix)
             {
-            // One LIKE test on the title per space-separated word, joined with AND; single quotes
-            // are doubled before the word goes into the SQL.
+            // One LIKE test on the title per space-separated word, joined with AND; each word goes
+            // in as a parameter.
             StringBuilder sb = new StringBuilder();
             string[] keywords = prefix.Split(' ');
             for (int i = 0; i < keywords.Length; i++)
@@ -153,7 +153,7 @@ namespace WELLEVAN.Data
                     {
                     sb.Append("AND ");
                     }
-                sb.AppendFormat("tb_title LIKE '%{0}%'", keywords[i].Replace("'", "''"));
+                sb.Append("tb_title LIKE ? ");
                 }
             // Paging bound and filter as in the comment and guestbook searches; the article's
             // author, title and category come from the join.
@@ -163,8 +163,14 @@ namespace WELLEVAN.Data
             WHERE tLog.log_id=tb.log_id AND tb_id<=(select min(tb_id) 
             from (select top {1} tb_id from blog_Trackback order by tb_id desc) as T) AND {2} 
             ORDER BY tb_time DESC", pageSize, startIndex, sb.ToString()));
+            DbCommand countCommand = db.GetSqlStringCommand(string.Format("SELECT COUNT(tb_id) AS TotalRecords from blog_Trackback where {0}", sb.ToString()));
+            for (int i = 0; i < keywords.Length; i++)
+                {
+                db.AddInParameter(dbCommand, "key" + i, DbType.String, "%" + keywords[i] + "%");
+                db.AddInParameter(countCommand, "key" + i, DbType.String, "%" + keywords[i] + "%");
+                }
             IPagedCollection<TrackBack> tbs = new PagedCollection<TrackBack>();
-            tbs.MaxItems = base.ExecuteScalar(string.Format("SELECT COUNT(tb_id) AS TotalRecords from blog_Trackback where {0}", sb.ToString()));
+            tbs.MaxItems = Convert.ToInt32(db.ExecuteScalar(countCommand));
             using (IDataReader dr = db.ExecuteReader(dbCommand))
                 {
                 while (dr.Read())
