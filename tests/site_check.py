@@ -248,9 +248,11 @@ def main():
     # Database backup and restore, article edit and delete, comment and guestbook deletes
     backup = re.search(r"AdminDataBase\.restore\('([^']*)'\)", check('backup', admin.call('database', host='/Admin/ajaxpage.aspx', query='action=backup'), '.bak'))
     pinger = re.search(r'article(?:\.aspx\?id=|/)(\d+)[^<]*Pinger ' + stamp, guest.request('/default.aspx')[1])
+    check('tag cloud before the edit', Browser().call('tagcloud'), absent=('ping' + stamp,))
     os.chmod(os.path.join(ROOT, 'run', 'tmp'), 0o700)  # as in a checkout nginx's worker can't enter: a long postback stays in memory
-    check('edit article', admin.postback('/articleManage.aspx?act=edit&id=' + pinger.group(1), {'log_title': 'Edited ' + stamp, 'richTextEditor': 'Long ' * 5000}, 'ctl00$ContentPlaceHolder$article1$ResourceButton1'))
+    check('edit article', admin.postback('/articleManage.aspx?act=edit&id=' + pinger.group(1), {'log_title': 'Edited ' + stamp, 'richTextEditor': 'Long ' * 5000, 'log_tag': 'ping' + stamp}, 'ctl00$ContentPlaceHolder$article1$ResourceButton1'))
     os.chmod(os.path.join(ROOT, 'run', 'tmp'), 0o755)
+    check('tag cloud follows the edit', Browser().call('tagcloud'), 'ping%s</a>(1)' % stamp)
     check('edited article', guest.request('/article.aspx?id=' + pinger.group(1)), 'Edited ' + stamp)
     check('guest refused delete', guest.request('/articleManage.aspx?act=delete&id=' + pinger.group(1)))
     check('delete article', admin.request('/articleManage.aspx?act=delete&id=' + pinger.group(1)))
