@@ -257,6 +257,7 @@ def main():
     check('guest refused delete', guest.request('/articleManage.aspx?act=delete&id=' + pinger.group(1)))
     check('delete article', admin.request('/articleManage.aspx?act=delete&id=' + pinger.group(1)))
     check('deleted article gone', guest.request('/default.aspx'), title, absent=('Edited ' + stamp,))
+    check('tag cloud follows the delete', Browser().call('tagcloud'), absent=('ping' + stamp,))
     check('restore backup', admin.call('database', host='/Admin/ajaxpage.aspx', query='action=restore&file=' + backup.group(1)))
     check('restored article back', guest.request('/default.aspx'), 'Pinger ' + stamp)
     check('delete backup', admin.call('database', host='/Admin/ajaxpage.aspx', query='action=delete&file=' + backup.group(1)), absent=(backup.group(1),))
