@@ -32,9 +32,9 @@ namespace WELLEVAN.Tests
         }
 
         /// <summary>A request as the pages get it, by the named user (null: a visitor).</summary>
-        static void Request(string userName)
+        static void Request(string userName, TextWriter reply = null)
         {
-            HttpContext.Current = new HttpContext(new HttpRequest("", "http://localhost/", ""), new HttpResponse(TextWriter.Null));
+            HttpContext.Current = new HttpContext(new HttpRequest("", "http://localhost/", ""), new HttpResponse(reply ?? TextWriter.Null));
             HttpContext.Current.User = new GenericPrincipal(new GenericIdentity(userName ?? ""), new string[0]);
         }
 
@@ -161,6 +161,16 @@ namespace WELLEVAN.Tests
             Exception e = Assert.Throws<Exception>(() => form.Insert());
             Assert.Equal("请填写内容", e.Message);
             Assert.Empty(CommentData.GetCommentListByArticleID(articleID, CacheDuration.Long));
+        }
+
+        [Fact]
+        public void TrackBackForMissingArticleIsRefused()
+        {
+            StringWriter reply = new StringWriter();
+            Request(null, reply);
+            TrackBackValidate validate = new TrackBackValidate(WELLEVAN.Action.insert, 999999);
+            validate.Validate(new TrackBack { LogID = 999999, Title = "引用", Excerpt = "" }, validate.ValidateSave, Throw);
+            Assert.Contains("<error>1</error><message>Article does not exist or is locked", reply.ToString());
         }
 
         class Registration : IUserAction

@@ -109,7 +109,7 @@ namespace WELLEVAN.Validate
                 trackbackResponse(1, "Excerpt contains too many urls");
             //检查相关文章是否存在
             Article art = ArticleData.GetArticleByID(Entity.LogID);
-            if (art.Locked || art.Mode == 4)
+            if (art == null || art.Locked || art.Mode == 4)
                 trackbackResponse(1, "Article does not exist or is locked");
 
             //检查TrackBack是否保存
