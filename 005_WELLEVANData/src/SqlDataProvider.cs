@@ -559,7 +559,7 @@ namespace WELLEVAN.Data
             string strSql = string.Format(@"select top {0} tComm.*, 
             tLog.log_id,tLog.log_catID,tLog.log_title,tLog.log_authorID,tLog.log_mode  
             FROM  [blog_Article] tLog, [blog_Comment] tComm 
-            WHERE tLog.log_id=tComm.log_id where log_id<=(select min(comm_id) 
+            WHERE tLog.log_id=tComm.log_id AND tComm.comm_id<=(select min(comm_id) 
             from (select top {1} comm_id from blog_Comment order by comm_id desc) as T)
               order by tComm.comm_postTime desc;
             SELECT COUNT(log_id) AS TotalRecords from blog_Comment", pageSize, startIndex);
@@ -788,7 +788,7 @@ namespace WELLEVAN.Data
             WHERE comm_id<=(select min(comm_id) 
             from (select top {1} comm_id from blog_Comment order by comm_id desc) as T) AND {2} 
             and tLog.log_id=tComm.log_id ORDER BY tComm.comm_postTime DESC;
-            ", startIndex, pageSize, searchText.ToString()));
+            ", pageSize, startIndex, searchText.ToString()));
             for (int i = 0; i < keys.Length; i++)
             {
                 // The wildcards are added to the value, not to the SQL. For example, the key "net"
@@ -1134,11 +1134,11 @@ WHERE tLog.log_id=tComm.log_id AND tLog.log_catid=tCat.cat_id AND tComm.comm_id 
 
             DbCommand dbCommand = db.GetSqlStringCommand(String.Format(@"SELECT top {0} tb.*, 
             tLog.log_authorID, tLog.log_title,tLog.log_catID
-            FROM [blog_Article] tLog, [TrackBack] tb
-            WHERE  tLog.log_id=tTB.log_id and tb_id<=(select min(tb_id) 
-            from (select top {1} tb_id from TrackBack order by tb_id desc) as T) AND {2} 
+            FROM [blog_Article] tLog, [blog_Trackback] tb
+            WHERE  tLog.log_id=tb.log_id and tb_id<=(select min(tb_id) 
+            from (select top {1} tb_id from blog_Trackback order by tb_id desc) as T) AND {2} 
             ORDER BY tb_time DESC;
-            SELECT COUNT(tb_id) AS TotalRecords from TrackBack where {2}", startIndex, pageSize, searchText.ToString()));
+            SELECT COUNT(tb_id) AS TotalRecords from blog_Trackback where {2}", pageSize, startIndex, searchText.ToString()));
             for (int i = 0; i < keys.Length; i++)
             {
                 db.AddInParameter(dbCommand, "key" + i, DbType.String, "%" + keys[i] + "%");
@@ -1261,12 +1261,12 @@ WHERE tLog.log_id=tComm.log_id AND tLog.log_catid=tCat.cat_id AND tComm.comm_id 
                 searchText.AppendFormat("gb_content LIKE @key{0} ", i);
             }
 
-            DbCommand dbCommand = db.GetSqlStringCommand(String.Format(@"SELECT top {0} gb.*, 
+            DbCommand dbCommand = db.GetSqlStringCommand(String.Format(@"SELECT top {0} gb.* 
             FROM [Guestbook] gb 
             WHERE gb_id<=(select min(gb_id) 
             from (select top {1} gb_id from Guestbook order by gb_id desc) as T) AND {2} 
             ORDER BY gb_postTime DESC;
-            SELECT COUNT(gb_id) AS TotalRecords from Guestbook where {2}", startIndex, pageSize, searchText.ToString()));
+            SELECT COUNT(gb_id) AS TotalRecords from Guestbook where {2}", pageSize, startIndex, searchText.ToString()));
             for (int i = 0; i < keys.Length; i++)
             {
                 db.AddInParameter(dbCommand, "key" + i, DbType.String, "%" + keys[i] + "%");
@@ -1382,11 +1382,11 @@ WHERE tLog.log_id=tComm.log_id AND tLog.log_catid=tCat.cat_id AND tComm.comm_id 
 
         public override IPagedCollection<GuestBook> GetAllGuestBookByPage(int startIndex, int pageSize)
         {
-            string strSql = string.Format(@"select top {0} * FROM Guestbook art
-            left join blog_category cat on art.log_catid=cat.cat_id where log_id<=(select min(gb_id) 
-            from (select top {1} gb_id from guesbook order by gb_id desc) as T)
+            string strSql = string.Format(@"select top {0} * FROM Guestbook
+            where gb_id<=(select min(gb_id) 
+            from (select top {1} gb_id from Guestbook order by gb_id desc) as T)
             order by gb_postTime desc;
-            SELECT COUNT(gb_id) AS TotalRecords from guesbook", pageSize, startIndex);
+            SELECT COUNT(gb_id) AS TotalRecords from Guestbook", pageSize, startIndex);
 
             DbCommand dbCommand = db.GetSqlStringCommand(strSql);
 
@@ -1544,7 +1544,7 @@ WHERE tLog.log_id=tComm.log_id AND tLog.log_catid=tCat.cat_id AND tComm.comm_id 
             string strSql = string.Format(@"select top {0} cat.*,cat.cat_name as cat_Name,art.* FROM blog_Article art
             join blog_tag tag on art.log_id=tag.log_id and tag.tag_Name=@tag 
             left join blog_category cat on art.log_catid=cat.cat_id where art.log_id<=(select min(log_id) 
-            from (select top {1} log_id from blog_Article order by log_id desc) as T) order by art.log_id desc;
+            from (select top {1} log_id from blog_tag where tag_Name=@tag order by log_id desc) as T) order by art.log_id desc;
             SELECT COUNT(log_id) AS TotalRecords from blog_tag WHERE tag_Name=@tag", pageSize, startIndex);
 
             DbCommand dbCommand = db.GetSqlStringCommand(strSql);
@@ -1560,6 +1560,7 @@ WHERE tLog.log_id=tComm.log_id AND tLog.log_catid=tCat.cat_id AND tComm.comm_id 
                     art.Category = CommonDataProvider.PopulateCategoryFromIDataReader(dr);
                     artCollection.Add(art);
                 }
+                artCollection.MaxItems = CommonDataProvider.PopulateTotalRecordsFromIDataReader(dr);
                 return artCollection;
             }
         }
@@ -1931,10 +1932,10 @@ WHERE tLog.log_id=tComm.log_id AND tLog.log_catid=tCat.cat_id AND tComm.comm_id 
         public override IPagedCollection<Article> GetCatArticleByPage(int startIndex, int pageSize, int catID)
         {
             // This uses the same bound-by-startIndex paging as the full list, with the category
-            // filter applied after the bound. The total counts only this category's articles.
+            // filter applied inside the bound and after it. The total counts only this category's articles.
             string strSql = string.Format(@"select top {0} cat.*,cat.cat_name as cat_Name,art.* FROM blog_Article art
             left join blog_category cat on art.log_catid=cat.cat_id where log_id<=(select min(log_id) 
-            from (select top {1} log_id from blog_Article order by log_id desc) as T) and log_catID=@catID  order by log_id desc;
+            from (select top {1} log_id from blog_Article where log_catID=@catID order by log_id desc) as T) and log_catID=@catID  order by log_id desc;
             SELECT COUNT(log_id) AS TotalRecords from blog_Article WHERE log_catID=@catID", pageSize, startIndex);
 
             List<DbParameter> list = new List<DbParameter>();
@@ -2280,9 +2281,9 @@ WHERE tLog.log_id=tComm.log_id AND tLog.log_catid=tCat.cat_id AND tComm.comm_id 
                     searchString.Append("AND "); // 从第二位开始加上 AND
                 }
 
-                searchString.AppendFormat("log_title LIKE @key{0}", i);
+                searchString.AppendFormat("(log_title LIKE @key{0}", i);
                 searchString.AppendFormat(" OR log_content0 LIKE @key{0}", i);
-                searchString.AppendFormat(" OR log_content1 LIKE @key{0} ", i);
+                searchString.AppendFormat(" OR log_content1 LIKE @key{0}) ", i);
             }
 
             string strSql = String.Format(@"select top {0} cat.*,cat.cat_name as cat_Name,art.* FROM blog_Article art
