@@ -186,13 +186,15 @@ namespace WELLEVAN.Data
             WHERE   (cat_id = @catID)");
 
             db.AddInParameter(dbCommand, "catID", DbType.Int32, catID);
-            IDataReader dr = db.ExecuteReader(dbCommand);
-            Category cat = null;
-            if (dr.Read())
+            using (IDataReader dr = db.ExecuteReader(dbCommand))
             {
-                cat = CommonDataProvider.PopulateCategoryFromIDataReader(dr);
+                Category cat = null;
+                if (dr.Read())
+                {
+                    cat = CommonDataProvider.PopulateCategoryFromIDataReader(dr);
+                }
+                return cat;
             }
-            return cat;
         }
 
         public override int InsertCategory(Category cat)
@@ -257,19 +259,21 @@ namespace WELLEVAN.Data
         {
             DbCommand dbCommand = db.GetSqlStringCommand("SELECT set_name, set_type, set_value0, set_value1 FROM dbo.blog_Settings");
 
-            IDataReader dr = db.ExecuteReader(dbCommand);
-            Setting setting = null;
-            Dictionary<string, Setting> settingDicionary = new Dictionary<string, Setting>();
-
-            while (dr.Read())
+            using (IDataReader dr = db.ExecuteReader(dbCommand))
             {
-                setting = CommonDataProvider.PopulateSettingFromIDataReader(dr);
-                // Dictionary.Add throws if two rows share a set_name, so set_name must be unique
-                // in blog_Settings.
-                settingDicionary.Add(setting.Name, setting);
-            }
+                Setting setting = null;
+                Dictionary<string, Setting> settingDicionary = new Dictionary<string, Setting>();
 
-            return settingDicionary;
+                while (dr.Read())
+                {
+                    setting = CommonDataProvider.PopulateSettingFromIDataReader(dr);
+                    // Dictionary.Add throws if two rows share a set_name, so set_name must be unique
+                    // in blog_Settings.
+                    settingDicionary.Add(setting.Name, setting);
+                }
+
+                return settingDicionary;
+            }
         }
 
         /// <summary>
@@ -373,13 +377,15 @@ namespace WELLEVAN.Data
 
             db.AddInParameter(dbCommand, "widgetID", DbType.Int32, id);
 
-            IDataReader dr = db.ExecuteReader(dbCommand);
-            Widget widget = null;
-            if (dr.Read())
+            using (IDataReader dr = db.ExecuteReader(dbCommand))
             {
-                widget = CommonDataProvider.PopulateWidgetFromIDataReader(dr);
+                Widget widget = null;
+                if (dr.Read())
+                {
+                    widget = CommonDataProvider.PopulateWidgetFromIDataReader(dr);
+                }
+                return widget;
             }
-            return widget;
         }
 
         #endregion
@@ -613,19 +619,21 @@ namespace WELLEVAN.Data
             tLog.log_id,tLog.log_catID,tLog.log_title,tLog.log_authorID,tLog.log_mode 
             FROM [blog_Article] tLog, [blog_Comment] tComm WHERE tLog.log_id=tComm.log_id ORDER BY tComm.comm_postTime DESC");
 
-            IDataReader dr = db.ExecuteReader(dbCommand);
-            IList<Comment> commList = new List<Comment>();
-            Comment comm = null;
-            while (dr.Read())
+            using (IDataReader dr = db.ExecuteReader(dbCommand))
             {
-                comm = CommonDataProvider.PopulateCommentFromIDataReader(dr);
-                // The Article is built from the log_* columns of the join, not by a separate
-                // query.
-                comm.Article = this.PopulateCommentArticleFromIDataReader(dr);
-                commList.Add(comm);
-            }
+                IList<Comment> commList = new List<Comment>();
+                Comment comm = null;
+                while (dr.Read())
+                {
+                    comm = CommonDataProvider.PopulateCommentFromIDataReader(dr);
+                    // The Article is built from the log_* columns of the join, not by a separate
+                    // query.
+                    comm.Article = this.PopulateCommentArticleFromIDataReader(dr);
+                    commList.Add(comm);
+                }
 
-            return commList;
+                return commList;
+            }
         }
 
         /// <summary>
@@ -651,15 +659,17 @@ namespace WELLEVAN.Data
             WHERE   (log_id = @articleID) ORDER BY comm_postTime DESC");
             db.AddInParameter(dbCommand, "articleID", DbType.Int32, articleID);
 
-            IDataReader dr = db.ExecuteReader(dbCommand);
-            IList<Comment> commList = new List<Comment>();
-            Comment comm = null;
-            while (dr.Read())
+            using (IDataReader dr = db.ExecuteReader(dbCommand))
             {
-                comm = CommonDataProvider.PopulateCommentFromIDataReader(dr);
-                commList.Add(comm);
+                IList<Comment> commList = new List<Comment>();
+                Comment comm = null;
+                while (dr.Read())
+                {
+                    comm = CommonDataProvider.PopulateCommentFromIDataReader(dr);
+                    commList.Add(comm);
+                }
+                return commList;
             }
-            return commList;
         }
 
         public override IList<Comment> GetCommentListByUserID(int userID)
@@ -668,15 +678,17 @@ namespace WELLEVAN.Data
             WHERE   (comm_authorID = @userID) ORDER BY comm_postTime DESC");
             db.AddInParameter(dbCommand, "userID", DbType.Int32, userID);
 
-            IDataReader dr = db.ExecuteReader(dbCommand);
-            IList<Comment> commList = new List<Comment>();
-            Comment comm = null;
-            while (dr.Read())
+            using (IDataReader dr = db.ExecuteReader(dbCommand))
             {
-                comm = CommonDataProvider.PopulateCommentFromIDataReader(dr);
-                commList.Add(comm);
+                IList<Comment> commList = new List<Comment>();
+                Comment comm = null;
+                while (dr.Read())
+                {
+                    comm = CommonDataProvider.PopulateCommentFromIDataReader(dr);
+                    commList.Add(comm);
+                }
+                return commList;
             }
-            return commList;
         }
 
         public override Comment GetCommentByID(int commID)
@@ -685,13 +697,15 @@ namespace WELLEVAN.Data
             WHERE   (comm_id = @commID)");
             db.AddInParameter(dbCommand, "commID", DbType.Int32, commID);
 
-            IDataReader dr = db.ExecuteReader(dbCommand);
-            Comment comm = null;
-            if (dr.Read())
+            using (IDataReader dr = db.ExecuteReader(dbCommand))
             {
-                comm = CommonDataProvider.PopulateCommentFromIDataReader(dr);
+                Comment comm = null;
+                if (dr.Read())
+                {
+                    comm = CommonDataProvider.PopulateCommentFromIDataReader(dr);
+                }
+                return comm;
             }
-            return comm;
         }
 
         public override int InsertComment(Comment comm)
@@ -796,28 +810,30 @@ namespace WELLEVAN.Data
                 db.AddInParameter(dbCommand, "key" + i, DbType.String, "%" + keys[i] + "%");
             }
 
-            IDataReader dr = db.ExecuteReader(dbCommand);
-
-            IPagedCollection<Comment> commList = new PagedCollection<Comment>();
-
-            // The total is taken by a separate command with the same LIKE terms, before the rows
-            // are read from dr.
-            DbCommand countCommand = db.GetSqlStringCommand(String.Format(@"SELECT COUNT(comm_id) AS TotalRecords from blog_Comment where {0}", searchText.ToString()));
-            for (int i = 0; i < keys.Length; i++)
+            using (IDataReader dr = db.ExecuteReader(dbCommand))
             {
-                db.AddInParameter(countCommand, "key" + i, DbType.String, "%" + keys[i] + "%");
-            }
-            commList.MaxItems = Convert.ToInt32(db.ExecuteScalar(countCommand));
 
-            Comment comm = null;
-            while (dr.Read())
-            {
-                comm = CommonDataProvider.PopulateCommentFromIDataReader(dr);
-                comm.Article = this.PopulateCommentArticleFromIDataReader(dr);
-                commList.Add(comm);
-            }
+                IPagedCollection<Comment> commList = new PagedCollection<Comment>();
 
-            return commList;
+                // The total is taken by a separate command with the same LIKE terms, before the rows
+                // are read from dr.
+                DbCommand countCommand = db.GetSqlStringCommand(String.Format(@"SELECT COUNT(comm_id) AS TotalRecords from blog_Comment where {0}", searchText.ToString()));
+                for (int i = 0; i < keys.Length; i++)
+                {
+                    db.AddInParameter(countCommand, "key" + i, DbType.String, "%" + keys[i] + "%");
+                }
+                commList.MaxItems = Convert.ToInt32(db.ExecuteScalar(countCommand));
+
+                Comment comm = null;
+                while (dr.Read())
+                {
+                    comm = CommonDataProvider.PopulateCommentFromIDataReader(dr);
+                    comm.Article = this.PopulateCommentArticleFromIDataReader(dr);
+                    commList.Add(comm);
+                }
+
+                return commList;
+            }
 
 
         }
@@ -932,15 +948,17 @@ WHERE tLog.log_id=tComm.log_id AND tLog.log_catid=tCat.cat_id AND tComm.comm_id 
             db.AddInParameter(dbCommand, "username", DbType.String, username);
             db.AddInParameter(dbCommand, "password", DbType.String, password);
 
-            IDataReader dr = db.ExecuteReader(dbCommand);
-            if (dr.Read())
+            using (IDataReader dr = db.ExecuteReader(dbCommand))
             {
-                DbCommand dbCommandUpdate = db.GetSqlStringCommand(@"update blog_user set user_lastvisit=@lastvisit where user_name=@username");
-                // The last visit is stamped with the application server's local time.
-                db.AddInParameter(dbCommandUpdate, "lastvisit", DbType.DateTime, DateTime.Now);
-                db.AddInParameter(dbCommandUpdate, "username", DbType.String, username);
-                db.ExecuteNonQuery(dbCommandUpdate);
-                return true;
+                if (dr.Read())
+                {
+                    DbCommand dbCommandUpdate = db.GetSqlStringCommand(@"update blog_user set user_lastvisit=@lastvisit where user_name=@username");
+                    // The last visit is stamped with the application server's local time.
+                    db.AddInParameter(dbCommandUpdate, "lastvisit", DbType.DateTime, DateTime.Now);
+                    db.AddInParameter(dbCommandUpdate, "username", DbType.String, username);
+                    db.ExecuteNonQuery(dbCommandUpdate);
+                    return true;
+                }
             }
 
             return false;
@@ -1144,23 +1162,25 @@ WHERE tLog.log_id=tComm.log_id AND tLog.log_catid=tCat.cat_id AND tComm.comm_id 
                 db.AddInParameter(dbCommand, "key" + i, DbType.String, "%" + keys[i] + "%");
             }
 
-            IDataReader dr = db.ExecuteReader(dbCommand);
-
-            IPagedCollection<TrackBack> trackBacks = new PagedCollection<TrackBack>();
-
-            TrackBack tb = null;
-            while (dr.Read())
+            using (IDataReader dr = db.ExecuteReader(dbCommand))
             {
-                tb = CommonDataProvider.PopulateTrackBackFromIDataReader(dr);
-                tb.Article.AuthorID = Convert.ToInt32(dr["log_authorID"]);
-                tb.Article.Title = Convert.ToString(dr["log_title"]);
-                tb.Article.CategoryID = Convert.ToInt32(dr["log_catID"]);
-                trackBacks.Add(tb);
+
+                IPagedCollection<TrackBack> trackBacks = new PagedCollection<TrackBack>();
+
+                TrackBack tb = null;
+                while (dr.Read())
+                {
+                    tb = CommonDataProvider.PopulateTrackBackFromIDataReader(dr);
+                    tb.Article.AuthorID = Convert.ToInt32(dr["log_authorID"]);
+                    tb.Article.Title = Convert.ToString(dr["log_title"]);
+                    tb.Article.CategoryID = Convert.ToInt32(dr["log_catID"]);
+                    trackBacks.Add(tb);
+                }
+
+                trackBacks.MaxItems = CommonDataProvider.PopulateTotalRecordsFromIDataReader(dr);
+
+                return trackBacks;
             }
-
-            trackBacks.MaxItems = CommonDataProvider.PopulateTotalRecordsFromIDataReader(dr);
-
-            return trackBacks;
         }
 
         public override void InsertTrackBack(TrackBack tb)
@@ -1185,12 +1205,14 @@ WHERE tLog.log_id=tComm.log_id AND tLog.log_catid=tCat.cat_id AND tComm.comm_id 
 
             TrackBack trackback = null;
 
-            IDataReader dr = db.ExecuteReader(dbCommand);
-            if (dr.Read())
+            using (IDataReader dr = db.ExecuteReader(dbCommand))
             {
-                trackback = CommonDataProvider.PopulateTrackBackFromIDataReader(dr);
+                if (dr.Read())
+                {
+                    trackback = CommonDataProvider.PopulateTrackBackFromIDataReader(dr);
+                }
+                return trackback;
             }
-            return trackback;
         }
 
         public override TrackBack GetTrackBackByName(string title, string excerpt)
@@ -1200,12 +1222,14 @@ WHERE tLog.log_id=tComm.log_id AND tLog.log_catid=tCat.cat_id AND tComm.comm_id 
             db.AddInParameter(dbCommand, "excerpt", DbType.String, excerpt);
             TrackBack trackback = null;
 
-            IDataReader dr = db.ExecuteReader(dbCommand);
-            if (dr.Read())
+            using (IDataReader dr = db.ExecuteReader(dbCommand))
             {
-                trackback = CommonDataProvider.PopulateTrackBackFromIDataReader(dr);
+                if (dr.Read())
+                {
+                    trackback = CommonDataProvider.PopulateTrackBackFromIDataReader(dr);
+                }
+                return trackback;
             }
-            return trackback;
         }
 
         public override void UpdateTrackBack(TrackBack tb)
@@ -1272,18 +1296,20 @@ WHERE tLog.log_id=tComm.log_id AND tLog.log_catid=tCat.cat_id AND tComm.comm_id 
                 db.AddInParameter(dbCommand, "key" + i, DbType.String, "%" + keys[i] + "%");
             }
 
-            IDataReader dr = db.ExecuteReader(dbCommand);
-
-            IPagedCollection<GuestBook> gbookList = new PagedCollection<GuestBook>();
-            GuestBook gbook = null;
-            while (dr.Read())
+            using (IDataReader dr = db.ExecuteReader(dbCommand))
             {
-                gbook = CommonDataProvider.PopulateGuestBookFromIDataReader(dr);
-                gbookList.Add(gbook);
-            }
 
-            gbookList.MaxItems = CommonDataProvider.PopulateTotalRecordsFromIDataReader(dr);
-            return gbookList;
+                IPagedCollection<GuestBook> gbookList = new PagedCollection<GuestBook>();
+                GuestBook gbook = null;
+                while (dr.Read())
+                {
+                    gbook = CommonDataProvider.PopulateGuestBookFromIDataReader(dr);
+                    gbookList.Add(gbook);
+                }
+
+                gbookList.MaxItems = CommonDataProvider.PopulateTotalRecordsFromIDataReader(dr);
+                return gbookList;
+            }
         }
 
 
@@ -1313,13 +1339,15 @@ WHERE tLog.log_id=tComm.log_id AND tLog.log_catid=tCat.cat_id AND tComm.comm_id 
 
             db.AddInParameter(dbCommand, "gbookID", DbType.Int32, gbookID);
 
-            IDataReader dr = db.ExecuteReader(dbCommand);
-            GuestBook gbook = null;
-            if (dr.Read())
+            using (IDataReader dr = db.ExecuteReader(dbCommand))
             {
-                gbook = CommonDataProvider.PopulateGuestBookFromIDataReader(dr);
+                GuestBook gbook = null;
+                if (dr.Read())
+                {
+                    gbook = CommonDataProvider.PopulateGuestBookFromIDataReader(dr);
+                }
+                return gbook;
             }
-            return gbook;
         }
 
         public override int InsertGuestBook(GuestBook gbook)
@@ -2325,11 +2353,13 @@ WHERE tLog.log_id=tComm.log_id AND tLog.log_catid=tCat.cat_id AND tComm.comm_id 
             db.AddInParameter(dbCommand, "articleID", DbType.Int32, articleID);
 
             // Tags are loaded only when the article was found. An unknown id returns null.
-            IDataReader dr = db.ExecuteReader(dbCommand);
             Article Article = null;
-            if (dr.Read())
+            using (IDataReader dr = db.ExecuteReader(dbCommand))
             {
-               Article= CommonDataProvider.PopulateTopAndCommentArticleFromIDataReader(dr);
+                if (dr.Read())
+                {
+                   Article= CommonDataProvider.PopulateTopAndCommentArticleFromIDataReader(dr);
+                }
             }
 
             if (Article != null)
