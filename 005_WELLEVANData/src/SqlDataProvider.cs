@@ -1996,7 +1996,7 @@ WHERE tLog.log_id=tComm.log_id AND tLog.log_catid=tCat.cat_id AND tComm.comm_id 
             // Only recommended articles (log_selected=1) are paged and counted.
             string strSql = string.Format(@"select top {0} cat.*,cat.cat_name as cat_Name,art.* FROM blog_Article art
             left join blog_category cat on art.log_catid=cat.cat_id where log_id<=(select min(log_id) 
-            from (select top {1} log_id from blog_Article order by log_id desc) as T) and log_selected=1 order by log_postTime desc;
+            from (select top {1} log_id from blog_Article where log_selected=1 order by log_id desc) as T) and log_selected=1 order by log_postTime desc;
             SELECT COUNT(log_id) AS TotalRecords from blog_Article where log_selected=1", pageSize, startIndex);
 
             DbCommand dbCommand = db.GetSqlStringCommand(strSql);
@@ -2154,7 +2154,7 @@ WHERE tLog.log_id=tComm.log_id AND tLog.log_catid=tCat.cat_id AND tComm.comm_id 
             // Both the page and the total are limited to the given author.
             string strSql = string.Format(@"select top {0} cat.*,cat.cat_name as cat_Name,art.* FROM blog_Article art
             left join blog_category cat on art.log_catid=cat.cat_id where log_id<=(select min(log_id) 
-            from (select top {1} log_id from blog_Article order by log_id desc) as T) and log_authorID=@userID  order by log_id desc;
+            from (select top {1} log_id from blog_Article where log_authorID=@userID order by log_id desc) as T) and log_authorID=@userID  order by log_id desc;
             SELECT COUNT(log_id) AS TotalRecords from blog_Article WHERE log_authorID=@userID", pageSize, startIndex);
 
             DbCommand command = db.GetSqlStringCommand(strSql);
@@ -2262,7 +2262,7 @@ WHERE tLog.log_id=tComm.log_id AND tLog.log_catid=tCat.cat_id AND tComm.comm_id 
             // on that calendar date qualifies.
             string strSql = string.Format(@"select top {0} cat.*,cat.cat_name as cat_Name,art.* FROM blog_Article art
             left join blog_category cat on art.log_catid=cat.cat_id where log_id<=(select min(log_id) 
-            from (select top {1} log_id from blog_Article order by log_id desc) as T) 
+            from (select top {1} log_id from blog_Article where Year(log_postTime) = Year(@Date) AND Month(log_postTime) = Month(@Date) AND Day(log_postTime) = Day(@Date) order by log_id desc) as T) 
             and  Year(log_postTime) = Year(@Date) 
 	        AND Month(log_postTime) = Month(@Date)
             AND Day(log_postTime) = Day(@Date) order by log_postTime desc;
