@@ -71,16 +71,17 @@ namespace WELLEVAN.Data
             DbCommand dbCommand = db.GetSqlStringCommand(@"SELECT tComm.*, 
             tLog.log_id as log_id,tLog.log_catID,tLog.log_title,tLog.log_authorID,tLog.log_mode 
             FROM [blog_Article] tLog, [blog_Comment] tComm WHERE tLog.log_id=tComm.log_id ORDER BY tComm.comm_postTime DESC");
-            IDataReader dr = db.ExecuteReader(dbCommand);
-
             IList<Comment> comments = new List<Comment>();
             Comment comment = null;
-            while (dr.Read())
+            using (IDataReader dr = db.ExecuteReader(dbCommand))
                 {
-                comment = CommonDataProvider.PopulateCommentFromIDataReader(dr);
-                // The article part is built from the log_ columns of the same joined row.
-                comment.Article = PopulateCommentArticleFromIDataReader(dr);
-                comments.Add(comment);
+                while (dr.Read())
+                    {
+                    comment = CommonDataProvider.PopulateCommentFromIDataReader(dr);
+                    // The article part is built from the log_ columns of the same joined row.
+                    comment.Article = PopulateCommentArticleFromIDataReader(dr);
+                    comments.Add(comment);
+                    }
                 }
             return comments;
             }
@@ -99,13 +100,15 @@ namespace WELLEVAN.Data
             FROM      blog_Comment
             WHERE   (log_id = ?) ORDER BY comm_postTime DESC");
             db.AddInParameter(dbCommand, "articleID", DbType.Int32, articleID);
-            IDataReader dr = db.ExecuteReader(dbCommand);
             IList<Comment> comments = new List<Comment>();
             Comment comment = null;
-            while (dr.Read())
+            using (IDataReader dr = db.ExecuteReader(dbCommand))
                 {
-                comment = CommonDataProvider.PopulateCommentFromIDataReader(dr);
-                comments.Add(comment);
+                while (dr.Read())
+                    {
+                    comment = CommonDataProvider.PopulateCommentFromIDataReader(dr);
+                    comments.Add(comment);
+                    }
                 }
             return comments;
             }
@@ -117,13 +120,15 @@ namespace WELLEVAN.Data
             DbCommand dbCommand = db.GetSqlStringCommand(@"SELECT  * FROM blog_Comment
             WHERE   (comm_authorID = ?) ORDER BY comm_postTime DESC");
             db.AddInParameter(dbCommand, "userID", DbType.Int32, userID);
-            IDataReader dr = db.ExecuteReader(dbCommand);
             IList<Comment> comments = new List<Comment>();
             Comment comment = null;
-            while (dr.Read())
+            using (IDataReader dr = db.ExecuteReader(dbCommand))
                 {
-                comment = CommonDataProvider.PopulateCommentFromIDataReader(dr);
-                comments.Add(comment);
+                while (dr.Read())
+                    {
+                    comment = CommonDataProvider.PopulateCommentFromIDataReader(dr);
+                    comments.Add(comment);
+                    }
                 }
             return comments;
             }
@@ -139,12 +144,13 @@ namespace WELLEVAN.Data
             DbCommand dbCommand = db.GetSqlStringCommand(@"SELECT  * FROM blog_Comment
             WHERE   (comm_id = ?)");
             db.AddInParameter(dbCommand, "commID", DbType.Int32, commID);
-            IDataReader dr = db.ExecuteReader(dbCommand);
-
             Comment comment = null;
-            if (dr.Read())
+            using (IDataReader dr = db.ExecuteReader(dbCommand))
                 {
-                comment = CommonDataProvider.PopulateCommentFromIDataReader(dr);
+                if (dr.Read())
+                    {
+                    comment = CommonDataProvider.PopulateCommentFromIDataReader(dr);
+                    }
                 }
             return comment;
             }

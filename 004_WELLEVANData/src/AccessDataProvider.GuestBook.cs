@@ -73,11 +73,13 @@ namespace WELLEVAN.Data
             // Returns null when no entry has this id.
             DbCommand dbCommand = db.GetSqlStringCommand("SELECT * FROM Guestbook WHERE (gb_id = ?)");
             db.AddInParameter(dbCommand, "gbookID", DbType.Int32, gbookID);
-            IDataReader dr = db.ExecuteReader(dbCommand);
             GuestBook gbook = null;
-            if (dr.Read())
+            using (IDataReader dr = db.ExecuteReader(dbCommand))
                 {
-                gbook = CommonDataProvider.PopulateGuestBookFromIDataReader(dr);
+                if (dr.Read())
+                    {
+                    gbook = CommonDataProvider.PopulateGuestBookFromIDataReader(dr);
+                    }
                 }
             return gbook;
             }
