@@ -167,7 +167,7 @@ namespace WELLEVAN.Data
                 DbTransaction tran = conn.BeginTransaction();
                 try
                     {
-                    // The eight parameters below follow this column order because the ? markers
+                    // The nine parameters below follow this column order because the ? markers
                     // bind by position.
                     DbCommand dbCommand = db.GetSqlStringCommand(@"INSERT INTO `blog_Comment` 
            (`comm_content`, `comm_authorID`, `comm_author`, 
@@ -206,9 +206,8 @@ namespace WELLEVAN.Data
         /// <param name="comm">The comment.</param>
 		public override void UpdateComment(Comment comm)
             {
-            // The command text is the name "UpdateComment", run as SQL text; all the values are
-            // passed only as parameters.
-            DbCommand dbCommand = db.GetSqlStringCommand("UpdateComment");
+            // Runs the saved query "UpdateComment"; all the values are passed only as parameters.
+            DbCommand dbCommand = db.GetStoredProcCommand("UpdateComment");
             db.AddInParameter(dbCommand, "commID", DbType.Int32, comm.CommentID);
             db.AddInParameter(dbCommand, "logID", DbType.Int32, comm.LogID);
             db.AddInParameter(dbCommand, "content", DbType.String, comm.Content);

@@ -176,9 +176,9 @@ namespace WELLEVAN.Data
         /// <returns></returns>
         public override IPagedCollection<GuestBook> GetAllGuestBookByPage(int startIndex, int pageSize)
             {
-            // The command text is the name "GetAllGuestBookByPage2000", run as SQL text, and the
-            // page arguments are passed as parameters.
-            DbCommand dbCommand = db.GetSqlStringCommand("GetAllGuestBookByPage2000");
+            // Runs the saved query "GetAllGuestBookByPage2000"; the page arguments are passed as
+            // parameters.
+            DbCommand dbCommand = db.GetStoredProcCommand("GetAllGuestBookByPage2000");
             db.AddInParameter(dbCommand, "startIndex", DbType.Int32, startIndex);
             db.AddInParameter(dbCommand, "pageSize", DbType.Int32, pageSize);
             IPagedCollection<GuestBook> gbooks = new PagedCollection<GuestBook>();
