@@ -274,29 +274,31 @@ namespace WELLEVAN.Data
                     }
                 sb.AppendFormat("comm_content LIKE '%{0}%'", keywords[i].Replace("'", "''"));
                 }
-            // The paging bound comes from all comments, not only the matching ones, and the page
-            // is then filtered by the keyword test. The second statement counts the matches.
+            // The paging bound comes from the matching comments only, and the page is filtered by
+            // the same keyword test. The second statement counts the matches.
             DbCommand dbCommand = db.GetSqlStringCommand(string.Format(@"SELECT top {0} tComm.*, 
             tLog.log_id,tLog.log_catID,tLog.log_title,tLog.log_authorID,tLog.log_mode 
             FROM [blog_Article] tLog, [blog_Comment] tComm 
             WHERE comm_id<=(select min(comm_id) 
-            from (select top {1} comm_id from blog_Comment order by comm_id desc) as T) AND {2} 
+            from (select top {1} comm_id from blog_Comment where {2} order by comm_id desc) as T) AND {2} 
             and tLog.log_id=tComm.log_id ORDER BY tComm.comm_postTime DESC;
             SELECT COUNT(comm_id) AS TotalRecords from blog_Comment where {2}"
                     , pageSize, startIndex, sb.ToString()));
-            IDataReader dr = db.ExecuteReader(dbCommand);
             IPagedCollection<Comment> comments = new PagedCollection<Comment>();
 
             Comment comment = null;
-            while (dr.Read())
+            using (IDataReader dr = db.ExecuteReader(dbCommand))
                 {
-                comment = CommonDataProvider.PopulateCommentFromIDataReader(dr);
-                comment.Article = PopulateCommentArticleFromIDataReader(dr);
-                comments.Add(comment);
+                while (dr.Read())
+                    {
+                    comment = CommonDataProvider.PopulateCommentFromIDataReader(dr);
+                    comment.Article = PopulateCommentArticleFromIDataReader(dr);
+                    comments.Add(comment);
+                    }
+                // Reads the total with the same reader after the page rows; this relies on the helper
+                // moving on to the count statement's result.
+                comments.MaxItems = CommonDataProvider.PopulateTotalRecordsFromIDataReader(dr);
                 }
-            // Reads the total with the same reader after the page rows; this relies on the helper
-            // moving on to the count statement's result.
-            comments.MaxItems = CommonDataProvider.PopulateTotalRecordsFromIDataReader(dr);
             return comments;
             }
 

@@ -217,23 +217,25 @@ namespace WELLEVAN.Data
                     }
                 sb.AppendFormat("gb_content LIKE '%{0}%'", keywords[i].Replace("'", "''"));
                 }
-            // The paging bound is taken from all entries, and the keyword filter is applied after
-            // it.
+            // The paging bound is taken from the matching entries only, and the same keyword
+            // filter is applied to the page.
             DbCommand dbCommand = db.GetSqlStringCommand(string.Format(@"SELECT top {0} gb.* 
             FROM [Guestbook] gb 
             WHERE gb_id<=(select min(gb_id) 
-            from (select top {1} gb_id from Guestbook order by gb_id desc) as T) AND {2} 
+            from (select top {1} gb_id from Guestbook where {2} order by gb_id desc) as T) AND {2} 
             ORDER BY gb_postTime DESC;
             ", pageSize, startIndex, sb.ToString()));
-            IDataReader dr = db.ExecuteReader(dbCommand);
             IPagedCollection<GuestBook> gbooks = new PagedCollection<GuestBook>();
             // The total counts only the matching entries and runs as its own query.
             gbooks.MaxItems = base.ExecuteScalar(string.Format("SELECT COUNT(gb_id) AS TotalRecords from Guestbook where {0}", sb.ToString()));
             GuestBook gbook = null;
-            while (dr.Read())
+            using (IDataReader dr = db.ExecuteReader(dbCommand))
                 {
-                gbook = CommonDataProvider.PopulateGuestBookFromIDataReader(dr);
-                gbooks.Add(gbook);
+                while (dr.Read())
+                    {
+                    gbook = CommonDataProvider.PopulateGuestBookFromIDataReader(dr);
+                    gbooks.Add(gbook);
+                    }
                 }
             return gbooks;
             }

@@ -140,6 +140,7 @@ namespace WELLEVAN.Tests
             int[] ids = new[] { "评论内容一", "评论内容二" }.Select(text => Db.InsertComment(new Comment { LogID = art.ArticleID, Content = text, AuthorID = 1, Author = "admin", EditMark = "", UbbFlags = "0111", PostTime = DateTime.Now, IP = "127.0.0.1" })).ToArray();
             Assert.True(ids[0] > 0 && ids[1] > ids[0]);
             Assert.Equal(before + 2, Db.GetAllCommentCount());
+            Db.InsertComment(new Comment { LogID = NewArticle(NewCategory("评论乙"), "别的文章", new DateTime(2013, 1, 2), 13).ArticleID, Content = "别的话", AuthorID = 1, Author = "admin", EditMark = "", UbbFlags = "0111", PostTime = DateTime.Now, IP = "127.0.0.1" });
             Assert.Equal(2, Db.GetCommentListByArticleID(art.ArticleID).Count);
             Db.UpdateCommentCount(art.ArticleID, 1);
             Assert.Equal(2, Db.GetArticleByID(art.ArticleID).CommentCount);
@@ -150,6 +151,7 @@ namespace WELLEVAN.Tests
             Db.UpdateComment(comm);
             Assert.Equal("评论内容改", Db.GetCommentByID(ids[0]).Content);
             Assert.Equal(2, Db.GetCommentBySearch(1, 10, "评论内容").MaxItems);
+            Assert.Equal(ids[0], Db.GetCommentBySearch(2, 10, "评论内容").Single().CommentID);
             Assert.Contains(Db.GetAllCommentByPage(1, 10), c => c.CommentID == ids[1]);
             Assert.Contains(Db.GetTopComment(10), c => c.CommentID == ids[1]);
             Assert.Equal(2, Db.GetCommentList().Count(c => c.LogID == art.ArticleID));
@@ -172,6 +174,8 @@ namespace WELLEVAN.Tests
             Assert.Equal("回复", Db.GetGuestBookByID(recent).Reply);
             Assert.Equal(Db.GetAllGuestBookCount(), Db.GetAllGuestBookByPage(1, 100).MaxItems);
             Assert.Equal(recent, Db.GetAllGuestBookByPage(1, 1).Single().GuestBookID);
+            add("别的话", DateTime.Now.AddDays(-1));
+            Assert.Equal(old, Db.GetGuestBookBySearch(2, 10, "留言").Single().GuestBookID);
             Assert.Equal(2, Db.GetGuestBookBySearch(1, 10, "留言").MaxItems);
             Assert.Contains(Db.GetTopGuestBook(), g => g.GuestBookID == old);
             Assert.Equal(recent, Db.GetGuestBook().First().GuestBookID);
