@@ -71,16 +71,17 @@ namespace WELLEVAN.Data
             DbCommand dbCommand = db.GetSqlStringCommand(@"SELECT tComm.*, 
             tLog.log_id as log_id,tLog.log_catID,tLog.log_title,tLog.log_authorID,tLog.log_mode 
             FROM [blog_Article] tLog, [blog_Comment] tComm WHERE tLog.log_id=tComm.log_id ORDER BY tComm.comm_postTime DESC");
-            IDataReader dr = db.ExecuteReader(dbCommand);
-
             IList<Comment> comments = new List<Comment>();
             Comment comment = null;
-            while (dr.Read())
+            using (IDataReader dr = db.ExecuteReader(dbCommand))
                 {
-                comment = CommonDataProvider.PopulateCommentFromIDataReader(dr);
-                // The article part is built from the log_ columns of the same joined row.
-                comment.Article = PopulateCommentArticleFromIDataReader(dr);
-                comments.Add(comment);
+                while (dr.Read())
+                    {
+                    comment = CommonDataProvider.PopulateCommentFromIDataReader(dr);
+                    // The article part is built from the log_ columns of the same joined row.
+                    comment.Article = PopulateCommentArticleFromIDataReader(dr);
+                    comments.Add(comment);
+                    }
                 }
             return comments;
             }
@@ -99,13 +100,15 @@ namespace WELLEVAN.Data
             FROM      blog_Comment
             WHERE   (log_id = ?) ORDER BY comm_postTime DESC");
             db.AddInParameter(dbCommand, "articleID", DbType.Int32, articleID);
-            IDataReader dr = db.ExecuteReader(dbCommand);
             IList<Comment> comments = new List<Comment>();
             Comment comment = null;
-            while (dr.Read())
+            using (IDataReader dr = db.ExecuteReader(dbCommand))
                 {
-                comment = CommonDataProvider.PopulateCommentFromIDataReader(dr);
-                comments.Add(comment);
+                while (dr.Read())
+                    {
+                    comment = CommonDataProvider.PopulateCommentFromIDataReader(dr);
+                    comments.Add(comment);
+                    }
                 }
             return comments;
             }
@@ -117,13 +120,15 @@ namespace WELLEVAN.Data
             DbCommand dbCommand = db.GetSqlStringCommand(@"SELECT  * FROM blog_Comment
             WHERE   (comm_authorID = ?) ORDER BY comm_postTime DESC");
             db.AddInParameter(dbCommand, "userID", DbType.Int32, userID);
-            IDataReader dr = db.ExecuteReader(dbCommand);
             IList<Comment> comments = new List<Comment>();
             Comment comment = null;
-            while (dr.Read())
+            using (IDataReader dr = db.ExecuteReader(dbCommand))
                 {
-                comment = CommonDataProvider.PopulateCommentFromIDataReader(dr);
-                comments.Add(comment);
+                while (dr.Read())
+                    {
+                    comment = CommonDataProvider.PopulateCommentFromIDataReader(dr);
+                    comments.Add(comment);
+                    }
                 }
             return comments;
             }
@@ -139,12 +144,13 @@ namespace WELLEVAN.Data
             DbCommand dbCommand = db.GetSqlStringCommand(@"SELECT  * FROM blog_Comment
             WHERE   (comm_id = ?)");
             db.AddInParameter(dbCommand, "commID", DbType.Int32, commID);
-            IDataReader dr = db.ExecuteReader(dbCommand);
-
             Comment comment = null;
-            if (dr.Read())
+            using (IDataReader dr = db.ExecuteReader(dbCommand))
                 {
-                comment = CommonDataProvider.PopulateCommentFromIDataReader(dr);
+                if (dr.Read())
+                    {
+                    comment = CommonDataProvider.PopulateCommentFromIDataReader(dr);
+                    }
                 }
             return comment;
             }
@@ -161,7 +167,7 @@ namespace WELLEVAN.Data
                 DbTransaction tran = conn.BeginTransaction();
                 try
                     {
-                    // The eight parameters below follow this column order because the ? markers
+                    // The nine parameters below follow this column order because the ? markers
                     // bind by position.
                     DbCommand dbCommand = db.GetSqlStringCommand(@"INSERT INTO `blog_Comment` 
            (`comm_content`, `comm_authorID`, `comm_author`, 
@@ -200,9 +206,8 @@ namespace WELLEVAN.Data
         /// <param name="comm">The comment.</param>
 		public override void UpdateComment(Comment comm)
             {
-            // The command text is the name "UpdateComment", run as SQL text; all the values are
-            // passed only as parameters.
-            DbCommand dbCommand = db.GetSqlStringCommand("UpdateComment");
+            // Runs the saved query "UpdateComment"; all the values are passed only as parameters.
+            DbCommand dbCommand = db.GetStoredProcCommand("UpdateComment");
             db.AddInParameter(dbCommand, "commID", DbType.Int32, comm.CommentID);
             db.AddInParameter(dbCommand, "logID", DbType.Int32, comm.LogID);
             db.AddInParameter(dbCommand, "content", DbType.String, comm.Content);
@@ -269,29 +274,31 @@ namespace WELLEVAN.Data
                     }
                 sb.AppendFormat("comm_content LIKE '%{0}%'", keywords[i].Replace("'", "''"));
                 }
-            // The paging bound comes from all comments, not only the matching ones, and the page
-            // is then filtered by the keyword test. The second statement counts the matches.
+            // The paging bound comes from the matching comments only, and the page is filtered by
+            // the same keyword test. The second statement counts the matches.
             DbCommand dbCommand = db.GetSqlStringCommand(string.Format(@"SELECT top {0} tComm.*, 
             tLog.log_id,tLog.log_catID,tLog.log_title,tLog.log_authorID,tLog.log_mode 
             FROM [blog_Article] tLog, [blog_Comment] tComm 
             WHERE comm_id<=(select min(comm_id) 
-            from (select top {1} comm_id from blog_Comment order by comm_id desc) as T) AND {2} 
+            from (select top {1} comm_id from blog_Comment where {2} order by comm_id desc) as T) AND {2} 
             and tLog.log_id=tComm.log_id ORDER BY tComm.comm_postTime DESC;
             SELECT COUNT(comm_id) AS TotalRecords from blog_Comment where {2}"
                     , pageSize, startIndex, sb.ToString()));
-            IDataReader dr = db.ExecuteReader(dbCommand);
             IPagedCollection<Comment> comments = new PagedCollection<Comment>();
 
             Comment comment = null;
-            while (dr.Read())
+            using (IDataReader dr = db.ExecuteReader(dbCommand))
                 {
-                comment = CommonDataProvider.PopulateCommentFromIDataReader(dr);
-                comment.Article = PopulateCommentArticleFromIDataReader(dr);
-                comments.Add(comment);
+                while (dr.Read())
+                    {
+                    comment = CommonDataProvider.PopulateCommentFromIDataReader(dr);
+                    comment.Article = PopulateCommentArticleFromIDataReader(dr);
+                    comments.Add(comment);
+                    }
+                // Reads the total with the same reader after the page rows; this relies on the helper
+                // moving on to the count statement's result.
+                comments.MaxItems = CommonDataProvider.PopulateTotalRecordsFromIDataReader(dr);
                 }
-            // Reads the total with the same reader after the page rows; this relies on the helper
-            // moving on to the count statement's result.
-            comments.MaxItems = CommonDataProvider.PopulateTotalRecordsFromIDataReader(dr);
             return comments;
             }
 

@@ -73,11 +73,13 @@ namespace WELLEVAN.Data
             // Returns null when no entry has this id.
             DbCommand dbCommand = db.GetSqlStringCommand("SELECT * FROM Guestbook WHERE (gb_id = ?)");
             db.AddInParameter(dbCommand, "gbookID", DbType.Int32, gbookID);
-            IDataReader dr = db.ExecuteReader(dbCommand);
             GuestBook gbook = null;
-            if (dr.Read())
+            using (IDataReader dr = db.ExecuteReader(dbCommand))
                 {
-                gbook = CommonDataProvider.PopulateGuestBookFromIDataReader(dr);
+                if (dr.Read())
+                    {
+                    gbook = CommonDataProvider.PopulateGuestBookFromIDataReader(dr);
+                    }
                 }
             return gbook;
             }
@@ -174,9 +176,9 @@ namespace WELLEVAN.Data
         /// <returns></returns>
         public override IPagedCollection<GuestBook> GetAllGuestBookByPage(int startIndex, int pageSize)
             {
-            // The command text is the name "GetAllGuestBookByPage2000", run as SQL text, and the
-            // page arguments are passed as parameters.
-            DbCommand dbCommand = db.GetSqlStringCommand("GetAllGuestBookByPage2000");
+            // Runs the saved query "GetAllGuestBookByPage2000"; the page arguments are passed as
+            // parameters.
+            DbCommand dbCommand = db.GetStoredProcCommand("GetAllGuestBookByPage2000");
             db.AddInParameter(dbCommand, "startIndex", DbType.Int32, startIndex);
             db.AddInParameter(dbCommand, "pageSize", DbType.Int32, pageSize);
             IPagedCollection<GuestBook> gbooks = new PagedCollection<GuestBook>();
@@ -215,23 +217,25 @@ namespace WELLEVAN.Data
                     }
                 sb.AppendFormat("gb_content LIKE '%{0}%'", keywords[i].Replace("'", "''"));
                 }
-            // The paging bound is taken from all entries, and the keyword filter is applied after
-            // it.
+            // The paging bound is taken from the matching entries only, and the same keyword
+            // filter is applied to the page.
             DbCommand dbCommand = db.GetSqlStringCommand(string.Format(@"SELECT top {0} gb.* 
             FROM [Guestbook] gb 
             WHERE gb_id<=(select min(gb_id) 
-            from (select top {1} gb_id from Guestbook order by gb_id desc) as T) AND {2} 
+            from (select top {1} gb_id from Guestbook where {2} order by gb_id desc) as T) AND {2} 
             ORDER BY gb_postTime DESC;
             ", pageSize, startIndex, sb.ToString()));
-            IDataReader dr = db.ExecuteReader(dbCommand);
             IPagedCollection<GuestBook> gbooks = new PagedCollection<GuestBook>();
             // The total counts only the matching entries and runs as its own query.
             gbooks.MaxItems = base.ExecuteScalar(string.Format("SELECT COUNT(gb_id) AS TotalRecords from Guestbook where {0}", sb.ToString()));
             GuestBook gbook = null;
-            while (dr.Read())
+            using (IDataReader dr = db.ExecuteReader(dbCommand))
                 {
-                gbook = CommonDataProvider.PopulateGuestBookFromIDataReader(dr);
-                gbooks.Add(gbook);
+                while (dr.Read())
+                    {
+                    gbook = CommonDataProvider.PopulateGuestBookFromIDataReader(dr);
+                    gbooks.Add(gbook);
+                    }
                 }
             return gbooks;
             }
