@@ -102,14 +102,16 @@ namespace WELLEVAN.Data.Business
        /// <param name="comment"></param>
         public static void InsertComment(Comment comment)
         {
-            // The database insert comes first so the generated ID is set before the comment enters
-            // the cached list.
+            // The full list is read before the database insert, so a list loaded from the database
+            // here does not already hold the comment; the insert then sets the generated ID before
+            // the comment enters the cached list.
+            var comList = CommentList;
             var commentID = DbProvider.Instance().InsertComment(comment);
             comment.CommentID = commentID;
             
             comment.Article = ArticleData.GetArticleByID(comment.LogID);
             // Inserting at index 0 keeps the list newest first.
-            CommentList.Insert(0,comment);
+            comList.Insert(0,comment);
             new CommentFacade(comment,true);
         }
        /// <summary>
@@ -139,9 +141,10 @@ namespace WELLEVAN.Data.Business
         public static void DeleteCommentByID(int commentID, int logID)
         {
             // Unlike the one-argument overload, this drops every cached comment page and the
-            // article's comment entry, and leaves WELLEVANCommentList as it is.
+            // article's comment entry; the comment also leaves WELLEVANCommentList.
             string key = string.Format(ArticleCommentKey, logID);
             DbProvider.Instance().DeleteComment(commentID);
+            CommentList.RemoveAll(c => c.CommentID == commentID);
             RemoveKeyList(CacheCommentListKey);
             ContentCache.Instantiate().Remove(key);
         }
