@@ -45,10 +45,12 @@ namespace WELLEVAN.Data.Business
 		/// <param name="tb"></param>
 		public static void InsertTrackBack(WELLEVAN.Entity.TrackBack tb)
 		{
+			// The list is read before the database insert, so a list loaded here does not hold tb yet.
+			List<WELLEVAN.Entity.TrackBack> tbs = GetTrackBack();
 			DbProvider.Instance().InsertTrackBack(tb);
 			// Adds to the front of the shared cached list, so readers see the newest entry first
 			// without reloading from the database.
-			GetTrackBack().Insert(0, tb);			
+			tbs.Insert(0, tb);			
 			
 			new TrackBackFacade(tb, true);	//外观模式 记录更新状态
 
@@ -60,10 +62,10 @@ namespace WELLEVAN.Data.Business
 		/// <param name="id"></param>
 		public static void DeleteTrackBack(int id)
 		{
-			DbProvider.Instance().DeleteTrackBack(id);
-			// The lookup reads the cache, not the database, so the entry is still found after the
-			// database delete above; an entry not in the cache changes no counter.
+			// The lookup runs before the database delete, so an expired list reloads with the entry
+			// still in it; an unknown id changes no counter.
 			WELLEVAN.Entity.TrackBack tb = GetTrackBackByID(id);
+			DbProvider.Instance().DeleteTrackBack(id);
 			if (tb != null)
 				new TrackBackFacade(tb, false);			//外观模式 记录更新状态
 			GetTrackBack().Remove(tb);
