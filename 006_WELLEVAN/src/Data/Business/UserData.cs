@@ -126,10 +126,11 @@ namespace WELLEVAN.Data.Business
 		/// <param name="user">The obj.</param>
 		public static void InsertUser(User user)
 		{
+			// The list is read before the provider insert, so a list loaded here does not hold the
+			// user yet; a failed insert throws before the cache and the user count are changed.
+			List<User> userList = GetPageUser();
 			DbProvider.Instance().InsertUser(user);
-			// The provider insert runs first, so a failed insert throws before the cache and the
-			// user count are changed.
-			GetPageUser().Add(user);
+			userList.Add(user);
 			// Add another for our User counter
 			BlogInfo.Instance().UserCount += 1;
 		}
