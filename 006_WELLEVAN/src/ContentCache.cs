@@ -26,7 +26,7 @@ namespace WELLEVAN
 
 
         /// <summary>
-        /// 更新缓存对象的值
+        /// 更新缓存对象的值，从此按 CacheDuration.Long 过期
         /// </summary>
         /// <param name="Key"></param>
         /// <param name="Value"></param>
@@ -35,7 +35,7 @@ namespace WELLEVAN
         {
             var c = Get(Key);
             if (c == null) return false;
-            c = Value;
+            ContentCache.Instantiate().Insert(Key, Value, CacheDuration.Long);
             return true;
         }
     }
