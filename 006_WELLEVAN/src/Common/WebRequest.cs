@@ -11,15 +11,16 @@ namespace WELLEVAN.Common
     public class WebRequest
     {
         /// <summary>
-        /// 通过查询关键字返回整数值
+        /// 通过查询关键字返回整数值，没有该查询或不是整数时返回-1
         /// </summary>
         /// <param name="strName"></param>
         /// <returns></returns>
         static public int GetQueryInt(string strName)
         {
-            if (HttpContext.Current.Request.QueryString[strName] != null)
+            int value;
+            if (int.TryParse(HttpContext.Current.Request.QueryString[strName], out value))
             {
-                return Convert.ToInt32(HttpContext.Current.Request.QueryString[strName]);
+                return value;
             }
             return -1;
         }
