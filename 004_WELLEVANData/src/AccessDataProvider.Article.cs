@@ -53,11 +53,13 @@ namespace WELLEVAN.Data
                 FROM      blog_Article Article left join blog_category cat on Article.log_catid=cat.cat_id
                 WHERE   (log_id =?)");
             db.AddInParameter(dbCommand, "articleID", DbType.Int32, articleID);
-            IDataReader dr = db.ExecuteReader(dbCommand);
             Article logEntry = null;
-            if (dr.Read())
+            using (IDataReader dr = db.ExecuteReader(dbCommand))
                 {
-                logEntry = CommonDataProvider.PopulateTopAndCommentArticleFromIDataReader(dr);
+                if (dr.Read())
+                    {
+                    logEntry = CommonDataProvider.PopulateTopAndCommentArticleFromIDataReader(dr);
+                    }
                 }
             return logEntry;
             }

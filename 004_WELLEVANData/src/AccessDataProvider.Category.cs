@@ -47,11 +47,13 @@ namespace WELLEVAN.Data
             // Returns null when no category has this id.
             DbCommand dbCommand = db.GetSqlStringCommand("SELECT * FROM  blog_Category WHERE (cat_id = ?)");
             db.AddInParameter(dbCommand, "catID", DbType.Int32, catID);
-            IDataReader dr = db.ExecuteReader(dbCommand);
             Category cat = null;
-            if (dr.Read())
+            using (IDataReader dr = db.ExecuteReader(dbCommand))
                 {
-                cat = CommonDataProvider.PopulateCategoryFromIDataReader(dr);
+                if (dr.Read())
+                    {
+                    cat = CommonDataProvider.PopulateCategoryFromIDataReader(dr);
+                    }
                 }
             return cat;
             }

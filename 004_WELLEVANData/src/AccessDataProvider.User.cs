@@ -29,16 +29,18 @@ namespace WELLEVAN.Data
             db.AddInParameter(dbCommand, "username", DbType.String, username);
             db.AddInParameter(dbCommand, "password", DbType.String, password);
 
-            IDataReader dr = db.ExecuteReader(dbCommand);
-            // True when at least one row matches; a match stamps user_lastVisit.
-            if (dr.Read())
+            using (IDataReader dr = db.ExecuteReader(dbCommand))
                 {
-                dr.Close();
-                DbCommand dbCommandUpdate = db.GetSqlStringCommand("UPDATE blog_User SET user_lastVisit = ? WHERE (user_name = ?)");
-                db.AddInParameter(dbCommandUpdate, "lastVisit", DbType.DateTime, DateTime.Now);
-                db.AddInParameter(dbCommandUpdate, "username", DbType.String, username);
-                db.ExecuteNonQuery(dbCommandUpdate);
-                return true;
+                // True when at least one row matches; a match stamps user_lastVisit.
+                if (dr.Read())
+                    {
+                    dr.Close();
+                    DbCommand dbCommandUpdate = db.GetSqlStringCommand("UPDATE blog_User SET user_lastVisit = ? WHERE (user_name = ?)");
+                    db.AddInParameter(dbCommandUpdate, "lastVisit", DbType.DateTime, DateTime.Now);
+                    db.AddInParameter(dbCommandUpdate, "username", DbType.String, username);
+                    db.ExecuteNonQuery(dbCommandUpdate);
+                    return true;
+                    }
                 }
             return false;
             }

@@ -111,11 +111,13 @@ namespace WELLEVAN.Data
             FROM      blog_Widget
             WHERE   (widgetID = ?)");
             db.AddInParameter(dbCommand, "widgetID", DbType.Int32, id);
-            IDataReader dr = db.ExecuteReader(dbCommand);
             Widget widget = null;
-            if (dr.Read())
+            using (IDataReader dr = db.ExecuteReader(dbCommand))
                 {
-                widget = CommonDataProvider.PopulateWidgetFromIDataReader(dr);
+                if (dr.Read())
+                    {
+                    widget = CommonDataProvider.PopulateWidgetFromIDataReader(dr);
+                    }
                 }
             return widget;
 

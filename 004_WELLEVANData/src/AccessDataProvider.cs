@@ -34,13 +34,15 @@ namespace WELLEVAN.Data
             {
             // Settings are keyed by set_name; a repeated name would make Dictionary.Add throw.
             DbCommand dbCommand = db.GetSqlStringCommand("SELECT set_name, set_type, set_value0, set_value1 FROM blog_Settings");
-            IDataReader dr = db.ExecuteReader(dbCommand);
             Setting set = null;
             Dictionary<string, Setting> settings = new Dictionary<string, Setting>();
-            while (dr.Read())
+            using (IDataReader dr = db.ExecuteReader(dbCommand))
                 {
-                set = CommonDataProvider.PopulateSettingFromIDataReader(dr);
-                settings.Add(set.Name, set);
+                while (dr.Read())
+                    {
+                    set = CommonDataProvider.PopulateSettingFromIDataReader(dr);
+                    settings.Add(set.Name, set);
+                    }
                 }
             return settings;
             }
