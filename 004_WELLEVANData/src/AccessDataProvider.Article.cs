@@ -158,11 +158,10 @@ namespace WELLEVAN.Data
             db.AddInParameter(dbCommand, "istop", DbType.Boolean, item.IsTop);
             db.AddInParameter(dbCommand, "enableInRss", DbType.Boolean, item.EnableInRss);
             db.AddInParameter(dbCommand, "articleID", DbType.Int32, item.ArticleID);
+            // The stored category is read before the update, so a move also recounts the old one.
+            int oldCatID = GetArticleByID(item.ArticleID).CategoryID;
             db.ExecuteNonQuery(dbCommand);
-            // Recounts after the update. The overload compares the stored category with
-            // item.CategoryID, and since the stored row already holds the new category the
-            // old-category branch does not run here.
-            UpdateArticleCount(item.ArticleID, item.CategoryID);
+            UpdateArticleCount(oldCatID, item.CategoryID, item.AuthorID);
 
 
             }

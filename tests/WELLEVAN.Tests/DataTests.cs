@@ -60,11 +60,13 @@ namespace WELLEVAN.Tests
             List<Category> cats = Db.GetCategory().ToList();
             Assert.Contains(cats, c => c.CategoryID == to && c.Name == "分类丙");
             Assert.True(cats.FindIndex(c => c.CategoryID == to) < cats.FindIndex(c => c.CategoryID == from), "by cat_order");
-            NewArticle(from, "待移动", new DateTime(2011, 5, 1), 11);
+            Article back = NewArticle(from, "待移动", new DateTime(2011, 5, 1), 11);
             NewArticle(from, "待移动二", new DateTime(2011, 5, 2), 11);
             Db.MoveCategory(from + ",x", to);
             Assert.Equal(2, Db.GetCategoryByID(to).ArticleCount);
             Assert.Equal(0, Db.GetArticleCategoryCount(from));
+            Db.UpdateArticle(back); // 移回原分类：原分类（to）也重新计数
+            Assert.Equal(1, Db.GetCategoryByID(to).ArticleCount);
             Db.DeleteCategory(from);
             Assert.DoesNotContain(Db.GetCategory(), c => c.CategoryID == from);
         }
