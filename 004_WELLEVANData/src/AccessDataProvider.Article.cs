@@ -593,14 +593,15 @@ namespace WELLEVAN.Data
                     sb.Append("AND ");
                     }
                 string keyword = keywords[i].Replace("'", "''");
-                sb.AppendFormat("log_title LIKE '%{0}%'", keyword);
+                sb.AppendFormat("(log_title LIKE '%{0}%'", keyword);
                 sb.AppendFormat(" OR log_content0 LIKE '%{0}%'", keyword);
-                sb.AppendFormat(" OR log_content1 LIKE '%{0}%'", keyword);
+                sb.AppendFormat(" OR log_content1 LIKE '%{0}%')", keyword);
                 }
-            // The paging bound comes from all articles, and the search filter is applied after it.
+            // The search filter is used both inside the bound query and in the outer query, so
+            // paging stays within the matching articles.
             string sqlTemplate = string.Format(@"select top {0} cat.*,cat.cat_name as cat_Name,art.* FROM blog_Article art
             left join blog_category cat on art.log_catid=cat.cat_id where log_id<=(select min(log_id) 
-            from (select top {1} log_id from blog_Article order by log_id desc) as T) AND {2} order by log_id desc;
+            from (select top {1} log_id from blog_Article where {2} order by log_id desc) as T) AND {2} order by log_id desc;
             ", pageSize, startIndex, sb.ToString());
             Database db = DatabaseFactory.CreateDatabase();
             DbCommand dbCommand = db.GetSqlStringCommand(sqlTemplate);

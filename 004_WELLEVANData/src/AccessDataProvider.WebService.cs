@@ -172,8 +172,8 @@ namespace WELLEVAN.Data
                     logIDs.Add(Convert.ToString(drFirst["log_id"]));
                     }
                 }
-            // The second list has no mode or category filter.
-            dbCommandFirst = db.GetSqlStringCommand("SELECT TOP " + intCount + " log_id FROM [blog_Article] ORDER BY log_postTime DESC");
+            // The second list takes the same mode and category filter, so hidden categories stay out.
+            dbCommandFirst = db.GetSqlStringCommand("SELECT TOP " + intCount + " log_id FROM [blog_Article] WHERE log_mode=1 " + condition + " ORDER BY log_postTime DESC");
             using (IDataReader drSecond = db.ExecuteReader(dbCommandFirst))
                 {
                 while (drSecond.Read())

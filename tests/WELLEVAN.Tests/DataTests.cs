@@ -135,6 +135,22 @@ namespace WELLEVAN.Tests
         }
 
         [Fact]
+        public void SearchPagesAndRecentArticles()
+        {
+            int cat = NewCategory("搜索");
+            Article older = NewArticle(cat, "搜甲搜乙一", new DateTime(2015, 1, 1), 15);
+            NewArticle(cat, "搜甲搜乙二", new DateTime(2015, 1, 2), 15);
+            NewArticle(cat, "搜乙", new DateTime(2015, 1, 3), 15);
+            IPagedCollection<Article> page2 = Db.GetPagedArticleBySearch(2, 1, "搜甲 搜乙");
+            Assert.Equal(2, page2.MaxItems);
+            Assert.Equal(older.ArticleID, page2.Single().ArticleID);
+
+            int hidden = Db.InsertCategory(new Category { Name = "隐藏", Order = 9, Hidden = true });
+            Article secret = NewArticle(hidden, "隐藏文章", DateTime.Now, 15);
+            Assert.DoesNotContain(Db.GetTopArticle(10), a => a.ArticleID == secret.ArticleID);
+        }
+
+        [Fact]
         public void Comments()
         {
             Article art = NewArticle(NewCategory("评论"), "评论文章", new DateTime(2013, 1, 1), 13);
