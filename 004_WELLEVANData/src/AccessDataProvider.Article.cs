@@ -440,9 +440,9 @@ namespace WELLEVAN.Data
         /// <returns></returns>
         public override IList<Article> GetAllArticleByMonth(int year, int month)
             {
-            // The command text is the name "GetAllArticleByMonth", run as SQL text, with the year
-            // and month passed as parameters.
-            DbCommand dbCommand = db.GetSqlStringCommand("GetAllArticleByMonth");
+            // Runs the saved query "GetAllArticleByMonth", with the year and month passed as
+            // parameters.
+            DbCommand dbCommand = db.GetStoredProcCommand("GetAllArticleByMonth");
             db.AddInParameter(dbCommand, "year", DbType.Int32, year);
             db.AddInParameter(dbCommand, "month", DbType.Int32, month);
             IList<Article> entries = new List<Article>();
