@@ -53,11 +53,13 @@ namespace WELLEVAN.Data
                 FROM      blog_Article Article left join blog_category cat on Article.log_catid=cat.cat_id
                 WHERE   (log_id =?)");
             db.AddInParameter(dbCommand, "articleID", DbType.Int32, articleID);
-            IDataReader dr = db.ExecuteReader(dbCommand);
             Article logEntry = null;
-            if (dr.Read())
+            using (IDataReader dr = db.ExecuteReader(dbCommand))
                 {
-                logEntry = CommonDataProvider.PopulateTopAndCommentArticleFromIDataReader(dr);
+                if (dr.Read())
+                    {
+                    logEntry = CommonDataProvider.PopulateTopAndCommentArticleFromIDataReader(dr);
+                    }
                 }
             return logEntry;
             }
@@ -156,11 +158,10 @@ namespace WELLEVAN.Data
             db.AddInParameter(dbCommand, "istop", DbType.Boolean, item.IsTop);
             db.AddInParameter(dbCommand, "enableInRss", DbType.Boolean, item.EnableInRss);
             db.AddInParameter(dbCommand, "articleID", DbType.Int32, item.ArticleID);
+            // The stored category is read before the update, so a move also recounts the old one.
+            int oldCatID = GetArticleByID(item.ArticleID).CategoryID;
             db.ExecuteNonQuery(dbCommand);
-            // Recounts after the update. The overload compares the stored category with
-            // item.CategoryID, and since the stored row already holds the new category the
-            // old-category branch does not run here.
-            UpdateArticleCount(item.ArticleID, item.CategoryID);
+            UpdateArticleCount(oldCatID, item.CategoryID, item.AuthorID);
 
 
             }
@@ -439,9 +440,9 @@ namespace WELLEVAN.Data
         /// <returns></returns>
         public override IList<Article> GetAllArticleByMonth(int year, int month)
             {
-            // The command text is the name "GetAllArticleByMonth", run as SQL text, with the year
-            // and month passed as parameters.
-            DbCommand dbCommand = db.GetSqlStringCommand("GetAllArticleByMonth");
+            // Runs the saved query "GetAllArticleByMonth", with the year and month passed as
+            // parameters.
+            DbCommand dbCommand = db.GetStoredProcCommand("GetAllArticleByMonth");
             db.AddInParameter(dbCommand, "year", DbType.Int32, year);
             db.AddInParameter(dbCommand, "month", DbType.Int32, month);
             IList<Article> entries = new List<Article>();
@@ -592,14 +593,15 @@ namespace WELLEVAN.Data
                     sb.Append("AND ");
                     }
                 string keyword = keywords[i].Replace("'", "''");
-                sb.AppendFormat("log_title LIKE '%{0}%'", keyword);
+                sb.AppendFormat("(log_title LIKE '%{0}%'", keyword);
                 sb.AppendFormat(" OR log_content0 LIKE '%{0}%'", keyword);
-                sb.AppendFormat(" OR log_content1 LIKE '%{0}%'", keyword);
+                sb.AppendFormat(" OR log_content1 LIKE '%{0}%')", keyword);
                 }
-            // The paging bound comes from all articles, and the search filter is applied after it.
+            // The search filter is used both inside the bound query and in the outer query, so
+            // paging stays within the matching articles.
             string sqlTemplate = string.Format(@"select top {0} cat.*,cat.cat_name as cat_Name,art.* FROM blog_Article art
             left join blog_category cat on art.log_catid=cat.cat_id where log_id<=(select min(log_id) 
-            from (select top {1} log_id from blog_Article order by log_id desc) as T) AND {2} order by log_id desc;
+            from (select top {1} log_id from blog_Article where {2} order by log_id desc) as T) AND {2} order by log_id desc;
             ", pageSize, startIndex, sb.ToString());
             Database db = DatabaseFactory.CreateDatabase();
             DbCommand dbCommand = db.GetSqlStringCommand(sqlTemplate);

@@ -60,11 +60,13 @@ namespace WELLEVAN.Tests
             List<Category> cats = Db.GetCategory().ToList();
             Assert.Contains(cats, c => c.CategoryID == to && c.Name == "分类丙");
             Assert.True(cats.FindIndex(c => c.CategoryID == to) < cats.FindIndex(c => c.CategoryID == from), "by cat_order");
-            NewArticle(from, "待移动", new DateTime(2011, 5, 1), 11);
+            Article back = NewArticle(from, "待移动", new DateTime(2011, 5, 1), 11);
             NewArticle(from, "待移动二", new DateTime(2011, 5, 2), 11);
             Db.MoveCategory(from + ",x", to);
             Assert.Equal(2, Db.GetCategoryByID(to).ArticleCount);
             Assert.Equal(0, Db.GetArticleCategoryCount(from));
+            Db.UpdateArticle(back); // 移回原分类：原分类（to）也重新计数
+            Assert.Equal(1, Db.GetCategoryByID(to).ArticleCount);
             Db.DeleteCategory(from);
             Assert.DoesNotContain(Db.GetCategory(), c => c.CategoryID == from);
         }
@@ -130,6 +132,22 @@ namespace WELLEVAN.Tests
             Db.UpdateUserCounter();
             Db.UpdateCategoryCounter();
             Assert.Equal(Db.GetArticle().Count, Db.GetSettings()["counterArticle"].Value0);
+        }
+
+        [Fact]
+        public void SearchPagesAndRecentArticles()
+        {
+            int cat = NewCategory("搜索");
+            Article older = NewArticle(cat, "搜甲搜乙一", new DateTime(2015, 1, 1), 15);
+            NewArticle(cat, "搜甲搜乙二", new DateTime(2015, 1, 2), 15);
+            NewArticle(cat, "搜乙", new DateTime(2015, 1, 3), 15);
+            IPagedCollection<Article> page2 = Db.GetPagedArticleBySearch(2, 1, "搜甲 搜乙");
+            Assert.Equal(2, page2.MaxItems);
+            Assert.Equal(older.ArticleID, page2.Single().ArticleID);
+
+            int hidden = Db.InsertCategory(new Category { Name = "隐藏", Order = 9, Hidden = true });
+            Article secret = NewArticle(hidden, "隐藏文章", DateTime.Now, 15);
+            Assert.DoesNotContain(Db.GetTopArticle(10), a => a.ArticleID == secret.ArticleID);
         }
 
         [Fact]
