@@ -51,7 +51,7 @@ namespace WELLEVAN.Data
                 {
                 conn.Open();
                 DbTransaction tran = conn.BeginTransaction();
-                DbCommand dbCommand = db.GetSqlStringCommand(@"INSERT INTO [dbo].[blog_Trackback] ([log_id], [tb_url], [tb_title], [tb_blog], [tb_excerpt], [tb_time], [tb_ip]) VALUES (@log_id, @tb_url, @tb_title, @tb_blog, @tb_excerpt, @tb_time, @tb_ip)");
+                DbCommand dbCommand = db.GetSqlStringCommand(@"INSERT INTO [blog_Trackback] ([log_id], [tb_url], [tb_title], [tb_blog], [tb_excerpt], [tb_time], [tb_ip]) VALUES (@log_id, @tb_url, @tb_title, @tb_blog, @tb_excerpt, @tb_time, @tb_ip)");
                 db.AddInParameter(dbCommand, "log_id", DbType.Int32, tb.LogID);
                 db.AddInParameter(dbCommand, "tb_url", DbType.String, tb.Url);
                 db.AddInParameter(dbCommand, "tb_title", DbType.String, tb.Title);
