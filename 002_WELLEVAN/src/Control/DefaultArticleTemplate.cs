@@ -34,7 +34,7 @@ namespace WELLEVAN.Control
                             string itemContent = string.Format("<a href=\"{0}\" onclick=\"{1}\" title=\"{3}\">{2}</a>",
                                 WELLEVAN.Web.ReWriteUrls.Instance().ArticleConent(item.ArticleID),
                                 WELLEVAN.Web.UrlFormatsProvider.Instance().ArticleConent(item.ArticleID),
-                                StringHelper.SubStr(15, item.Title), item.Title);
+                                HttpUtility.HtmlEncode(StringHelper.SubStr(15, item.Title)), HttpUtility.HtmlAttributeEncode(item.Title));
                             container.Controls.Add(new LiteralControl(itemContent));
                             container.Controls.Add(new LiteralControl("</li>"));
                         }
