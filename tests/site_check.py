@@ -70,10 +70,15 @@ def field_values(page, cls):
     return values
 
 
+def esc(value):
+    """AdminForm.esc: a comma or % inside a value is sent as %2C or %25."""
+    return value.replace('%', '%25').replace(',', '%2C')
+
+
 def admin_save(browser, command, view, classes, new_row):
     """AdminForm.save: one CSV parameter per column of the grid, then the new row."""
     page = browser.call(view, host='/Admin/ajaxpage.aspx')[1]
-    return browser.call(command, *([','.join(field_values(page, c)) for c in classes] + [new_row]), host='/Admin/ajaxpage.aspx')
+    return browser.call(command, *([','.join(map(esc, field_values(page, c))) for c in classes] + [new_row]), host='/Admin/ajaxpage.aspx')
 
 
 def check(name, result, *expected, absent=(), refused=False):
@@ -219,14 +224,15 @@ def main():
         if classes is None:
             page = admin.call(view, host='/Admin/ajaxpage.aspx')[1]
             rights = [''.join(r) for r in zip(*(field_values(page, 'grp_' + n) for n in ('view', 'post', 'edit', 'delete', 'upload')))]
-            result = admin.call(command, ','.join(field_values(page, 'grp_id')), ','.join(field_values(page, 'grp_name')), ','.join(rights), row % stamp, host='/Admin/ajaxpage.aspx')
+            result = admin.call(command, ','.join(field_values(page, 'grp_id')), ','.join(map(esc, field_values(page, 'grp_name'))), ','.join(rights), row % stamp, host='/Admin/ajaxpage.aspx')
         else:
             result = admin_save(admin, command, view, classes, row % stamp)
         check('admin ' + command, result)
         check('admin %s shows the new row' % command, admin.call(view, host='/Admin/ajaxpage.aspx'), row.split(',')[0].replace(',', '') % stamp if '%s' in row.split(',')[0] else row.split(',')[2] % stamp)
     check('new category in sidebar', guest.call('panelCategory'), 'Cat' + stamp)
     new_cat = re.search(r'cat_id" value="(\d+)"[^\n]*\n<td><input type="text" class="cat_name" value="Cat' + stamp, admin.call('categoryContent', host='/Admin/ajaxpage.aspx')[1]).group(1)
-    check('post in new category', admin.postback('/articleManage.aspx', {'log_title': 'InCat ' + stamp, 'richTextEditor': 'x', 'CategoryDropDownList1': new_cat}, 'ctl00$ContentPlaceHolder$article1$ResourceButton1'))
+    check('post in new category', admin.postback('/articleManage.aspx', {'log_title': 'InCat %s <b>' % stamp, 'richTextEditor': 'x', 'CategoryDropDownList1': new_cat}, 'ctl00$ContentPlaceHolder$article1$ResourceButton1'))
+    check('quoted title in recent articles', guest.call('panelArticle'), 'InCat %s &lt;b' % stamp)
     check('delete category with articles', admin.call('deleteCategory', new_cat, host='/Admin/ajaxpage.aspx'))
     check('home page after category delete', guest.request('/default.aspx'), title, absent=('InCat ' + stamp,))
     check('extension link in header', guest.request('/default.aspx'), 'Ext' + stamp)

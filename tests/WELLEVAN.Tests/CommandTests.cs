@@ -88,9 +88,9 @@ namespace WELLEVAN.Tests
             WordFilter filter = new List<WordFilter>(DbProvider.Instance().GetWordFilter()).Find(f => f.Text == "坏词");
             Assert.Equal("**", filter.Replace);
 
-            new AdminCallBackHelp(Post("admin"), new string[] { "saveWordFilter", filter.WordFilterID.ToString(), "坏词", "##", "true", "0" });
+            new AdminCallBackHelp(Post("admin"), new string[] { "saveWordFilter", filter.WordFilterID.ToString(), "坏词", "#%2C#", "true", "0" });
             filter = DbProvider.Instance().GetWordFilterByID(filter.WordFilterID);
-            Assert.Equal("##", filter.Replace);
+            Assert.Equal("#,#", filter.Replace); // AdminForm.save 把值中的逗号写作 %2C
             Assert.True(filter.RegExp);
 
             new AdminCallBackHelp(Post("admin"), new string[] { "deleteWordFilter", filter.WordFilterID.ToString() });
@@ -103,8 +103,8 @@ namespace WELLEVAN.Tests
             DbProvider db = DbProvider.Instance();
             CategoryData.InsertCategory(new Category { Name = "单行", Order = 9 });
             string cat = CategoryData.GetCategory().Find(c => c.Name == "单行").CategoryID.ToString();
-            new AdminCallBackHelp(Post("admin"), new string[] { "saveCategory", cat, "单行改", "false", "false", "9" });
-            Assert.Equal("单行改", db.GetCategoryByID(int.Parse(cat)).Name);
+            new AdminCallBackHelp(Post("admin"), new string[] { "saveCategory", cat, "单行%2C改", "false", "false", "9" });
+            Assert.Equal("单行,改", db.GetCategoryByID(int.Parse(cat)).Name);
             string sm = db.InsertSmile(new Smile { Image = "1.gif", Code = ":one:" }).ToString();
             new AdminCallBackHelp(Post("admin"), new string[] { "savesmile", sm, "2.gif", ":two:" });
             Assert.Equal(":two:", db.GetSmileByID(int.Parse(sm)).Code);

@@ -26,6 +26,10 @@ var AdminForm = {
         for (var i = 0; i < l.length; i++) if (l[i].checked) a.push(l[i].value);
         return a;
     },
+    // 值中的 % 和逗号写作 %25、%2C，逗号连接后服务器端拆分再还原 (Uri.UnescapeDataString)
+    esc: function (v) {
+        return v.replace(/%/g, '%25').replace(/,/g, '%2C');
+    },
     // 新增行：所有文本框都填写时才加在参数最后
     newRow: function (ids) {
         var a = [];
@@ -33,13 +37,13 @@ var AdminForm = {
             var e = document.getElementById(ids[i]);
             if (e.type == 'checkbox') a.push(String(e.checked));
             else if (e.value == '') return [];
-            else a.push(e.value);
+            else a.push(AdminForm.esc(e.value));
         }
         return [a.join(',')];
     },
     save: function (cmd, rowClasses, newIds, reloadCmd) {
         var p = [];
-        for (var i = 0; i < rowClasses.length; i++) p.push(AdminForm.list(rowClasses[i]).join(','));
+        for (var i = 0; i < rowClasses.length; i++) p.push(AdminForm.list(rowClasses[i]).map(AdminForm.esc).join(','));
         return WELLEVANAdmin.Run(cmd, p.concat(AdminForm.newRow(newIds)), reloadCmd);
     },
     remove: function (cmd, cls, reloadCmd) {
@@ -62,9 +66,9 @@ var AdminForm = {
         return rows;
     },
     saveGroups: function () {
-        var p = [AdminForm.list('grp_id').join(','), AdminForm.list('grp_name').join(','), AdminForm.rights('grp_').join(',')];
+        var p = [AdminForm.list('grp_id').join(','), AdminForm.list('grp_name').map(AdminForm.esc).join(','), AdminForm.rights('grp_').join(',')];
         var name = document.getElementById('new_grp_name').value;
-        if (name != '') p.push(name + ',' + AdminForm.rights('new_grp_')[0]);
+        if (name != '') p.push(AdminForm.esc(name) + ',' + AdminForm.rights('new_grp_')[0]);
         return WELLEVANAdmin.Run('updateUserGroup', p, 'group');
     },
     // 执行命令，完成后提示

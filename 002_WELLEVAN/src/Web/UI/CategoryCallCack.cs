@@ -28,7 +28,7 @@ namespace WELLEVAN.Web.UI
                     if (e.Parameters[1].Length > 0)
                     {
                         string[] categoryIds = e.Parameters[1].Split(new char[] { ',' });
-                        string[] categoryNames = e.Parameters[2].Split(new char[] { ',' });
+                        string[] categoryNames = Array.ConvertAll(e.Parameters[2].Split(new char[] { ',' }), Uri.UnescapeDataString);
                         string[] categoryHidden = e.Parameters[3].Split(new char[] { ',' });
                         string[] categoryLocked = e.Parameters[4].Split(new char[] { ',' });
                         string[] categoryOrders = e.Parameters[5].Split(new char[] { ',' });

@@ -66,7 +66,7 @@ namespace WELLEVAN.Web.UI
             if (parameters[1].Length > 0)
             {
                 string[] ids = parameters[1].Split(',');
-                string[] names = parameters[2].Split(',');
+                string[] names = Array.ConvertAll(parameters[2].Split(','), Uri.UnescapeDataString);
                 string[] hiddens = parameters[3].Split(',');
                 string[] lockeds = parameters[4].Split(',');
                 string[] orders = parameters[5].Split(',');
@@ -90,7 +90,7 @@ namespace WELLEVAN.Web.UI
         private void addCategory()
         {
             Category category = new Category();
-            string[] values = parameters[6].Split(',');
+            string[] values = Array.ConvertAll(parameters[6].Split(','), Uri.UnescapeDataString);
             category.Name = values[0];
             category.Hidden = bool.Parse(values[1]);
             category.Locked = bool.Parse(values[2]);

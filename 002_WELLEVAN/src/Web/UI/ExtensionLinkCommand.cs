@@ -108,7 +108,7 @@ namespace WELLEVAN.Web.UI
         {
             // The new row is "name,url,extensions,order", and its type is always 1.
             string Add = parameters[6];
-            string[] newInsert = Add.Split(',')
+            string[] newInsert = Array.ConvertAll(Add.Split(','), Uri.UnescapeDataString)
                 ;
             ExtensionLink entity = new ExtensionLink();
             entity.LinkName = newInsert[0];
@@ -124,9 +124,9 @@ namespace WELLEVAN.Web.UI
             int pr = parameters[1].Length;
             if (pr > 0)
             {
-                string[] lists = parameters[2].Split(',');
-                string[] urls = parameters[3].Split(',');
-                string[] extes = parameters[4].Split(',');
+                string[] lists = Array.ConvertAll(parameters[2].Split(','), Uri.UnescapeDataString);
+                string[] urls = Array.ConvertAll(parameters[3].Split(','), Uri.UnescapeDataString);
+                string[] extes = Array.ConvertAll(parameters[4].Split(','), Uri.UnescapeDataString);
                 string[] orders = parameters[5].Split(',');
                 string[] parities = parameters[1].Split(',');
 

@@ -48,8 +48,8 @@ namespace WELLEVAN.Web.UI
                     if (length > 0)
                     {
                         String[] keyIDArray = parameters[1].Split(new char[] {','});
-                        String[] imageArray = parameters[2].Split(new char[] {','});
-                        String[] codeArray = parameters[3].Split(new char[] {','});
+                        String[] imageArray = Array.ConvertAll(parameters[2].Split(new char[] {','}), Uri.UnescapeDataString);
+                        String[] codeArray = Array.ConvertAll(parameters[3].Split(new char[] {','}), Uri.UnescapeDataString);
 
                         for (int i = 0; i < keyIDArray.Length; i++)
                         {
@@ -64,7 +64,7 @@ namespace WELLEVAN.Web.UI
 
                     if (parameters.Length > 4)
                     {
-                        String[] array = parameters[4].Split(new char[] {','});
+                        String[] array = Array.ConvertAll(parameters[4].Split(new char[] {','}), Uri.UnescapeDataString);
 
                         WELLEVAN.Entity.Smile newSmile = new Entity.Smile();
                         newSmile.Code = array[0];

@@ -59,7 +59,7 @@ namespace WELLEVAN.Web.UI
 
         private void InsertAction()
         {
-            string[] values = parameters[4].Split(',');
+            string[] values = Array.ConvertAll(parameters[4].Split(','), Uri.UnescapeDataString);
             UserGroup group = new UserGroup();
             group.Name = values[0];
             group.Rights = values[1];
@@ -79,7 +79,7 @@ namespace WELLEVAN.Web.UI
         private void UpdateAction()
         {
             string[] ids = parameters[1].Split(',');
-            string[] names = parameters[2].Split(',');
+            string[] names = Array.ConvertAll(parameters[2].Split(','), Uri.UnescapeDataString);
             string[] rights = parameters[3].Split(',');
             for (int i = 0; i < ids.Length; i++)
             {

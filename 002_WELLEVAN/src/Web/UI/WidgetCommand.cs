@@ -73,7 +73,7 @@ namespace WELLEVAN.Web.UI
 
         private void InsertAction()
         {
-            String[] jsonArray = parameters[7].Split(new char[] {','});
+            String[] jsonArray = Array.ConvertAll(parameters[7].Split(new char[] {','}), Uri.UnescapeDataString);
 
             WELLEVAN.Entity.Widget e = new WELLEVAN.Entity.Widget();
 
@@ -96,8 +96,8 @@ namespace WELLEVAN.Web.UI
             {
                 String[] hiddenArray = parameters[2].Split(new char[] {','});
                 String[] typeArray = parameters[3].Split(new char[] {','});
-                String[] titleArray = parameters[4].Split(new char[] {','});
-                String[] nameArray = parameters[5].Split(new char[] {','});
+                String[] titleArray = Array.ConvertAll(parameters[4].Split(new char[] {','}), Uri.UnescapeDataString);
+                String[] nameArray = Array.ConvertAll(parameters[5].Split(new char[] {','}), Uri.UnescapeDataString);
                 String[] orderArray = parameters[6].Split(new char[] {','});
 
                 String[] keyIDArray = parameters[1].Split(new char[] {','});

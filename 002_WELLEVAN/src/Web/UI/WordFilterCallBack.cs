@@ -49,8 +49,8 @@ namespace WELLEVAN.Web.UI
                     if (e.Parameters[1].Length > 0)
                     {
                         string[] filterIds = e.Parameters[1].Split(new char[] { ',' });
-                        string[] filterTexts = e.Parameters[2].Split(new char[] { ',' });
-                        string[] filterReplaces = e.Parameters[3].Split(new char[] { ',' });
+                        string[] filterTexts = Array.ConvertAll(e.Parameters[2].Split(new char[] { ',' }), Uri.UnescapeDataString);
+                        string[] filterReplaces = Array.ConvertAll(e.Parameters[3].Split(new char[] { ',' }), Uri.UnescapeDataString);
                         string[] filterRegExps = e.Parameters[4].Split(new char[] { ',' });
                         string[] filterModes = e.Parameters[5].Split(new char[] { ',' });
                         for (int j = 0; j < filterIds.Length; j++)

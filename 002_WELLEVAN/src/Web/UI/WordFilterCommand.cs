@@ -6,7 +6,7 @@ namespace WELLEVAN.Web.UI
 {
     /// <summary>
     /// 过滤词命令
-    /// 保存: [1] ids, [2] texts, [3] replaces, [4] regexps, [5] modes (逗号分隔), [6] 新增 "text,replace,regexp,mode"
+    /// 保存: [1] ids, [2] texts, [3] replaces, [4] regexps, [5] modes (逗号分隔), [6] 新增 "text,replace,regexp,mode"；值中的逗号、% 写作 %2C、%25
     /// 删除: [1..n] ids
     /// </summary>
     public class WordFilterCommand : ICommand
@@ -28,8 +28,8 @@ namespace WELLEVAN.Web.UI
                     if (parameters.Length > 5 && parameters[1].Length > 0)
                     {
                         String[] keyIDArray = parameters[1].Split(',');
-                        String[] textArray = parameters[2].Split(',');
-                        String[] replaceArray = parameters[3].Split(',');
+                        String[] textArray = Array.ConvertAll(parameters[2].Split(','), Uri.UnescapeDataString);
+                        String[] replaceArray = Array.ConvertAll(parameters[3].Split(','), Uri.UnescapeDataString);
                         String[] regExpArray = parameters[4].Split(',');
                         String[] modeArray = parameters[5].Split(',');
 
@@ -46,7 +46,7 @@ namespace WELLEVAN.Web.UI
 
                     if (parameters.Length > 6 && parameters[6].Length > 0)
                     {
-                        String[] array = parameters[6].Split(',');
+                        String[] array = Array.ConvertAll(parameters[6].Split(','), Uri.UnescapeDataString);
 
                         WordFilter newFilter = new WordFilter();
                         newFilter.Text = array[0];
