@@ -46,7 +46,7 @@ namespace WELLEVAN.Web.UI
                     for (int i = 0; i < settingKeys.Length; i++)
                     {
                         Setting setting = BlogInfo.Instance().GetSetting(settingKeys[i]);
-                        if ((setting.Value1 == null) || (setting.Value1 == string.Empty))
+                        if (setting.Type == 0)
                         {
                             setting.Value0 = Convert.ToInt32(e.Parameters[i + 1]);
                         }
@@ -114,7 +114,7 @@ namespace WELLEVAN.Web.UI
                     if (e.Parameters[1].Length > 0)
                     {
                         string[] categoryIds = e.Parameters[1].Split(new char[] { ',' });
-                        string[] categoryNames = e.Parameters[2].Split(new char[] { ',' });
+                        string[] categoryNames = Array.ConvertAll(e.Parameters[2].Split(new char[] { ',' }), Uri.UnescapeDataString);
                         string[] categoryHidden = e.Parameters[3].Split(new char[] { ',' });
                         string[] categoryLocked = e.Parameters[4].Split(new char[] { ',' });
                         string[] categoryOrders = e.Parameters[5].Split(new char[] { ',' });
@@ -187,8 +187,8 @@ namespace WELLEVAN.Web.UI
                     if (e.Parameters[1].Length > 0)
                     {
                         string[] filterIds = e.Parameters[1].Split(new char[] { ',' });
-                        string[] filterTexts = e.Parameters[2].Split(new char[] { ',' });
-                        string[] filterReplaces = e.Parameters[3].Split(new char[] { ',' });
+                        string[] filterTexts = Array.ConvertAll(e.Parameters[2].Split(new char[] { ',' }), Uri.UnescapeDataString);
+                        string[] filterReplaces = Array.ConvertAll(e.Parameters[3].Split(new char[] { ',' }), Uri.UnescapeDataString);
                         string[] filterRegExps = e.Parameters[4].Split(new char[] { ',' });
                         string[] filterModes = e.Parameters[5].Split(new char[] { ',' });
                         for (int updateIndex = 0; updateIndex < filterIds.Length; updateIndex++)

@@ -34,7 +34,7 @@ namespace WELLEVAN.Web.UI
                     for (int i = 0; i < blogSettingKeys.Length; i++)
                     {
                         Setting setting = BlogInfo.Instance().GetSetting(blogSettingKeys[i]);
-                        if ((setting.Value1 == null) || (setting.Value1 == string.Empty))
+                        if (setting.Type == 0)
                         {
                             setting.Value0 = Convert.ToInt32(e.Parameters[i + 1]);
                         }
