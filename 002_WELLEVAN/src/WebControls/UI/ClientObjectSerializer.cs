@@ -91,7 +91,7 @@ namespace WELLEVAN.WebControls.UI
                 return String.Format("\"{0}\"", QuoteJScriptString(value.ToString()));
             }
             // value is a numeric type
-            else if(value is long || value is int || value is double || value is byte)
+            else if(value is long || value is int || value is double || value is byte || value is float || value is decimal || value is short)
             {
                 // The invariant culture keeps the decimal point a dot, e.g. 1.5 stays "1.5" under
                 // any locale.
@@ -332,7 +332,7 @@ namespace WELLEVAN.WebControls.UI
                     {
                         continue;
                     }
-                    if (value.Equals(ci.DefaultValue))
+                    if (object.Equals(value, ci.DefaultValue))
                     {
                         continue;
                     }
@@ -375,7 +375,7 @@ namespace WELLEVAN.WebControls.UI
                     {
                         continue;
                     }
-                    if (value.Equals(ci.DefaultValue))
+                    if (object.Equals(value, ci.DefaultValue))
                     {
                         continue;
                     }
