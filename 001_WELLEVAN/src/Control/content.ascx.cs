@@ -50,11 +50,8 @@ namespace WELLEVAN.Control
 
         protected void Page_Load(object sender, EventArgs e)
         {
-            if (!IsPostBack)
-            {
-                normalArticleList.ItemDataBound += normalArticleList_ItemDataBound;
-                listArticle.ItemDataBound += listArticle_ItemDataBound;
-            }
+            normalArticleList.ItemDataBound += normalArticleList_ItemDataBound;
+            listArticle.ItemDataBound += listArticle_ItemDataBound;
             Cookie.SetModeCookie();
             BindArticleData();
 
