@@ -19,9 +19,27 @@ namespace WELLEVAN.Blog
         {
             if (Request.QueryString["s"] != null)
             {
+                BlogInfo objBlog = BlogInfo.Instance();
+                if (objBlog.EnableUpLoad == 0)
+                {
+                    show("不允许上传");
+                    return;
+                }
                 HttpPostedFile hfile = Request.Files[0];
+                //文件太大
+                if (hfile.ContentLength > objBlog.UpLoadSize)
+                {
+                    show("上传文件过大");
+                    return;
+                }
+                //不支持的格式
+                if (!checkuploadType())
+                {
+                    show("文件格式不符合");
+                    return;
+                }
                 string sFileName = Path.GetFileName(hfile.FileName);
-                string path = Server.MapPath("upload/")+ sFileName;
+                string path = Server.MapPath(objBlog.UploadPath)+ sFileName;
                 hfile.SaveAs(path);
                 Panel1.Visible = false;
                 Panel2.Visible = true;
