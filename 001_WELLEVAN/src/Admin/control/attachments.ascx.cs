@@ -28,7 +28,7 @@ namespace WELLEVAN.Admin.control
                 if (rootPath != f.Directory.FullName + Path.DirectorySeparatorChar)
                 {
                     path = f.Directory.FullName;
-                    builder.AppendFormat("<a href=\"#\" onclick=\"AdminFile.GetFile('{0}')\">", GetParentPath(path));
+                    builder.AppendFormat("<a href=\"#\" onclick=\"AdminFile.GetFile('{0}')\">", ScriptText(GetParentPath(path)));
                     builder.Append("<img src=\"/styles/default/images/icon_folder_up.gif\" /> 父目录..</a><br /><br />");
                 }
             }
@@ -39,7 +39,7 @@ namespace WELLEVAN.Admin.control
                 if (rootPath != parentpath + Path.DirectorySeparatorChar)
                 {
                     path = parentpath;
-                    builder.AppendFormat("<a href=\"#\" onclick=\"AdminFile.GetFile('{0}')\">", GetParentPath(path));
+                    builder.AppendFormat("<a href=\"#\" onclick=\"AdminFile.GetFile('{0}')\">", ScriptText(GetParentPath(path)));
                     builder.Append("<img src=\"/styles/default/images/icon_folder_up.gif\" /> 父目录..</a><br /><br />");
                 }
             }
@@ -51,7 +51,7 @@ namespace WELLEVAN.Admin.control
             else
             {
                 dir = path + HttpUtility.UrlDecode(Request.QueryString["path"]); ;
-                builder.AppendFormat("<a href=\"#\" onclick=\"AdminFile.GetFile('{0}')\">", GetParentPath(dir));
+                builder.AppendFormat("<a href=\"#\" onclick=\"AdminFile.GetFile('{0}')\">", ScriptText(GetParentPath(dir)));
                 builder.Append("<img src=\"/styles/default/images/icon_folder_up.gif\" /> 父目录..</a><br /><br />");
 
             }
@@ -62,20 +62,20 @@ namespace WELLEVAN.Admin.control
             foreach (DirectoryInfo item in subDirArray)
             {
                 virtualPath = item.FullName.Replace(Request.PhysicalApplicationPath + BlogInfo.UploadPath.Replace("\\","").Replace("/",""), "").Replace("\\", "/");
-                builder.AppendFormat("<a href=\"#\" onclick=\"AdminFile.GetFile('{0}')\">", virtualPath);
+                builder.AppendFormat("<a href=\"#\" onclick=\"AdminFile.GetFile('{0}')\">", ScriptText(virtualPath));
                 builder.Append("<img src=\"/styles/default/images/icon_folder.gif\" />");
-                builder.AppendFormat("<b>{0}</b></a> |", item.Name);
-                builder.AppendFormat("<a href=\"#\" onclick=\"AdminFile.DeleteFolder('{0}')\">删除</a>", virtualPath);
+                builder.AppendFormat("<b>{0}</b></a> |", HttpUtility.HtmlEncode(item.Name));
+                builder.AppendFormat("<a href=\"#\" onclick=\"AdminFile.DeleteFolder('{0}')\">删除</a>", ScriptText(virtualPath));
                 builder.AppendFormat("{0} Kb |", getDirLength(item) / 1024);
                 builder.Append("<br />");
             }
             foreach (FileInfo item in fileArray)
             {
-                builder.AppendFormat("<a href=\"{0}\" target=\"_blank\">", Request.ApplicationPath + item.FullName.Replace(Request.PhysicalApplicationPath, ""));
+                builder.AppendFormat("<a href=\"{0}\" target=\"_blank\">", HttpUtility.HtmlAttributeEncode(Request.ApplicationPath + item.FullName.Replace(Request.PhysicalApplicationPath, "")));
                 builder.Append("<img src=\"/styles/default/images/icon_file.gif\" />");
-                builder.AppendFormat("<b>{0}</b></a> |", item.FullName.Replace(item.DirectoryName + Path.DirectorySeparatorChar, ""));
+                builder.AppendFormat("<b>{0}</b></a> |", HttpUtility.HtmlEncode(item.FullName.Replace(item.DirectoryName + Path.DirectorySeparatorChar, "")));
                 builder.AppendFormat("{0} |",item.Length);
-                builder.AppendFormat("<a href=\"#{0}\" onclick=\"AdminFile.DeleteFile('{0}')\">删除</a>", item.FullName.Replace(Request.PhysicalApplicationPath + BlogInfo.UploadPath.Replace("\\", "").Replace("/", ""), "").Replace("\\", "/"));
+                builder.AppendFormat("<a href=\"#{0}\" onclick=\"AdminFile.DeleteFile('{0}')\">删除</a>", ScriptText(item.FullName.Replace(Request.PhysicalApplicationPath + BlogInfo.UploadPath.Replace("\\", "").Replace("/", ""), "").Replace("\\", "/")));
                 builder.Append("<br />");
             }
             builder.Append("<br />");
@@ -111,6 +111,11 @@ namespace WELLEVAN.Admin.control
         private string GetParentPath(string path)
         {
             return Directory.GetParent(path).FullName.Replace(Request.PhysicalApplicationPath + BlogInfo.UploadPath.Replace("\\", "").Replace("/", ""), "").Replace("\\", "/");
+        }
+        //路径写入 onclick 中的脚本字符串
+        private static string ScriptText(string path)
+        {
+            return HttpUtility.HtmlAttributeEncode(HttpUtility.JavaScriptStringEncode(path));
         }
         private static bool IsUnderRoot(string rootPath, string fullPath)
         {
