@@ -122,13 +122,13 @@ namespace WELLEVAN.Control
            
             if (!item.HideEmail)
             {
-                RenderUserViewRow("email", item.Email, sb);  
+                RenderUserViewRow("email", HttpUtility.HtmlEncode(item.Email), sb);  
             }
-            RenderUserViewRow("主页", item.Homepage, sb);
+            RenderUserViewRow("主页", HttpUtility.HtmlEncode(item.Homepage), sb);
             RenderUserViewRow("最后访问", item.LastVisit.ToString(), sb);
             if (BlogInfo.CurrentUser.GroupID == 1)
             {
-                RenderUserViewRow("IP", item.IP, sb);
+                RenderUserViewRow("IP", HttpUtility.HtmlEncode(item.IP), sb);
             }
             sb.Append("</table>");
             return sb.ToString();
@@ -148,10 +148,10 @@ namespace WELLEVAN.Control
             {
                 if (BlogInfo.CurrentUser.GroupID == 1 ||BlogInfo.CurrentUser.UserID == viewUser.UserID)
                 {
-                    return String.Format("{0} &nbsp;&nbsp; <a onclick=\"WELLEVANUser.getUserEditDetail('{1}')\" href=\"#\">[修改资料]</a>", viewUser.UserName, viewUser.UserID); ;
+                    return String.Format("{0} &nbsp;&nbsp; <a onclick=\"WELLEVANUser.getUserEditDetail('{1}')\" href=\"#\">[修改资料]</a>", HttpUtility.HtmlEncode(viewUser.UserName), viewUser.UserID); ;
                 }
             }
-            return viewUser.UserName;
+            return HttpUtility.HtmlEncode(viewUser.UserName);
         }
 
         private string getStats(User viewUser)
@@ -191,7 +191,7 @@ namespace WELLEVAN.Control
          private string RenderEditUserName(User editUser)
          {
              StringBuilder sb = new StringBuilder();
-             sb.Append(editUser.UserName);
+             sb.Append(HttpUtility.HtmlEncode(editUser.UserName));
              if (BlogInfo.CurrentUser != null)
              {
                 if ( BlogInfo.CurrentUser.GroupID == 1 || BlogInfo.CurrentUser.UserID == editUser.UserID)
