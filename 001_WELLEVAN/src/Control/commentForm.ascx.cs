@@ -7,6 +7,7 @@ using WELLEVAN.Entity;
 using WELLEVAN.Data;
 using WELLEVAN.Control;
 using WELLEVAN.Data.Business;
+using WELLEVAN.Security;
 
 namespace WELLEVAN.Control
 {
@@ -53,6 +54,7 @@ namespace WELLEVAN.Control
         {
             if (Action == MessageType.Comment)
             {
+                StringSecurity.CheckSecurityCode(Request.Form["scode"]); //检测验证码
                 Comment new_comment = new Comment();
                 new_comment.Author = comm_username.Value;
                 new_comment.Content = message.Value;
@@ -71,6 +73,7 @@ namespace WELLEVAN.Control
             }
             else if (Action == MessageType.GusetBook)
             {
+                StringSecurity.CheckSecurityCode(Request.Form["scode"]); //检测验证码
                 GuestBook new_gb = new GuestBook();
                 new_gb.UserName = comm_username.Value;
                 new_gb.UserID = 0;

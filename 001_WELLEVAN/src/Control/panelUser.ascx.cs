@@ -54,6 +54,7 @@ namespace WELLEVAN.Control
 
         void Login_ServerClick(object sender, EventArgs e)
         {
+            StringSecurity.CheckSecurityCode(Request.Form["scode"]); //检测验证码
             bool validateSuccess = DbProvider.Instance().ValidateUser(username.Value, StringSecurity.StringToSHA1Hash(password.Value));
             if (validateSuccess)
             {
