@@ -112,6 +112,7 @@ def main():
                                          'ctl00$ContentPlaceHolder$article1$ResourceButton1'))
     check('tag cloud follows the post', Browser().call('tagcloud'), 'tag%s</a>(1)' % stamp)
     home = check('article on home page', guest.request('/default.aspx'), title)
+    check('article list after a postback', guest.postback('/default.aspx', {}, '__EVENTARGUMENT'), '">%s</a></h4>' % title)
     art = re.search(r'article(?:\.aspx\?id=|/)(\d+)[^<]*' + re.escape(title), home) or re.search(r'ArticleContent\((\d+)\)[^<]*' + re.escape(title), home)
     art_id = art.group(1) if art else '1'
     check('article page', guest.request('/article.aspx?id=' + art_id), title, 'Body ' + word)
@@ -172,8 +173,8 @@ def main():
     check('member login', member.call('validateUser', form={'user': name, 'password': 'pw' + stamp, 'scode': '', 'cookiesDay': '0'}), 'True')
     check('member box', member.call('panelUser'), name)
     check('edit own profile', member.call('updateUser', form={'userID': member_id, 'groupID': '3', 'password': '', 'gender': '2',
-        'email': name + '@example.com', 'hideemail': 'false', 'homepage': 'http://127.0.0.1/' + stamp}))
-    check('profile shows the edit', guest.call('userDetails', query='id=' + member_id), 'http://127.0.0.1/' + stamp)
+        'email': name + '@example.com', 'hideemail': 'false', 'homepage': 'http://127.0.0.1/?a=1&b=' + stamp}))
+    check('profile shows the edit', guest.call('userDetails', query='id=' + member_id), 'http://127.0.0.1/?a=1&amp;b=' + stamp)
     check('empty password box keeps the password', Browser().call('validateUser', form={'user': name, 'password': 'pw' + stamp, 'scode': '', 'cookiesDay': '0'}), 'True')
     check('admin moves user to group 4', admin.call('updateUser', form={'userID': member_id, 'groupID': '4', 'password': '', 'gender': '2', 'email': name + '@example.com', 'hideemail': 'false', 'homepage': ''}))
     check('profile shows the new group', guest.call('userDetails', query='id=' + member_id), '高级用户')
@@ -276,13 +277,15 @@ def main():
     form = admin.request('/Blog/Upload.aspx')[1]
     hidden = dict((html.unescape(n), html.unescape(v)) for n, v in re.findall(r'<input type="hidden" name="([^"]*)" id="[^"]*" value="([^"]*)"', form))
     parts = [('--%s\r\nContent-Disposition: form-data; name="%s"\r\n\r\n%s\r\n' % (boundary, n, v)).encode() for n, v in list(hidden.items()) + [('Button2', 'upload')]]
-    parts.append(('--%s\r\nContent-Disposition: form-data; name="uploadFile"; filename="up%s.txt"\r\nContent-Type: text/plain\r\n\r\nuploaded %s\r\n--%s--\r\n' % (boundary, stamp, stamp, boundary)).encode())
+    parts.append(('--%s\r\nContent-Disposition: form-data; name="uploadFile"; filename="up%s\'s.txt"\r\nContent-Type: text/plain\r\n\r\nuploaded %s\r\n--%s--\r\n' % (boundary, stamp, stamp, boundary)).encode())
     upload = urllib.request.Request(BASE + '/Blog/Upload.aspx', b''.join(parts), {'Content-Type': 'multipart/form-data; boundary=' + boundary})
     with admin.opener.open(upload, timeout=180) as r:
         check('upload', (r.status, r.read().decode('utf-8', 'replace')), '文件已成功上传')
-    check('uploaded file served', guest.request('/upload/up%s.txt' % stamp), 'uploaded ' + stamp)
-    check('attachments list', admin.call('attachments', host='/Admin/ajaxpage.aspx'), 'up%s.txt' % stamp)
-    check('delete attachment', admin.call('attachments', host='/Admin/ajaxpage.aspx', query='file=/up%s.txt' % stamp), absent=('up%s.txt' % stamp,))
+    with guest.opener.open(urllib.request.Request(BASE + '/Blog/Upload.aspx?s=1', upload.data.replace(b'.txt"', b'.doc"'), upload.headers), timeout=180) as r:
+        check('upload query keeps the allowed types', (r.status, r.read().decode('utf-8', 'replace')), '文件格式不符合')
+    check('uploaded file served', guest.request('/upload/up%s%%27s.txt' % stamp), 'uploaded ' + stamp)
+    check('attachments list', admin.call('attachments', host='/Admin/ajaxpage.aspx'), "DeleteFile('/up%s\\u0027s.txt')" % stamp)
+    check('delete attachment', admin.call('attachments', host='/Admin/ajaxpage.aspx', query='file=/up%s%%27s.txt' % stamp), absent=('up%s' % stamp,))
 
     tb_id = re.search(r'DeleteTrackBack\((\d+)\)', admin.call('trackbacklist', query='id=' + art_id)[1]).group(1)
     check('guest refused trackback delete', guest.call('deleteTrackBack', form={'id': tb_id}), '没有权限', refused=True)
