@@ -42,11 +42,12 @@ namespace WELLEVAN.Tests
         public void UbbIsConvertedAndHtmlEncoded()
         {
             TestDb.Ready();
-            string html = HtmlHelper.UBBToHTML(HtmlHelper.HtmlSafe("[b]你好[/b]<script>\n[url]http://a.com/[/url]"));
+            string html = HtmlHelper.UBBToHTML(HtmlHelper.HtmlSafe("[b]你好[/b]<script>\n[url]http://a.com/[/url][swf]/a%27b.swf[/swf]"));
 
             Assert.Contains("<B>你好</B>", html);
             Assert.Contains("&lt;script&gt;<br/>", html);
             Assert.Contains("<A href=\"http://a.com/\" target=\"_blank\">", html);
+            Assert.Contains("','/a%2527b.swf','400'", html);
             Assert.Equal(2, HtmlHelper.CheckHyperlinkCount("http://a.com https://b.com"));
         }
 
@@ -56,11 +57,13 @@ namespace WELLEVAN.Tests
             TestDb.Ready();
             int id = DbProvider.Instance().InsertWordFilter(new WordFilter { Mode = 1, Text = "坏话", Replace = "**", RegExp = false });
             int block = DbProvider.Instance().InsertWordFilter(new WordFilter { Mode = 0, Text = "禁词", Replace = "", RegExp = false });
+            int sign = DbProvider.Instance().InsertWordFilter(new WordFilter { Mode = 1, Text = @"价\格$", Replace = "**", RegExp = false });
             try
             {
                 bool match;
                 Assert.Equal("这是**。", LBSTextHelper.WordFilter("这是坏话。", out match));
                 Assert.True(match);
+                Assert.Equal("这是**。", LBSTextHelper.WordFilter(@"这是价\格$。", out match));
                 LBSTextHelper.WordFilter("这是禁词。", out match);
                 Assert.False(match);
             }
@@ -68,7 +71,49 @@ namespace WELLEVAN.Tests
             {
                 DbProvider.Instance().DeleteWordFilter(id);
                 DbProvider.Instance().DeleteWordFilter(block);
+                DbProvider.Instance().DeleteWordFilter(sign);
             }
+        }
+
+        [Fact]
+        public void CommentAuthorIsEncodedInNameAndQuoteLink()
+        {
+            TestDb.Ready();
+            HttpContext.Current = Context("/article.aspx?id=1");
+            HttpContext.Current.User = new System.Security.Principal.GenericPrincipal(new System.Security.Principal.GenericIdentity(""), null);
+            try
+            {
+                string html = WELLEVAN.Web.ViewHelp.RenderComment(new Comment { CommentID = 1, Author = "<b>o'k", Content = "c", UbbFlags = "111111", IP = "" });
+                Assert.Contains("doQuote('comm_1','%5Cu003cb%5Cu003eo%5Cu0027k')", html);
+                Assert.Contains("<b>&lt;b&gt;o&#39;k*</b>", html);
+            }
+            finally
+            {
+                HttpContext.Current = null;
+            }
+        }
+
+        class SearchList : WELLEVAN.Views.IContentView
+        {
+            public IPagedCollection<Article> artList { get; set; }
+            public int startIndex { get { return 1; } }
+            public int pageSize { get { return 10; } }
+            public string pageUrl { get; set; }
+            public string q { get { return "o'k{1}"; } }
+            public string tag { get { return null; } }
+            public int cat { get { return 0; } }
+            public int user { get { return 0; } }
+            public string selected { get { return null; } }
+            public string date { get { return null; } }
+        }
+
+        [Fact]
+        public void SearchPageLinkEncodesTheSearchText()
+        {
+            TestDb.Ready();
+            SearchList list = new SearchList();
+            new WELLEVAN.Views.ContentPresenter { View = list }.OnViewLoaded();
+            Assert.Equal("javascript:WELLEVANPage.ArticleCall('2','q','o%5Cu0027k%7B1%7D')", string.Format(list.pageUrl, 2));
         }
 
         [Fact]
@@ -121,6 +166,8 @@ namespace WELLEVAN.Tests
             Assert.True(WELLEVAN.Utility.UnZipClass.UnZipFile("a.zip", dir));
             Assert.Equal("text of sub/a.txt", File.ReadAllText(Path.Combine(dir, "sub", "a.txt")));
             Assert.False(File.Exists(Path.Combine(TestDb.Folder, "evil.txt")));
+            new WELLEVAN.Utility.UnZipClass().UnZip(new[] { Path.Combine(dir, "a.zip"), Path.Combine(dir, "x") + "/" });
+            Assert.Equal("text of sub/a.txt", File.ReadAllText(Path.Combine(dir, "x", "sub", "a.txt")));
         }
     }
 }

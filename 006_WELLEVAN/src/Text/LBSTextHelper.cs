@@ -18,8 +18,9 @@ namespace WELLEVAN.Text
             if (string.IsNullOrEmpty(str)) str = "";
             else
             {
-                str = new Regex(@"\\", RegexOptions.IgnoreCase).Replace(str, @"\");
+                str = new Regex(@"\\", RegexOptions.IgnoreCase).Replace(str, @"\\");
                 str = new Regex(@"\^", RegexOptions.IgnoreCase).Replace(str, @"\^");
+                str = new Regex(@"\$", RegexOptions.IgnoreCase).Replace(str, @"\$$");
                 str = new Regex(@"\*", RegexOptions.IgnoreCase).Replace(str, @"\*");
                 str = new Regex(@"\?", RegexOptions.IgnoreCase).Replace(str, @"\?");
                 str = new Regex(@"\+", RegexOptions.IgnoreCase).Replace(str, @"\+");
@@ -399,7 +400,7 @@ namespace WELLEVAN.Text
                 var _id = Guid.NewGuid();
 
                 _sb.AppendFormat("<input id=\"bShow{0}\" type=\"hidden\" value=\"-1\"/>", _id);
-                string _swfUrl = UbbUrl(ma.Groups[1].ToString()).Replace("\\", "\\\\").Replace("'", "\\'").Replace("\r", "").Replace("\n", "");
+                string _swfUrl = UbbUrl(ma.Groups[1].ToString()).Replace("\\", "\\\\").Replace("'", "\\'").Replace("\r", "").Replace("\n", "").Replace("%", "%25");
                 _sb.AppendFormat("<a href=\"javascript:ubbShowObj('swf','{0}','{1}','400','300');\">", _id, HtmlText(_swfUrl));
                 _sb.Append("<img alt=\"Media\" src=\"/styles/default/images/icon_media.gif\"/><b>点此显示/隐藏媒体</b></a>");
                 _sb.AppendFormat("<div id=\"{0}\"></div>", _id);

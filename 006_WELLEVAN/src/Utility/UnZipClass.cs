@@ -47,9 +47,9 @@ namespace WELLEVAN.Utility
                     }
                     else
                     {
-                        // Only the target folder is created here, so a file whose subfolder had no
-                        // earlier directory entry cannot be created. An existing file is
-                        // overwritten.
+                        // The file's own folder is created first, so a subfolder without an earlier
+                        // directory entry still extracts. An existing file is overwritten.
+                        Directory.CreateDirectory(Path.GetDirectoryName(filePath));
                         FileStream streamWriter = File.Create(filePath);
                         int size = 2048;
                         byte[] data = new byte[2048];

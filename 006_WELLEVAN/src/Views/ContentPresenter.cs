@@ -1,6 +1,7 @@
 using System;
 using WELLEVAN.Entity;
 using WELLEVAN.Data;
+using System.Web;
 using System.Web.UI;
 namespace WELLEVAN.Views
 {
@@ -10,12 +11,12 @@ namespace WELLEVAN.Views
         {
             if (!string.IsNullOrEmpty(View.q))//转发搜索的
             {
-                View.pageUrl = "javascript:WELLEVANPage.ArticleCall('{0}','q','" + View.q + "')";
+                View.pageUrl = "javascript:WELLEVANPage.ArticleCall('{0}','q','" + Uri.EscapeDataString(HttpUtility.JavaScriptStringEncode(View.q)) + "')";
                 View.artList = DbProvider.Instance().GetPagedArticleBySearch(View.startIndex, View.pageSize, View.q);
             }
             else if (!string.IsNullOrEmpty(View.tag))
             {
-                View.pageUrl = "javascript:WELLEVANPage.ArticleCall('{0}','tag','" + View.tag + "')";
+                View.pageUrl = "javascript:WELLEVANPage.ArticleCall('{0}','tag','" + Uri.EscapeDataString(HttpUtility.JavaScriptStringEncode(View.tag)) + "')";
                 View.artList = DbProvider.Instance().GetArticleByTag(View.startIndex, View.pageSize, View.tag);
             }
             else
@@ -39,7 +40,7 @@ namespace WELLEVAN.Views
                 else if (!string.IsNullOrEmpty(View.date))
                 {
                     //处理日期参数
-                    View.pageUrl = "javascript:WELLEVANPage.ArticleCall('{0}','date','" + View.date + "')";
+                    View.pageUrl = "javascript:WELLEVANPage.ArticleCall('{0}','date','" + Uri.EscapeDataString(HttpUtility.JavaScriptStringEncode(View.date)) + "')";
                     string[] _dateparam = Convert.ToString(View.date).Split('-');
                     if (_dateparam.Length == 1)
                     {

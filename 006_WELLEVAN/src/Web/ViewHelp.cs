@@ -141,15 +141,15 @@ namespace WELLEVAN.Web
                 //根据AuthorID判断为游客还是用户
                 if (item.AuthorID == 0)
                 {
-                    sb.AppendFormat(quoteActionHead, item.CommentID, item.Author, quoteActionAuthorImg);
-                    sb.AppendFormat("<b>{0}*</b>", item.Author);
+                    sb.AppendFormat(quoteActionHead, item.CommentID, System.Uri.EscapeDataString(HttpUtility.JavaScriptStringEncode(item.Author)), quoteActionAuthorImg);
+                    sb.AppendFormat("<b>{0}*</b>", HttpUtility.HtmlEncode(item.Author));
                 }
                 else
                 {
-                    sb.AppendFormat(quoteActionHead, item.CommentID, item.Author, quoteActionNormalImg);
+                    sb.AppendFormat(quoteActionHead, item.CommentID, System.Uri.EscapeDataString(HttpUtility.JavaScriptStringEncode(item.Author)), quoteActionNormalImg);
                     //点击查看用户信息
                     sb.AppendFormat("<b><a onclick=\"{0}\" href=\"#\">{1}</a></b>",
-                    urlManage.UserDetail(item.AuthorID), item.Author);
+                    urlManage.UserDetail(item.AuthorID), HttpUtility.HtmlEncode(item.Author));
                 }
             }
             else
@@ -158,14 +158,14 @@ namespace WELLEVAN.Web
                 if (item.AuthorID == 0)
                 {
                     sb.Append(quoteActionNormalImg);
-                    sb.AppendFormat("<b>{0}*</b>", item.Author);
+                    sb.AppendFormat("<b>{0}*</b>", HttpUtility.HtmlEncode(item.Author));
                 }
                 else
                 {
                     sb.Append(quoteActionAuthorImg);
                     //点击查看用户信息
                     sb.AppendFormat("<b><a onclick=\"{0}\" href=\"#\">{1}</a></b>", 
-                    urlManage.UserDetail(item.AuthorID), item.Author);
+                    urlManage.UserDetail(item.AuthorID), HttpUtility.HtmlEncode(item.Author));
                 }
             }
             sb.Append("<div class=\"commentbox-label\">");
