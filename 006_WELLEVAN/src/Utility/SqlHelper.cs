@@ -41,6 +41,7 @@ namespace WELLEVAN.Utility
                             if (text != null && text.ToUpper().Trim().Equals("GO")) break;
                             strSQL.AppendLine(text);
                         }
+                        if (strSQL.ToString().Trim().Length == 0) continue;
                         cmd.CommandText = strSQL.ToString();
                         cmd.CommandTimeout = timeout;
                         cmd.ExecuteNonQuery();
