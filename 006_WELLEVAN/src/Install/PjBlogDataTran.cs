@@ -586,12 +586,12 @@ namespace WELLEVAN.Install
                                 // Convert.ToInt32 throws if anything else is left.
                                 var itemTag = item.Substring(1);
                                 var WellevanTag = tagList.Find(t => t.TagID == Convert.ToInt32(itemTag));
+                                // An id no longer among the loaded tags is skipped.
+                                if (WellevanTag == null) continue;
                                 //插入
                                 DbCommand ins = db.GetSqlStringCommand(string.Format(
                                     "insert into blog_tag (log_id,tag_Name) values({0},@tag_Name)",
                                     logid));
-                                // Find returns null when the id is not among the loaded tags, and
-                                // reading Name then throws.
                                 db.AddInParameter(ins, "tag_Name", System.Data.DbType.String, WellevanTag.Name);
                                 db.ExecuteNonQuery(ins);
 
@@ -620,21 +620,21 @@ namespace WELLEVAN.Install
             {
                 if (dr.Read())
                 {
-                    sb.Append("update set set_value1=@blogTitle where set_name='blogTitle';");
-                    sb.Append("update set set_value1=@baseURL where set_name='baseURL';");
+                    sb.Append("update blog_settings set set_value1=@blogTitle where set_name='blogTitle';");
+                    sb.Append("update blog_settings set set_value1=@baseURL where set_name='baseURL';");
                     // The counters are written into the SQL text as the text of the number, while
                     // free-text values such as the title and URL go through parameters.
-                    sb.AppendFormat("update set set_value0={0} where set_name='counterArticle';", dr["blog_LogNums"].ToString());
-                    sb.AppendFormat("update set set_value0={0} where set_name='counterComment';", dr["blog_CommNums"].ToString());
-                    sb.AppendFormat("update set set_value0={0} where set_name='counterVisitor';", dr["blog_VisitNums"].ToString());
-                    sb.AppendFormat("update set set_value0={0} where set_name='counterTrackback';", dr["blog_tbNums"].ToString());
-                    sb.AppendFormat("update set set_value0={0} where set_name='articlePerPageNormal';", dr["blog_PerPage"].ToString());
-                    sb.AppendFormat("update set set_value0={0} where set_name='commentPerPage';", dr["blog_commPage"].ToString());
-                    sb.Append("update set set_value1=@blogWebMaster where set_name='blogWebMaster';");
-                    sb.Append("update set set_value1=@blogWebMasterEmail where set_name='blogWebMasterEmail';");
-                    sb.AppendFormat("update set set_value0={0} where set_name='minPostDuration';", dr["blog_commTimerout"].ToString());
-                    // The value of blog_Disregister is stored unchanged under enableRegister.
-                    sb.AppendFormat("update set set_value0={0} where set_name='enableRegister';", dr["blog_Disregister"].ToString());
+                    sb.AppendFormat("update blog_settings set set_value0={0} where set_name='counterArticle';", dr["blog_LogNums"].ToString());
+                    sb.AppendFormat("update blog_settings set set_value0={0} where set_name='counterComment';", dr["blog_CommNums"].ToString());
+                    sb.AppendFormat("update blog_settings set set_value0={0} where set_name='counterVisitor';", dr["blog_VisitNums"].ToString());
+                    sb.AppendFormat("update blog_settings set set_value0={0} where set_name='counterTrackback';", dr["blog_tbNums"].ToString());
+                    sb.AppendFormat("update blog_settings set set_value0={0} where set_name='articlePerPageNormal';", dr["blog_PerPage"].ToString());
+                    sb.AppendFormat("update blog_settings set set_value0={0} where set_name='commentPerPage';", dr["blog_commPage"].ToString());
+                    sb.Append("update blog_settings set set_value1=@blogWebMaster where set_name='blogWebMaster';");
+                    sb.Append("update blog_settings set set_value1=@blogWebMasterEmail where set_name='blogWebMasterEmail';");
+                    sb.AppendFormat("update blog_settings set set_value0={0} where set_name='minPostDuration';", dr["blog_commTimerout"].ToString());
+                    // blog_Disregister is a disable flag, so its opposite is stored under enableRegister.
+                    sb.AppendFormat("update blog_settings set set_value0={0} where set_name='enableRegister';", BooleanToInt(!Convert.ToBoolean(dr["blog_Disregister"].ToString())));
 
                     DbCommand ins = db.GetSqlStringCommand(sb.ToString());
                     db.AddInParameter(ins, "blogTitle", System.Data.DbType.String, dr["blog_Title"].ToString());

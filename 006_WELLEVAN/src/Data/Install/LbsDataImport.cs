@@ -177,9 +177,9 @@ namespace WELLEVAN.Data.Install
                         {
                             if (itemTag.Length > 0)
                             {
-                                // Each id must exist in the Access tag table for its name to be
-                                // found.
+                                // An id missing from the Access tag table has no name and is skipped.
                                 Tag tagObj = tagList.Find(delegate(Tag t) { return t.TagID == Convert.ToInt32(itemTag.Substring(1)); });
+                                if (tagObj == null) continue;
 
                                 // SQL Server keeps tags by name, one row per post and tag, not by
                                 // Access tag id.
