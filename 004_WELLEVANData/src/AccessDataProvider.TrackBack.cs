@@ -155,15 +155,20 @@ namespace WELLEVAN.Data
                     }
                 sb.Append("tb_title LIKE ? ");
                 }
-            // Paging bound and filter as in the comment and guestbook searches; the article's
-            // author, title and category come from the join.
+            // Paging bound and filter as in the comment and guestbook searches, the bound taken from
+            // the matching trackbacks only; the article's author, title and category come from the join.
             DbCommand dbCommand = db.GetSqlStringCommand(string.Format(@"SELECT top {0} tb.*, 
             tLog.log_authorID, tLog.log_title,tLog.log_catID
             FROM [blog_Article] tLog, [blog_Trackback] tb
             WHERE tLog.log_id=tb.log_id AND tb_id<=(select min(tb_id) 
-            from (select top {1} tb_id from blog_Trackback order by tb_id desc) as T) AND {2} 
+            from (select top {1} tb_id from blog_Trackback where {2} order by tb_id desc) as T) AND {2} 
             ORDER BY tb_time DESC", pageSize, startIndex, sb.ToString()));
             DbCommand countCommand = db.GetSqlStringCommand(string.Format("SELECT COUNT(tb_id) AS TotalRecords from blog_Trackback where {0}", sb.ToString()));
+            // The markers bind by position: the bound query's words come before the outer ones.
+            for (int i = 0; i < keywords.Length; i++)
+                {
+                db.AddInParameter(dbCommand, "bound" + i, DbType.String, "%" + keywords[i] + "%");
+                }
             for (int i = 0; i < keywords.Length; i++)
                 {
                 db.AddInParameter(dbCommand, "key" + i, DbType.String, "%" + keywords[i] + "%");

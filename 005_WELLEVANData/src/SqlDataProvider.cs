@@ -800,7 +800,7 @@ namespace WELLEVAN.Data
             tLog.log_id,tLog.log_catID,tLog.log_title,tLog.log_authorID,tLog.log_mode 
             FROM [blog_Article] tLog, [blog_Comment] tComm 
             WHERE comm_id<=(select min(comm_id) 
-            from (select top {1} comm_id from blog_Comment order by comm_id desc) as T) AND {2} 
+            from (select top {1} comm_id from blog_Comment where {2} order by comm_id desc) as T) AND {2} 
             and tLog.log_id=tComm.log_id ORDER BY tComm.comm_postTime DESC;
             ", pageSize, startIndex, searchText.ToString()));
             for (int i = 0; i < keys.Length; i++)
@@ -1154,7 +1154,7 @@ WHERE tLog.log_id=tComm.log_id AND tLog.log_catid=tCat.cat_id AND tComm.comm_id 
             tLog.log_authorID, tLog.log_title,tLog.log_catID
             FROM [blog_Article] tLog, [blog_Trackback] tb
             WHERE  tLog.log_id=tb.log_id and tb_id<=(select min(tb_id) 
-            from (select top {1} tb_id from blog_Trackback order by tb_id desc) as T) AND {2} 
+            from (select top {1} tb_id from blog_Trackback where {2} order by tb_id desc) as T) AND {2} 
             ORDER BY tb_time DESC;
             SELECT COUNT(tb_id) AS TotalRecords from blog_Trackback where {2}", pageSize, startIndex, searchText.ToString()));
             for (int i = 0; i < keys.Length; i++)
@@ -1288,7 +1288,7 @@ WHERE tLog.log_id=tComm.log_id AND tLog.log_catid=tCat.cat_id AND tComm.comm_id 
             DbCommand dbCommand = db.GetSqlStringCommand(String.Format(@"SELECT top {0} gb.* 
             FROM [Guestbook] gb 
             WHERE gb_id<=(select min(gb_id) 
-            from (select top {1} gb_id from Guestbook order by gb_id desc) as T) AND {2} 
+            from (select top {1} gb_id from Guestbook where {2} order by gb_id desc) as T) AND {2} 
             ORDER BY gb_postTime DESC;
             SELECT COUNT(gb_id) AS TotalRecords from Guestbook where {2}", pageSize, startIndex, searchText.ToString()));
             for (int i = 0; i < keys.Length; i++)
@@ -2054,9 +2054,9 @@ WHERE tLog.log_id=tComm.log_id AND tLog.log_catid=tCat.cat_id AND tComm.comm_id 
                 }
             }
 
-            // The second list holds the newest articles of any mode or category. An id can appear
-            // in both lists.
-            dbCommand = db.GetSqlStringCommand(@"SELECT TOP " + intCount + " log_id FROM [blog_Article] ORDER BY log_postTime DESC");
+            // The second list takes the same mode and category filter, so hidden categories stay out.
+            // An id can appear in both lists.
+            dbCommand = db.GetSqlStringCommand(@"SELECT TOP " + intCount + " log_id FROM [blog_Article] WHERE log_mode=1 " + strSQL + " ORDER BY log_postTime DESC");
 
             using (IDataReader dr = db.ExecuteReader(dbCommand))
             {
@@ -2316,7 +2316,7 @@ WHERE tLog.log_id=tComm.log_id AND tLog.log_catid=tCat.cat_id AND tComm.comm_id 
 
             string strSql = String.Format(@"select top {0} cat.*,cat.cat_name as cat_Name,art.* FROM blog_Article art
             left join blog_category cat on art.log_catid=cat.cat_id where log_id<=(select min(log_id) 
-            from (select top {1} log_id from blog_Article order by log_id desc) as T) AND {2} order by log_id desc;
+            from (select top {1} log_id from blog_Article where {2} order by log_id desc) as T) AND {2} order by log_id desc;
             SELECT COUNT(log_id) AS TotalRecords from blog_Article where {2}", pageSize, startIndex, searchString.ToString());
 
 

@@ -220,6 +220,9 @@ namespace WELLEVAN.Tests
             IPagedCollection<TrackBack> found = Db.GetTrackBackBySearch(1, 10, "引用标题");
             Assert.Equal(2, found.MaxItems);
             Assert.Equal("引用文章", found[0].Article.Title);
+            // A newer trackback that doesn't match leaves the page from the second match with that match alone.
+            Db.InsertTrackBack(new TrackBack { LogID = NewArticle(art.CategoryID, "另一篇", new DateTime(2014, 1, 2), 14).ArticleID, Url = "http://example.com/", Title = "别的", BlogName = "别人的博客", Excerpt = "别的", Time = DateTime.Now, IP = "127.0.0.1" });
+            Assert.Equal("引用标题一", Assert.Single(Db.GetTrackBackBySearch(2, 2, "引用标题")).Title);
             Db.DeleteTrackBack(tb.ID);
             TrackBack left = Assert.Single(Db.GetTrackBack(), t => t.LogID == art.ArticleID);
             Assert.Equal(art.CategoryID, left.Article.CategoryID);
