@@ -82,7 +82,7 @@ namespace WELLEVAN.Control
             sb.Append("<div class=\"trackbackbox-content\">");
             sb.Append(HttpUtility.HtmlEncode(tb.Excerpt));
             sb.Append("<br /><br />");
-            sb.AppendFormat("<a href=\"{0}\">&raquo; {1}</a>",reUrlFormats.ArticleConent(tb.LogID),tb.Article.Title);
+            sb.AppendFormat("<a href=\"{0}\">&raquo; {1}</a>",reUrlFormats.ArticleConent(tb.LogID),HttpUtility.HtmlEncode(tb.Article.Title));
             sb.Append("</div></div>");
             return sb.ToString();
         }
