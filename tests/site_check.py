@@ -214,6 +214,9 @@ def main():
     check('home list page 2 has the older article', reader.call('articleList', query='page=2'), title, absent=('Pinger ' + stamp,))
     check('check code on', admin.call('updateSettings', *(settings[:21] + ['1'] + settings[22:]), host='/Admin/ajaxpage.aspx'))
     check('wrong check code refused', guest.call('addcomment', form={'name': 'g', 'message': 'm', 'scode': 'wrong', 'logID': art_id}), '验证码错误', refused=True)
+    box = Browser()
+    check('wrong check code in the login box', box.postback('/default.aspx', {'__EVENTTARGET': 'ctl00$panelUser1$Login', 'username': 'admin', 'password': 'admin', 'scode': 'wrong'}, 'x'), '验证码错误')
+    check('still signed out', box.call('panelUser'), absent=('欢迎你',))
     check('restore settings', admin.call('updateSettings', *settings, host='/Admin/ajaxpage.aspx'))
     grids = [('saveCategory', 'categoryContent', ['cat_id', 'cat_name', 'cat_hidden', 'cat_locked', 'cat_order'], 'Cat%s,false,false,9'),
              ('updateUserGroup', 'group', None, 'Grp%s,11000'),

@@ -11,7 +11,7 @@ using WELLEVAN.Security;
 
 namespace WELLEVAN.Control
 {
-    public class commentForm : System.Web.UI.UserControl
+    public class commentForm : BaseUserControl
     {
         protected PlaceHolder commentPanel;
         protected NordeVan.Control.smileList smileList1;
@@ -54,7 +54,15 @@ namespace WELLEVAN.Control
         {
             if (Action == MessageType.Comment)
             {
-                StringSecurity.CheckSecurityCode(Request.Form["scode"]); //检测验证码
+                try
+                {
+                    StringSecurity.CheckSecurityCode(Request.Form["scode"]); //检测验证码
+                }
+                catch (Exception ex)
+                {
+                    ShowError(ex.Message);
+                    return;
+                }
                 Comment new_comment = new Comment();
                 new_comment.Author = comm_username.Value;
                 new_comment.Content = message.Value;
@@ -73,7 +81,15 @@ namespace WELLEVAN.Control
             }
             else if (Action == MessageType.GusetBook)
             {
-                StringSecurity.CheckSecurityCode(Request.Form["scode"]); //检测验证码
+                try
+                {
+                    StringSecurity.CheckSecurityCode(Request.Form["scode"]); //检测验证码
+                }
+                catch (Exception ex)
+                {
+                    ShowError(ex.Message);
+                    return;
+                }
                 GuestBook new_gb = new GuestBook();
                 new_gb.UserName = comm_username.Value;
                 new_gb.UserID = 0;

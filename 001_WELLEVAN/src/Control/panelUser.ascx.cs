@@ -54,7 +54,15 @@ namespace WELLEVAN.Control
 
         void Login_ServerClick(object sender, EventArgs e)
         {
-            StringSecurity.CheckSecurityCode(Request.Form["scode"]); //检测验证码
+            try
+            {
+                StringSecurity.CheckSecurityCode(Request.Form["scode"]); //检测验证码
+            }
+            catch (Exception ex)
+            {
+                ShowError(ex.Message);
+                return;
+            }
             bool validateSuccess = DbProvider.Instance().ValidateUser(username.Value, StringSecurity.StringToSHA1Hash(password.Value));
             if (validateSuccess)
             {
