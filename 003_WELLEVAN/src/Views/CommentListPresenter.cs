@@ -138,7 +138,7 @@ namespace WELLEVAN.Views
                     if (c.Hidden)
                         comments = comments.FindAll(delegate(Comment cm)
                         {
-                            return cm.Article.Mode == 1 &&
+                            return cm.Article.Mode == (int)EntryPostMode.Public &&
                             cm.Article.CategoryID != c.CategoryID;
                         });
                 }
