@@ -216,9 +216,7 @@ namespace WELLEVAN.Data
 
             db.ExecuteNonQuery(dbCommand);
 
-            int returnValue = Convert.ToInt32(db.GetParameterValue(dbCommand, "@catID"));
-
-            return returnValue;
+            return Convert.ToInt32(db.GetParameterValue(dbCommand, "@catID"));
         }
 
         public override void UpdateCategory(Category cat)
@@ -333,9 +331,7 @@ namespace WELLEVAN.Data
 
             db.ExecuteNonQuery(dbCommand);
 
-            int returnValue = Convert.ToInt32(db.GetParameterValue(dbCommand, "@widgetID"));
-
-            return returnValue;
+            return Convert.ToInt32(db.GetParameterValue(dbCommand, "@widgetID"));
         }
 
         public override int UpdateWidget(Widget widget)
@@ -1105,7 +1101,7 @@ WHERE tLog.log_id=tComm.log_id AND tLog.log_catid=tCat.cat_id AND tComm.comm_id 
         }
 
         #endregion
-        #region IXmlBlogDao Members (2/4)
+        #region IXmlBlogDao Members
         #region TrackBack
 
         public override IList<TrackBack> GetTrackBack()
@@ -1432,7 +1428,7 @@ WHERE tLog.log_id=tComm.log_id AND tLog.log_catid=tCat.cat_id AND tComm.comm_id 
             return GetGuestBookCollection;
         }
         #endregion
-        #region ITagDao Members (2/4)
+        #region ITagDao Members
         #region Tag操作
 
         public override int SaveTag(Article art)
@@ -1661,9 +1657,7 @@ WHERE tLog.log_id=tComm.log_id AND tLog.log_catid=tCat.cat_id AND tComm.comm_id 
 
             db.ExecuteNonQuery(dbCommand);
 
-            int returnValue = Convert.ToInt32(db.GetParameterValue(dbCommand, "@linkID"));
-
-            return returnValue;
+            return Convert.ToInt32(db.GetParameterValue(dbCommand, "@linkID"));
         }
 
         public override int UpdateExtensionLink(ExtensionLink link)
@@ -1722,24 +1716,24 @@ WHERE tLog.log_id=tComm.log_id AND tLog.log_catid=tCat.cat_id AND tComm.comm_id 
             // These three counters are rebuilt from the row counts of the article, comment and
             // user tables. This overwrites whatever increments they had collected.
             DbCommand dbCommand = db.GetSqlStringCommand("select count(log_id) from blog_Article");
-            int cnt = Convert.ToInt32(db.ExecuteScalar(dbCommand));
+            int articleCount = Convert.ToInt32(db.ExecuteScalar(dbCommand));
 
             dbCommand = db.GetSqlStringCommand(String.Format(@"UPDATE blog_Settings SET set_value0 ={0}  
-            WHERE set_name='counterArticle'", cnt));
+            WHERE set_name='counterArticle'", articleCount));
             db.ExecuteNonQuery(dbCommand);
 
             dbCommand =db.GetSqlStringCommand("select count(comm_id) from blog_Comment");
-            int cc=Convert.ToInt32(db.ExecuteScalar(dbCommand));
+            int commentCount=Convert.ToInt32(db.ExecuteScalar(dbCommand));
 
                  dbCommand = db.GetSqlStringCommand(String.Format(@"UPDATE blog_Settings SET set_value0 ={0} 
-            WHERE set_name='counterComment'", cc));
+            WHERE set_name='counterComment'", commentCount));
             db.ExecuteNonQuery(dbCommand);
 
          dbCommand =db.GetSqlStringCommand("select count(user_id) from blog_User");
-                   int cu=Convert.ToInt32(db.ExecuteScalar(dbCommand));
+                   int userCount=Convert.ToInt32(db.ExecuteScalar(dbCommand));
 
                             dbCommand = db.GetSqlStringCommand(String.Format(@"UPDATE blog_Settings SET set_value0 ={0} 
-            WHERE set_name='counterUser'", cu));
+            WHERE set_name='counterUser'", userCount));
             db.ExecuteNonQuery(dbCommand);
         }
 
@@ -1810,13 +1804,13 @@ WHERE tLog.log_id=tComm.log_id AND tLog.log_catid=tCat.cat_id AND tComm.comm_id 
             foreach (DataRow row in rows)
             {
                 dbCommand = db.GetSqlStringCommand(String.Format(@"select count(comm_id) from blog_Comment where comm_authorid={0}", (int)row["user_id"]));
-                int cnt = (int)db.ExecuteScalar(dbCommand);
+                int commentCount = (int)db.ExecuteScalar(dbCommand);
 
                 DbCommand dbCommand1 = db.GetSqlStringCommand(String.Format(@"select count(log_id) from blog_Article where log_authorid={0}", (int)row["user_id"]));
-                int cnt1 = (int)db.ExecuteScalar(dbCommand1);
+                int articleCount = (int)db.ExecuteScalar(dbCommand1);
 
 
-                DbCommand dbCommand2 = db.GetSqlStringCommand(String.Format(@"update blog_user set user_commentCount={0},user_articleCount={1} where user_id={2}", cnt,cnt1,(int)row["user_id"]));
+                DbCommand dbCommand2 = db.GetSqlStringCommand(String.Format(@"update blog_user set user_commentCount={0},user_articleCount={1} where user_id={2}", commentCount,articleCount,(int)row["user_id"]));
                 db.ExecuteNonQuery(dbCommand2);
             }
         }
@@ -2476,18 +2470,18 @@ WHERE tLog.log_id=tComm.log_id AND tLog.log_catid=tCat.cat_id AND tComm.comm_id 
                 // Every figure is recounted from blog_Article rather than adjusted by one, so a
                 // counter that was wrong before is corrected too. For example, if category 3 holds
                 // 7 rows, cat_articleCount becomes 7 whatever it held before.
-                int c = base.ExecuteScalar(String.Format(@"select count(log_id) from blog_Article WHERE log_catid={0}",oldCatID));
-                base.ExecuteNonQuery(String.Format(@"UPDATE blog_Category SET cat_articleCount ={0}  WHERE cat_id={1}", c ,oldCatID ));
+                int oldCatArticleCount = base.ExecuteScalar(String.Format(@"select count(log_id) from blog_Article WHERE log_catid={0}",oldCatID));
+                base.ExecuteNonQuery(String.Format(@"UPDATE blog_Category SET cat_articleCount ={0}  WHERE cat_id={1}", oldCatArticleCount ,oldCatID ));
             }
 
-            int x_log_num2 = base.ExecuteScalar(String.Format(@"select count(log_id) from blog_Article WHERE log_catid={0}",catID));
-            base.ExecuteNonQuery(String.Format(@"UPDATE blog_Category SET cat_articleCount ={0}  WHERE cat_id={1}", x_log_num2 ,catID ));
+            int catArticleCount = base.ExecuteScalar(String.Format(@"select count(log_id) from blog_Article WHERE log_catid={0}",catID));
+            base.ExecuteNonQuery(String.Format(@"UPDATE blog_Category SET cat_articleCount ={0}  WHERE cat_id={1}", catArticleCount ,catID ));
 
-            int x_oblogCount = base.ExecuteScalar(String.Format(@"select count(log_id) from blog_Article WHERE log_authorID={0}",authorID));
-            base.ExecuteNonQuery(String.Format(@"UPDATE blog_User SET user_articleCount ={0}  WHERE user_id={1}",x_oblogCount, authorID));
+            int authorArticleCount = base.ExecuteScalar(String.Format(@"select count(log_id) from blog_Article WHERE log_authorID={0}",authorID));
+            base.ExecuteNonQuery(String.Format(@"UPDATE blog_User SET user_articleCount ={0}  WHERE user_id={1}",authorArticleCount, authorID));
 
-            int x_funcnum = base.ExecuteScalar(String.Format(@"select count(log_id) from blog_Article"));
-            base.ExecuteNonQuery(String.Format(@"UPDATE blog_Settings SET set_value0 ={0}  WHERE set_name='counterArticle'",x_funcnum));
+            int articleCount = base.ExecuteScalar(String.Format(@"select count(log_id) from blog_Article"));
+            base.ExecuteNonQuery(String.Format(@"UPDATE blog_Settings SET set_value0 ={0}  WHERE set_name='counterArticle'",articleCount));
 
         }
 
