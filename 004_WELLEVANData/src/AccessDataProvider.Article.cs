@@ -178,15 +178,15 @@ namespace WELLEVAN.Data
             // the same id for both skips this.
             if (oldCatID != catID)
                 {
-                int oldnum = this.ExecuteScalar(string.Format("select count(log_id) from blog_Article WHERE log_catid={0}", oldCatID));
-                base.ExecuteNonQuery(string.Format("UPDATE blog_Category SET cat_articleCount ={0}  WHERE cat_id={1}", oldnum, oldCatID));
+                int oldCatCount = this.ExecuteScalar(string.Format("select count(log_id) from blog_Article WHERE log_catid={0}", oldCatID));
+                base.ExecuteNonQuery(string.Format("UPDATE blog_Category SET cat_articleCount ={0}  WHERE cat_id={1}", oldCatCount, oldCatID));
                 }
-            int num = this.ExecuteScalar(string.Format("select count(log_id) from blog_Article WHERE log_catid={0}", catID));
-            int num2 = this.ExecuteScalar(string.Format("select count(log_id) from blog_Article WHERE log_authorID={0}", authorID));
-            int num3 = this.ExecuteScalar("select count(log_id) from blog_Article");
-            base.ExecuteNonQuery(string.Format("UPDATE blog_Category SET cat_articleCount ={0}  WHERE cat_id={1}", num, catID));
-            base.ExecuteNonQuery(string.Format("UPDATE blog_User SET user_articleCount ={0}  WHERE user_id={1}", num2, authorID));
-            base.ExecuteNonQuery(string.Format("UPDATE blog_Settings SET set_value0 ={0}  WHERE set_name='counterArticle'", num3));
+            int catCount = this.ExecuteScalar(string.Format("select count(log_id) from blog_Article WHERE log_catid={0}", catID));
+            int authorCount = this.ExecuteScalar(string.Format("select count(log_id) from blog_Article WHERE log_authorID={0}", authorID));
+            int totalCount = this.ExecuteScalar("select count(log_id) from blog_Article");
+            base.ExecuteNonQuery(string.Format("UPDATE blog_Category SET cat_articleCount ={0}  WHERE cat_id={1}", catCount, catID));
+            base.ExecuteNonQuery(string.Format("UPDATE blog_User SET user_articleCount ={0}  WHERE user_id={1}", authorCount, authorID));
+            base.ExecuteNonQuery(string.Format("UPDATE blog_Settings SET set_value0 ={0}  WHERE set_name='counterArticle'", totalCount));
             }
 
         /// <summary>
@@ -197,15 +197,15 @@ namespace WELLEVAN.Data
             Article art = GetArticleByID(logID);
             if (art.CategoryID != catID)
                 {
-                int oldnum = this.ExecuteScalar(string.Format("select count(log_id) from blog_Article WHERE log_catid={0}", art.CategoryID));
-                base.ExecuteNonQuery(string.Format("UPDATE blog_Category SET cat_articleCount ={0}  WHERE cat_id={1}", oldnum, art.CategoryID));
+                int oldCatCount = this.ExecuteScalar(string.Format("select count(log_id) from blog_Article WHERE log_catid={0}", art.CategoryID));
+                base.ExecuteNonQuery(string.Format("UPDATE blog_Category SET cat_articleCount ={0}  WHERE cat_id={1}", oldCatCount, art.CategoryID));
                 }
-            int num = this.ExecuteScalar(string.Format("select count(log_id) from blog_Article WHERE log_catid={0}", catID));
-            int num2 = this.ExecuteScalar(string.Format("select count(log_id) from blog_Article WHERE log_authorID={0}", art.AuthorID));
-            int num3 = this.ExecuteScalar("select count(log_id) from blog_Article");
-            base.ExecuteNonQuery(string.Format("UPDATE blog_Category SET cat_articleCount ={0}  WHERE cat_id={1}", num, catID));
-            base.ExecuteNonQuery(string.Format("UPDATE blog_User SET user_articleCount ={0}  WHERE user_id={1}", num2, art.AuthorID));
-            base.ExecuteNonQuery(string.Format("UPDATE blog_Settings SET set_value0 ={0}  WHERE set_name='counterArticle'", num3));
+            int catCount = this.ExecuteScalar(string.Format("select count(log_id) from blog_Article WHERE log_catid={0}", catID));
+            int authorCount = this.ExecuteScalar(string.Format("select count(log_id) from blog_Article WHERE log_authorID={0}", art.AuthorID));
+            int totalCount = this.ExecuteScalar("select count(log_id) from blog_Article");
+            base.ExecuteNonQuery(string.Format("UPDATE blog_Category SET cat_articleCount ={0}  WHERE cat_id={1}", catCount, catID));
+            base.ExecuteNonQuery(string.Format("UPDATE blog_User SET user_articleCount ={0}  WHERE user_id={1}", authorCount, art.AuthorID));
+            base.ExecuteNonQuery(string.Format("UPDATE blog_Settings SET set_value0 ={0}  WHERE set_name='counterArticle'", totalCount));
             }
 
         /// <summary>
