@@ -339,9 +339,9 @@ namespace WELLEVAN.Data
             string totalSql = "SELECT COUNT(log_id) AS TotalRecords from blog_Article WHERE  Year(log_postTime) = ?";
             DbCommand dbCommand = db.GetSqlStringCommand(totalSql);
             db.AddInParameter(dbCommand, "year", DbType.Int32, year);
-            int totalComments = (int)db.ExecuteScalar(dbCommand);
+            int totalArts = (int)db.ExecuteScalar(dbCommand);
             IPagedCollection<Article> logEntries = new PagedCollection<Article>();
-            logEntries.MaxItems = totalComments;
+            logEntries.MaxItems = totalArts;
             dbCommand = db.GetSqlStringCommand(strSql);
             using (IDataReader dr = db.ExecuteReader(dbCommand))
                 {
@@ -386,9 +386,9 @@ namespace WELLEVAN.Data
             AND Day(log_postTime) = Day(@date)";
             DbCommand dbCommand = db.GetSqlStringCommand(totalSql);
             db.AddInParameter(dbCommand, "date", DbType.DateTime, date);
-            int totalComments = (int)db.ExecuteScalar(dbCommand);
+            int totalArts = (int)db.ExecuteScalar(dbCommand);
             IPagedCollection<Article> logEntries = new PagedCollection<Article>();
-            logEntries.MaxItems = totalComments;
+            logEntries.MaxItems = totalArts;
             dbCommand = db.GetSqlStringCommand(strSql);
             db.AddInParameter(dbCommand, "date", DbType.DateTime, date);
             using (IDataReader dr = db.ExecuteReader(dbCommand))
@@ -553,9 +553,9 @@ namespace WELLEVAN.Data
             string totalSql = "SELECT COUNT(log_id) AS TotalRecords from blog_Article WHERE log_authorID=?";
             DbCommand dbCommand = db.GetSqlStringCommand(totalSql);
             db.AddInParameter(dbCommand, "log_authorID", DbType.Int32, userID);
-            int totalComments = (int)db.ExecuteScalar(dbCommand);
+            int totalArts = (int)db.ExecuteScalar(dbCommand);
             IPagedCollection<Article> logEntries = new PagedCollection<Article>();
-            logEntries.MaxItems = totalComments;
+            logEntries.MaxItems = totalArts;
             dbCommand = db.GetSqlStringCommand(strSql);
             using (IDataReader dr = db.ExecuteReader(dbCommand))
                 {

@@ -55,9 +55,9 @@ namespace WELLEVAN.Data
             ", pageSize, startIndex);
             string totalSql = "SELECT COUNT(log_id) AS TotalRecords from blog_Article";
             DbCommand dbCommand = db.GetSqlStringCommand(totalSql);
-            int totalComments = (int)db.ExecuteScalar(dbCommand);
+            int totalArts = (int)db.ExecuteScalar(dbCommand);
             IPagedCollection<Article> articles = new PagedCollection<Article>();
-            articles.MaxItems = totalComments;
+            articles.MaxItems = totalArts;
             dbCommand = db.GetSqlStringCommand(strSql);
             using (IDataReader dr = db.ExecuteReader(dbCommand))
                 {
@@ -91,9 +91,9 @@ namespace WELLEVAN.Data
             string totalSql = "SELECT COUNT(log_id) AS TotalRecords from blog_Article WHERE log_catID=?";
             DbCommand dbCommand = db.GetSqlStringCommand(totalSql);
             db.AddInParameter(dbCommand, "catID", DbType.Int32, catID);
-            int totalComments = (int)db.ExecuteScalar(dbCommand);
+            int totalArts = (int)db.ExecuteScalar(dbCommand);
             IPagedCollection<Article> articles = new PagedCollection<Article>();
-            articles.MaxItems = totalComments;
+            articles.MaxItems = totalArts;
             dbCommand = db.GetSqlStringCommand(strSql);
             using (IDataReader dr = db.ExecuteReader(dbCommand))
                 {
@@ -122,9 +122,9 @@ namespace WELLEVAN.Data
             ", pageSize, startIndex);
             string totalSql = "SELECT COUNT(log_id) AS TotalRecords from blog_Article where log_selected=1";
             DbCommand dbCommand = db.GetSqlStringCommand(totalSql);
-            int totalComments = (int)db.ExecuteScalar(dbCommand);
+            int totalArts = (int)db.ExecuteScalar(dbCommand);
             IPagedCollection<Article> articles = new PagedCollection<Article>();
-            articles.MaxItems = totalComments;
+            articles.MaxItems = totalArts;
             dbCommand = db.GetSqlStringCommand(strSql);
             using (IDataReader dr = db.ExecuteReader(dbCommand))
                 {
