@@ -316,7 +316,7 @@ namespace WELLEVAN.Data
             logEntry.Title = Convert.ToString(dr["log_title"]);
             logEntry.AuthorID = Convert.ToInt32(dr["log_authorID"]);
             // log_mode is read as a 16-bit value and widened to int.
-            logEntry.Mode = (int)Convert.ToInt16(dr["log_mode"]);
+            logEntry.Mode = Convert.ToInt16(dr["log_mode"]);
             return logEntry;
             }
 

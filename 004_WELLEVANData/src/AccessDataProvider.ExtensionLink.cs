@@ -73,8 +73,7 @@ namespace WELLEVAN.Data
             db.AddInParameter(dbCommand, "orderID", DbType.Int32, link.Order);
             db.AddOutParameter(dbCommand, "linkID", DbType.Int32, 10);
             db.ExecuteNonQuery(dbCommand);
-            int outputParameter = Convert.ToInt32(db.GetParameterValue(dbCommand, "@linkID"));
-            return outputParameter;
+            return Convert.ToInt32(db.GetParameterValue(dbCommand, "@linkID"));
             }
 
         /// <summary>

@@ -59,8 +59,7 @@ namespace WELLEVAN.Data
             db.ExecuteNonQuery(dbCommand);
             // The output value is read back as "@widgetID", with the prefix, after the command has
             // run.
-            int outputParameter = Convert.ToInt32(db.GetParameterValue(dbCommand, "@widgetID"));
-            return outputParameter;
+            return Convert.ToInt32(db.GetParameterValue(dbCommand, "@widgetID"));
             }
 
         /// <summary>
