@@ -167,9 +167,9 @@ namespace WELLEVAN.Data
             // articles it already held.
             dbCommand = db.GetSqlStringCommand(string.Format(@"
             select count(log_id) from blog_article where log_catID={0};", newCatID));
-            int num = Convert.ToInt32(db.ExecuteScalar(dbCommand).ToString());
+            int count = Convert.ToInt32(db.ExecuteScalar(dbCommand).ToString());
             dbCommand = db.GetSqlStringCommand(string.Format(@"
-            UPDATE blog_category SET cat_articleCount={0} where cat_id={1}", num, newCatID));
+            UPDATE blog_category SET cat_articleCount={0} where cat_id={1}", count, newCatID));
             db.ExecuteNonQuery(dbCommand);
             }
         #endregion

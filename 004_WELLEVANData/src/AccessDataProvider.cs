@@ -101,9 +101,9 @@ namespace WELLEVAN.Data
             foreach (Category item in cats)
                 {
                 DbCommand dbCommand = db.GetSqlStringCommand(string.Format("select count(log_id) from blog_article where log_catID={0}", item.CategoryID));
-                int num = (int)db.ExecuteScalar(dbCommand);
+                int count = (int)db.ExecuteScalar(dbCommand);
                 DbCommand dbCommand2 =
-                db.GetSqlStringCommand(string.Format("update blog_category set cat_articleCount={0} where cat_id={1}", num, item.CategoryID));
+                db.GetSqlStringCommand(string.Format("update blog_category set cat_articleCount={0} where cat_id={1}", count, item.CategoryID));
                 db.ExecuteNonQuery(dbCommand2);
                 }
             }
@@ -126,9 +126,9 @@ namespace WELLEVAN.Data
             {
             DbCommand dbCommand = db.GetSqlStringCommand(countSql);
             db.AddInParameter(dbCommand, "id", DbType.Int32, id);
-            int num = Convert.ToInt32(db.ExecuteScalar(dbCommand));
+            int count = Convert.ToInt32(db.ExecuteScalar(dbCommand));
             dbCommand = db.GetSqlStringCommand(updateSql);
-            db.AddInParameter(dbCommand, "num", DbType.Int32, num);
+            db.AddInParameter(dbCommand, "num", DbType.Int32, count);
             db.AddInParameter(dbCommand, "id", DbType.Int32, id);
             db.ExecuteNonQuery(dbCommand);
             }
@@ -157,8 +157,8 @@ namespace WELLEVAN.Data
             {
             DbCommand dbCommand = db.GetSqlStringCommand("select user_id from blog_user");
             DataSet ds = db.ExecuteDataSet(dbCommand);
-            DataRowCollection logIDs = ds.Tables[0].Rows;
-            foreach (DataRow row in logIDs)
+            DataRowCollection userIDs = ds.Tables[0].Rows;
+            foreach (DataRow row in userIDs)
                 {
                 DbCommand dbCommand2 = db.GetSqlStringCommand(string.Format("select count(comm_id) from blog_Comment where comm_authorid={0}", (int)row["user_id"]));
                 int numOfCom = (int)db.ExecuteScalar(dbCommand2);
