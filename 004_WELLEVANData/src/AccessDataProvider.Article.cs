@@ -481,11 +481,11 @@ namespace WELLEVAN.Data
                 }
             IList<ArticleLink> rs = new List<ArticleLink>();
             Category cat = GetCategoryByID(catID);
-            ArticleLink topicColl = new ArticleLink();
-            topicColl.PostTime = postTime;
-            topicColl.Id = cat.CategoryID;
-            topicColl.Title = cat.Name;
-            rs.Add(topicColl);
+            ArticleLink catLink = new ArticleLink();
+            catLink.PostTime = postTime;
+            catLink.Id = cat.CategoryID;
+            catLink.Title = cat.Name;
+            rs.Add(catLink);
 
             // The previous article is the one with the latest post time before this one, in any
             // category.
