@@ -178,15 +178,15 @@ namespace WELLEVAN.Data
             // the same id for both skips this.
             if (oldCatID != catID)
                 {
-                int oldnum = this.ExecuteScalar(string.Format("select count(log_id) from blog_Article WHERE log_catid={0}", oldCatID));
-                base.ExecuteNonQuery(string.Format("UPDATE blog_Category SET cat_articleCount ={0}  WHERE cat_id={1}", oldnum, oldCatID));
+                int oldCatCount = this.ExecuteScalar(string.Format("select count(log_id) from blog_Article WHERE log_catid={0}", oldCatID));
+                base.ExecuteNonQuery(string.Format("UPDATE blog_Category SET cat_articleCount ={0}  WHERE cat_id={1}", oldCatCount, oldCatID));
                 }
-            int num = this.ExecuteScalar(string.Format("select count(log_id) from blog_Article WHERE log_catid={0}", catID));
-            int num2 = this.ExecuteScalar(string.Format("select count(log_id) from blog_Article WHERE log_authorID={0}", authorID));
-            int num3 = this.ExecuteScalar("select count(log_id) from blog_Article");
-            base.ExecuteNonQuery(string.Format("UPDATE blog_Category SET cat_articleCount ={0}  WHERE cat_id={1}", num, catID));
-            base.ExecuteNonQuery(string.Format("UPDATE blog_User SET user_articleCount ={0}  WHERE user_id={1}", num2, authorID));
-            base.ExecuteNonQuery(string.Format("UPDATE blog_Settings SET set_value0 ={0}  WHERE set_name='counterArticle'", num3));
+            int catCount = this.ExecuteScalar(string.Format("select count(log_id) from blog_Article WHERE log_catid={0}", catID));
+            int authorCount = this.ExecuteScalar(string.Format("select count(log_id) from blog_Article WHERE log_authorID={0}", authorID));
+            int totalCount = this.ExecuteScalar("select count(log_id) from blog_Article");
+            base.ExecuteNonQuery(string.Format("UPDATE blog_Category SET cat_articleCount ={0}  WHERE cat_id={1}", catCount, catID));
+            base.ExecuteNonQuery(string.Format("UPDATE blog_User SET user_articleCount ={0}  WHERE user_id={1}", authorCount, authorID));
+            base.ExecuteNonQuery(string.Format("UPDATE blog_Settings SET set_value0 ={0}  WHERE set_name='counterArticle'", totalCount));
             }
 
         /// <summary>
@@ -197,15 +197,15 @@ namespace WELLEVAN.Data
             Article art = GetArticleByID(logID);
             if (art.CategoryID != catID)
                 {
-                int oldnum = this.ExecuteScalar(string.Format("select count(log_id) from blog_Article WHERE log_catid={0}", art.CategoryID));
-                base.ExecuteNonQuery(string.Format("UPDATE blog_Category SET cat_articleCount ={0}  WHERE cat_id={1}", oldnum, art.CategoryID));
+                int oldCatCount = this.ExecuteScalar(string.Format("select count(log_id) from blog_Article WHERE log_catid={0}", art.CategoryID));
+                base.ExecuteNonQuery(string.Format("UPDATE blog_Category SET cat_articleCount ={0}  WHERE cat_id={1}", oldCatCount, art.CategoryID));
                 }
-            int num = this.ExecuteScalar(string.Format("select count(log_id) from blog_Article WHERE log_catid={0}", catID));
-            int num2 = this.ExecuteScalar(string.Format("select count(log_id) from blog_Article WHERE log_authorID={0}", art.AuthorID));
-            int num3 = this.ExecuteScalar("select count(log_id) from blog_Article");
-            base.ExecuteNonQuery(string.Format("UPDATE blog_Category SET cat_articleCount ={0}  WHERE cat_id={1}", num, catID));
-            base.ExecuteNonQuery(string.Format("UPDATE blog_User SET user_articleCount ={0}  WHERE user_id={1}", num2, art.AuthorID));
-            base.ExecuteNonQuery(string.Format("UPDATE blog_Settings SET set_value0 ={0}  WHERE set_name='counterArticle'", num3));
+            int catCount = this.ExecuteScalar(string.Format("select count(log_id) from blog_Article WHERE log_catid={0}", catID));
+            int authorCount = this.ExecuteScalar(string.Format("select count(log_id) from blog_Article WHERE log_authorID={0}", art.AuthorID));
+            int totalCount = this.ExecuteScalar("select count(log_id) from blog_Article");
+            base.ExecuteNonQuery(string.Format("UPDATE blog_Category SET cat_articleCount ={0}  WHERE cat_id={1}", catCount, catID));
+            base.ExecuteNonQuery(string.Format("UPDATE blog_User SET user_articleCount ={0}  WHERE user_id={1}", authorCount, art.AuthorID));
+            base.ExecuteNonQuery(string.Format("UPDATE blog_Settings SET set_value0 ={0}  WHERE set_name='counterArticle'", totalCount));
             }
 
         /// <summary>
@@ -339,9 +339,9 @@ namespace WELLEVAN.Data
             string totalSql = "SELECT COUNT(log_id) AS TotalRecords from blog_Article WHERE  Year(log_postTime) = ?";
             DbCommand dbCommand = db.GetSqlStringCommand(totalSql);
             db.AddInParameter(dbCommand, "year", DbType.Int32, year);
-            int totalComments = (int)db.ExecuteScalar(dbCommand);
+            int totalArts = (int)db.ExecuteScalar(dbCommand);
             IPagedCollection<Article> logEntries = new PagedCollection<Article>();
-            logEntries.MaxItems = totalComments;
+            logEntries.MaxItems = totalArts;
             dbCommand = db.GetSqlStringCommand(strSql);
             using (IDataReader dr = db.ExecuteReader(dbCommand))
                 {
@@ -386,9 +386,9 @@ namespace WELLEVAN.Data
             AND Day(log_postTime) = Day(@date)";
             DbCommand dbCommand = db.GetSqlStringCommand(totalSql);
             db.AddInParameter(dbCommand, "date", DbType.DateTime, date);
-            int totalComments = (int)db.ExecuteScalar(dbCommand);
+            int totalArts = (int)db.ExecuteScalar(dbCommand);
             IPagedCollection<Article> logEntries = new PagedCollection<Article>();
-            logEntries.MaxItems = totalComments;
+            logEntries.MaxItems = totalArts;
             dbCommand = db.GetSqlStringCommand(strSql);
             db.AddInParameter(dbCommand, "date", DbType.DateTime, date);
             using (IDataReader dr = db.ExecuteReader(dbCommand))
@@ -481,11 +481,11 @@ namespace WELLEVAN.Data
                 }
             IList<ArticleLink> rs = new List<ArticleLink>();
             Category cat = GetCategoryByID(catID);
-            ArticleLink topicColl = new ArticleLink();
-            topicColl.PostTime = postTime;
-            topicColl.Id = cat.CategoryID;
-            topicColl.Title = cat.Name;
-            rs.Add(topicColl);
+            ArticleLink catLink = new ArticleLink();
+            catLink.PostTime = postTime;
+            catLink.Id = cat.CategoryID;
+            catLink.Title = cat.Name;
+            rs.Add(catLink);
 
             // The previous article is the one with the latest post time before this one, in any
             // category.
@@ -553,9 +553,9 @@ namespace WELLEVAN.Data
             string totalSql = "SELECT COUNT(log_id) AS TotalRecords from blog_Article WHERE log_authorID=?";
             DbCommand dbCommand = db.GetSqlStringCommand(totalSql);
             db.AddInParameter(dbCommand, "log_authorID", DbType.Int32, userID);
-            int totalComments = (int)db.ExecuteScalar(dbCommand);
+            int totalArts = (int)db.ExecuteScalar(dbCommand);
             IPagedCollection<Article> logEntries = new PagedCollection<Article>();
-            logEntries.MaxItems = totalComments;
+            logEntries.MaxItems = totalArts;
             dbCommand = db.GetSqlStringCommand(strSql);
             using (IDataReader dr = db.ExecuteReader(dbCommand))
                 {
