@@ -12,9 +12,9 @@ namespace WELLEVAN.Text
 
         public static string ToJSON(this object obj, int recursionDepth)
         {
-            JavaScriptSerializer java_ss = new JavaScriptSerializer();
-            java_ss.RecursionLimit = recursionDepth;
-            return java_ss.Serialize(obj);
+            JavaScriptSerializer serializer = new JavaScriptSerializer();
+            serializer.RecursionLimit = recursionDepth;
+            return serializer.Serialize(obj);
         }
     }
 }
