@@ -353,16 +353,16 @@ namespace WELLEVAN.Text
 
             while (ma.Success)
             {
-                string str9 = ma.Groups[5].ToString();
+                string listItems = ma.Groups[5].ToString();
                 Regex reChild = new Regex(@"\[\*\]([ \S\t]*\r\n?)", RegexOptions.IgnoreCase);
-                Match maChild = reChild.Match(str9);
+                Match maChild = reChild.Match(listItems);
 
                 while (maChild.Success)
                 {
-                    str9 = str9.Replace(maChild.Groups[0].ToString(), "<LI>" + maChild.Groups[1]);
+                    listItems = listItems.Replace(maChild.Groups[0].ToString(), "<LI>" + maChild.Groups[1]);
                     maChild = maChild.NextMatch();
                 }
-                detail = detail.Replace(ma.Groups[0].ToString(), "<UL TYPE=\"" + ma.Groups[3].ToString() + "\"><B>" + ma.Groups[4].ToString() + "</B>" + str9 + "</UL>");
+                detail = detail.Replace(ma.Groups[0].ToString(), "<UL TYPE=\"" + ma.Groups[3].ToString() + "\"><B>" + ma.Groups[4].ToString() + "</B>" + listItems + "</UL>");
                 ma = ma.NextMatch();
             }
 
