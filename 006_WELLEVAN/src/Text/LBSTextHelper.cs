@@ -110,22 +110,22 @@ namespace WELLEVAN.Text
         {
             if (str == null)
                 return "";
-            string[] s = { "p", "div", "span", "td", "th", "tr", "table", "li","ol" ,"ul","font","b","strong",
+            string[] tags = { "p", "div", "span", "td", "th", "tr", "table", "li","ol" ,"ul","font","b","strong",
                 "u","i","em","a","h1","h2","h3","h4","h5","h6"
                          ,"label","input","option","select","textarea","pre","button","iframe"
                          ,"object","form","script","style"};
-            for (int i = 0; i < s.Length; i++)
+            for (int i = 0; i < tags.Length; i++)
             {
-                int k = 0;
-                int m = 0;
-                Regex reg = new Regex("<" + s[i] + "[^>]*>", RegexOptions.IgnoreCase);
-                k = reg.Matches(str).Count;
-                reg = new Regex("</" + s[i] + ">", RegexOptions.IgnoreCase);
-                m = reg.Matches(str).Count;
+                int opened = 0;
+                int closed = 0;
+                Regex reg = new Regex("<" + tags[i] + "[^>]*>", RegexOptions.IgnoreCase);
+                opened = reg.Matches(str).Count;
+                reg = new Regex("</" + tags[i] + ">", RegexOptions.IgnoreCase);
+                closed = reg.Matches(str).Count;
 
-                for (int j = 0; j < k - m; j++)
+                for (int j = 0; j < opened - closed; j++)
                 {
-                    str += "</" + s[i] + ">";
+                    str += "</" + tags[i] + ">";
                 }
             }
             return str;
