@@ -45,7 +45,7 @@ namespace WELLEVAN.Text
         public static int StrLength(string str)
         {
             if (string.IsNullOrEmpty(str)) return 0;
-            return (Encoding.Default.GetBytes(str)).Length;
+            return Encoding.Default.GetBytes(str).Length;
         }
 
         public static string WordFilter(string str, out bool MathchResult)
