@@ -155,7 +155,7 @@ namespace WELLEVAN.Text
             return str;
         }
 
-        #region MyRegion
+        #region UBB与表情
 
         /// <summary>
         /// 解析整段文字中的UBB代码
