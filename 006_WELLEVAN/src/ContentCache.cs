@@ -33,8 +33,7 @@ namespace WELLEVAN
         /// <returns></returns>
         public static bool Update(string Key, T Value)
         {
-            var c = Get(Key);
-            if (c == null) return false;
+            if (Get(Key) == null) return false;
             ContentCache.Instantiate().Insert(Key, Value, CacheDuration.Long);
             return true;
         }
