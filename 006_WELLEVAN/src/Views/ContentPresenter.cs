@@ -41,7 +41,7 @@ namespace WELLEVAN.Views
                 {
                     //处理日期参数
                     View.pageUrl = "javascript:WELLEVANPage.ArticleCall('{0}','date','" + Uri.EscapeDataString(HttpUtility.JavaScriptStringEncode(View.date)) + "')";
-                    string[] _dateparam = Convert.ToString(View.date).Split('-');
+                    string[] _dateparam = View.date.Split('-');
                     if (_dateparam.Length == 1)
                     {
                         View.artList = WELLEVAN.Data.Business.ArticleData.GetArticleByYear(View.startIndex, View.pageSize, Convert.ToInt32(_dateparam[0]), CacheDuration.Long);
