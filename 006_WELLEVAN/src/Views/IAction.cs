@@ -3,7 +3,7 @@ using System;
 namespace WELLEVAN.Views
 {
    public delegate void CallError(string error);
-   public delegate void CallSuccess(string error);
+   public delegate void CallSuccess(string message);
    #region IAction
    /// <summary>
    /// View contract for one entity of type T, with insert, update, delete and single-select events.
