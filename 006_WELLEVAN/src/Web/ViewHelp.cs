@@ -20,7 +20,7 @@ namespace WELLEVAN.Web
             //3: role>=2
             //4:role>=3
             bool authenticated = HttpContext.Current.User.Identity.IsAuthenticated;
-            if ((objArticle.Mode == 1 && rights.View < 1 ) ||
+            if ((objArticle.Mode == (int)EntryPostMode.Public && rights.View < 1 ) ||
                 (objArticle.Mode == 2 && (!authenticated || rights.View < 1)) ||
                 ((objArticle.Mode == 3 || objArticle.Category.Hidden) && (!authenticated || rights.View < 2)) ||
                
@@ -46,8 +46,8 @@ namespace WELLEVAN.Web
             int Mode = objComment.Article.Mode;
             bool isHidden= objComment.Hidden;
             bool categoryHidden=objComment.Article.Category.Hidden;
-            return  (Mode == 1 && (isHidden||categoryHidden) && rights.View > 1)
-                || (Mode == 1 && !isHidden && rights.View > 0 && !categoryHidden)
+            return  (Mode == (int)EntryPostMode.Public && (isHidden||categoryHidden) && rights.View > 1)
+                || (Mode == (int)EntryPostMode.Public && !isHidden && rights.View > 0 && !categoryHidden)
                 || (Mode == 2 && !isHidden && authenticated && rights.View > 0 && !categoryHidden)
                 || (Mode == 3 && authenticated && rights.View > 1)
                 || (Mode == 4 && authenticated && rights.View > 2);
