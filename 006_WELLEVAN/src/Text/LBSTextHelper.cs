@@ -45,7 +45,7 @@ namespace WELLEVAN.Text
         public static int StrLength(string str)
         {
             if (string.IsNullOrEmpty(str)) return 0;
-            return (Encoding.Default.GetBytes(str)).Length;
+            return Encoding.Default.GetBytes(str).Length;
         }
 
         public static string WordFilter(string str, out bool MathchResult)
@@ -110,22 +110,22 @@ namespace WELLEVAN.Text
         {
             if (str == null)
                 return "";
-            string[] s = { "p", "div", "span", "td", "th", "tr", "table", "li","ol" ,"ul","font","b","strong",
+            string[] tags = { "p", "div", "span", "td", "th", "tr", "table", "li","ol" ,"ul","font","b","strong",
                 "u","i","em","a","h1","h2","h3","h4","h5","h6"
                          ,"label","input","option","select","textarea","pre","button","iframe"
                          ,"object","form","script","style"};
-            for (int i = 0; i < s.Length; i++)
+            for (int i = 0; i < tags.Length; i++)
             {
-                int k = 0;
-                int m = 0;
-                Regex reg = new Regex("<" + s[i] + "[^>]*>", RegexOptions.IgnoreCase);
-                k = reg.Matches(str).Count;
-                reg = new Regex("</" + s[i] + ">", RegexOptions.IgnoreCase);
-                m = reg.Matches(str).Count;
+                int opened = 0;
+                int closed = 0;
+                Regex reg = new Regex("<" + tags[i] + "[^>]*>", RegexOptions.IgnoreCase);
+                opened = reg.Matches(str).Count;
+                reg = new Regex("</" + tags[i] + ">", RegexOptions.IgnoreCase);
+                closed = reg.Matches(str).Count;
 
-                for (int j = 0; j < k - m; j++)
+                for (int j = 0; j < opened - closed; j++)
                 {
-                    str += "</" + s[i] + ">";
+                    str += "</" + tags[i] + ">";
                 }
             }
             return str;
@@ -155,7 +155,7 @@ namespace WELLEVAN.Text
             return str;
         }
 
-        #region MyRegion
+        #region UBB与表情
 
         /// <summary>
         /// 解析整段文字中的UBB代码
@@ -353,16 +353,16 @@ namespace WELLEVAN.Text
 
             while (ma.Success)
             {
-                string str9 = ma.Groups[5].ToString();
+                string listItems = ma.Groups[5].ToString();
                 Regex reChild = new Regex(@"\[\*\]([ \S\t]*\r\n?)", RegexOptions.IgnoreCase);
-                Match maChild = reChild.Match(str9);
+                Match maChild = reChild.Match(listItems);
 
                 while (maChild.Success)
                 {
-                    str9 = str9.Replace(maChild.Groups[0].ToString(), "<LI>" + maChild.Groups[1]);
+                    listItems = listItems.Replace(maChild.Groups[0].ToString(), "<LI>" + maChild.Groups[1]);
                     maChild = maChild.NextMatch();
                 }
-                detail = detail.Replace(ma.Groups[0].ToString(), "<UL TYPE=\"" + ma.Groups[3].ToString() + "\"><B>" + ma.Groups[4].ToString() + "</B>" + str9 + "</UL>");
+                detail = detail.Replace(ma.Groups[0].ToString(), "<UL TYPE=\"" + ma.Groups[3].ToString() + "\"><B>" + ma.Groups[4].ToString() + "</B>" + listItems + "</UL>");
                 ma = ma.NextMatch();
             }
 
