@@ -125,9 +125,7 @@ namespace WELLEVAN.Install
         {
             string conString = "Provider=Microsoft.Jet.OLEDB.4.0;data source=" + path;
 
-            OleDbConnection con = new OleDbConnection(conString);
-
-            return con;
+            return new OleDbConnection(conString);
         }
 
         public GenericDatabase AccessDb
