@@ -653,13 +653,13 @@ namespace WELLEVAN.Install
         /// BooleanToInt
         /// sql替代
         /// </summary>
-        /// <param name="obj"></param>
+        /// <param name="value"></param>
         /// <returns></returns>
-        int BooleanToInt(bool obj)
+        int BooleanToInt(bool value)
         {
             // Turns a bool into 1 or 0 so it can be written straight into the SQL text as a bit
             // value.
-            if (obj)
+            if (value)
             {
                 return 1;
             }
