@@ -500,7 +500,7 @@ namespace WELLEVAN.Install
                     db.AddInParameter(ins, "content0",System.Data.DbType.String, dr["log_Intro"].ToString());
                     db.AddInParameter(ins, "content1", System.Data.DbType.String, dr["log_Content"].ToString());
                     // Every copied article is stored with mode 1 and with RSS turned on.
-                    db.AddInParameter(ins, "mode", System.Data.DbType.Int16, 1);
+                    db.AddInParameter(ins, "mode", System.Data.DbType.Int16, (int)EntryPostMode.Public);
                     db.AddInParameter(ins, "locked", System.Data.DbType.Boolean, Convert.ToBoolean(dr["log_DisComment"].ToString()));
                     db.AddInParameter(ins, "selected", System.Data.DbType.Boolean, false);
                     db.AddInParameter(ins, "ubbFlags",System.Data.DbType.String, dr["log_ubbFlags"].ToString());
