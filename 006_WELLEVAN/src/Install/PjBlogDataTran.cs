@@ -534,7 +534,6 @@ namespace WELLEVAN.Install
             // Loads every tag id and name from the old database so that TranTag can turn ids into
             // names without querying for each tag.
             DbCommand query = AccessDb.GetSqlStringCommand("select tag_id,tag_Name from blog_tag");
-            Database db = SqlDb;
 
             var list = new List<Tag>();
 

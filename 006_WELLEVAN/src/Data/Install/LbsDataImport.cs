@@ -70,7 +70,6 @@ namespace WELLEVAN.Data.Install
             // Links.xml, and the list then decides whether maxCommentURLCount is added.
             DbCommand dbCommand = AccessDb.GetSqlStringCommand("select * from blog_Settings");
             List<string> list = new List<string>();
-            string links = string.Empty;
             using (IDataReader reader = AccessDb.ExecuteReader(dbCommand))
             {
                 while (reader.Read())
@@ -134,7 +133,6 @@ namespace WELLEVAN.Data.Install
         {
             DbCommand dbCommand =
                 AccessDb.GetSqlStringCommand("select tag_id,tag_Name from blog_tag");
-            Database newDb = this.SqlDb;
             List<Tag> list = new List<Tag>();
             using (IDataReader reader = AccessDb.ExecuteReader(dbCommand))
             {
