@@ -106,8 +106,7 @@ namespace WELLEVAN.Data.Business
             // here does not already hold the comment; the insert then sets the generated ID before
             // the comment enters the cached list.
             var comList = CommentList;
-            var commentID = DbProvider.Instance().InsertComment(comment);
-            comment.CommentID = commentID;
+            comment.CommentID = DbProvider.Instance().InsertComment(comment);
             
             comment.Article = ArticleData.GetArticleByID(comment.LogID);
             // Inserting at index 0 keeps the list newest first.
