@@ -18,14 +18,14 @@ namespace WELLEVAN.Data.Business
 
         public void UpdateWhenDeleteInsert(bool addordelete)
         {
-            int i = 1;
+            int change = 1;
             //发布的时候为1，删除为-1
-            if (!addordelete) i = -1;
+            if (!addordelete) change = -1;
             Article art = ArticleData.GetArticleByID(tb.LogID);
             //对应文章的引用计数加1
-            art.TrackBackCount += i;
+            art.TrackBackCount += change;
             //在Blodinfo中的Pingtrack计数加1
-            BlogInfo.Instance().PingTrackCount +=i;
+            BlogInfo.Instance().PingTrackCount +=change;
         }
     }
 }
