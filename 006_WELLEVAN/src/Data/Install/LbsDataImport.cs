@@ -114,9 +114,9 @@ namespace WELLEVAN.Data.Install
         }
 
         /// <summary>
-        /// ¶ÁÈ¡XXLinks.xmlÎÄŒþ
+        /// 读取XXLinks.xml文件
         /// </summary>
-        /// <returns>XmlDocument¶ÔÏó</returns>
+        /// <returns>XmlDocument对象</returns>
         public XmlDocument GetLinksXml()
         {
             XmlDocument xmlDoc = new XmlDocument();
