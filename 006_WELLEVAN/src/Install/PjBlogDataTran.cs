@@ -125,9 +125,7 @@ namespace WELLEVAN.Install
         {
             string conString = "Provider=Microsoft.Jet.OLEDB.4.0;data source=" + path;
 
-            OleDbConnection con = new OleDbConnection(conString);
-
-            return con;
+            return new OleDbConnection(conString);
         }
 
         public GenericDatabase AccessDb
@@ -502,7 +500,7 @@ namespace WELLEVAN.Install
                     db.AddInParameter(ins, "content0",System.Data.DbType.String, dr["log_Intro"].ToString());
                     db.AddInParameter(ins, "content1", System.Data.DbType.String, dr["log_Content"].ToString());
                     // Every copied article is stored with mode 1 and with RSS turned on.
-                    db.AddInParameter(ins, "mode", System.Data.DbType.Int16, 1);
+                    db.AddInParameter(ins, "mode", System.Data.DbType.Int16, (int)EntryPostMode.Public);
                     db.AddInParameter(ins, "locked", System.Data.DbType.Boolean, Convert.ToBoolean(dr["log_DisComment"].ToString()));
                     db.AddInParameter(ins, "selected", System.Data.DbType.Boolean, false);
                     db.AddInParameter(ins, "ubbFlags",System.Data.DbType.String, dr["log_ubbFlags"].ToString());
@@ -536,7 +534,6 @@ namespace WELLEVAN.Install
             // Loads every tag id and name from the old database so that TranTag can turn ids into
             // names without querying for each tag.
             DbCommand query = AccessDb.GetSqlStringCommand("select tag_id,tag_Name from blog_tag");
-            Database db = SqlDb;
 
             var list = new List<Tag>();
 
@@ -655,13 +652,13 @@ namespace WELLEVAN.Install
         /// BooleanToInt
         /// sql替代
         /// </summary>
-        /// <param name="obj"></param>
+        /// <param name="value"></param>
         /// <returns></returns>
-        int BooleanToInt(bool obj)
+        int BooleanToInt(bool value)
         {
             // Turns a bool into 1 or 0 so it can be written straight into the SQL text as a bit
             // value.
-            if (obj)
+            if (value)
             {
                 return 1;
             }
