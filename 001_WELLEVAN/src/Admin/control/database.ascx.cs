@@ -20,15 +20,15 @@ namespace WELLEVAN.Admin.control
                 FileInfo dataItem = (FileInfo) e.Item.DataItem;
                 if (dataItem.Extension == ".bak")
                 {
-                    string str = dataItem.FullName.Replace(base.Request.PhysicalApplicationPath + "App_Data" + Path.DirectorySeparatorChar, "");
+                    string fileName = dataItem.FullName.Replace(base.Request.PhysicalApplicationPath + "App_Data" + Path.DirectorySeparatorChar, "");
                     Literal literal = (Literal) e.Item.FindControl("dataContent");
                     System.Text.StringBuilder builder = new System.Text.StringBuilder();
-                    builder.AppendFormat("<a href=\"data/{0}\">", str);
+                    builder.AppendFormat("<a href=\"data/{0}\">", fileName);
                     builder.Append("<img src=\"/styles/default/images/icon_file.gif\" />");
-                    builder.AppendFormat("<b>{0}</b></a>", str);
+                    builder.AppendFormat("<b>{0}</b></a>", fileName);
                     builder.AppendFormat(" | {0} | ", dataItem.Length);
-                    builder.AppendFormat("<a href=\"#\" onclick=\"AdminDataBase.restore('{0}')\">恢复</a> | ", str);
-                    builder.AppendFormat("<a href=\"#\" onclick=\"AdminDataBase.deleteData('{0}')\">删除</a> | ", str);
+                    builder.AppendFormat("<a href=\"#\" onclick=\"AdminDataBase.restore('{0}')\">恢复</a> | ", fileName);
+                    builder.AppendFormat("<a href=\"#\" onclick=\"AdminDataBase.deleteData('{0}')\">删除</a> | ", fileName);
                     builder.Append("<br />");
                     literal.Text = builder.ToString();
                 }
@@ -41,34 +41,34 @@ namespace WELLEVAN.Admin.control
             this.oldDataContent.Text = info.Length.ToString();
             if (base.Request.QueryString["action"] != null)
             {
-                string str = base.Request.QueryString["action"];
+                string action = base.Request.QueryString["action"];
                 string path = string.Empty;
-                string str3 = base.Request.PhysicalApplicationPath + @"App_Data\";
+                string dataFolder = base.Request.PhysicalApplicationPath + @"App_Data\";
                 if (base.Request.QueryString["file"] != null)
                 {
                     path = HttpUtility.UrlEncode(base.Request.QueryString["file"]);
                 }
-                if (str != null)
+                if (action != null)
                 {
-                    if (!(str == "backup"))
+                    if (!(action == "backup"))
                     {
-                        if (str == "compact")
+                        if (action == "compact")
                         {
                             SqlBackObject.CompactAccess(info.FullName);
                         }
-                        else if (str == "restore")
+                        else if (action == "restore")
                         {
-                            SqlBackObject.RecoverAccess(str3 + path, info.FullName);
+                            SqlBackObject.RecoverAccess(dataFolder + path, info.FullName);
                         }
-                        else if (str == "delete")
+                        else if (action == "delete")
                         {
-                            File.Delete(str3 + path);
+                            File.Delete(dataFolder + path);
                         }
                     }
                     else
                     {
                         string dataBackName = "blog_" + DateTime.Now.ToString("yyyyMMdd_HHmmss") + ".bak";
-                        SqlBackObject.Backup(info.FullName, str3 + dataBackName);
+                        SqlBackObject.Backup(info.FullName, dataFolder + dataBackName);
                     }
                 }
             }
