@@ -39,16 +39,16 @@ namespace WELLEVAN.Admin.control
                 {
                     box.Disabled = true;
                 }
-                HtmlSelect select = (HtmlSelect) e.Item.FindControl("view");
-                HtmlSelect select2 = (HtmlSelect) e.Item.FindControl("post");
-                HtmlSelect select3 = (HtmlSelect) e.Item.FindControl("edit");
-                HtmlSelect select4 = (HtmlSelect) e.Item.FindControl("delete");
-                HtmlSelect select5 = (HtmlSelect) e.Item.FindControl("upload");
-                this.SelectGroup(select, dataItem.Power.View);
-                this.SelectGroup(select2, dataItem.Power.Post);
-                this.SelectGroup(select3, dataItem.Power.Edit);
-                this.SelectGroup(select4, dataItem.Power.Delete);
-                this.SelectGroup(select5, dataItem.Power.Upload);
+                HtmlSelect viewSelect = (HtmlSelect) e.Item.FindControl("view");
+                HtmlSelect postSelect = (HtmlSelect) e.Item.FindControl("post");
+                HtmlSelect editSelect = (HtmlSelect) e.Item.FindControl("edit");
+                HtmlSelect deleteSelect = (HtmlSelect) e.Item.FindControl("delete");
+                HtmlSelect uploadSelect = (HtmlSelect) e.Item.FindControl("upload");
+                this.SelectGroup(viewSelect, dataItem.Power.View);
+                this.SelectGroup(postSelect, dataItem.Power.Post);
+                this.SelectGroup(editSelect, dataItem.Power.Edit);
+                this.SelectGroup(deleteSelect, dataItem.Power.Delete);
+                this.SelectGroup(uploadSelect, dataItem.Power.Upload);
             }
         }
 
