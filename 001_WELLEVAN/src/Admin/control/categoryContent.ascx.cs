@@ -31,11 +31,11 @@ namespace WELLEVAN.Admin.control
             {
                 Category item = e.Item.DataItem as Category;
 
-                HtmlInputCheckBox showCB = (HtmlInputCheckBox)e.Item.FindControl("hidden");
-                HtmlInputCheckBox hotCB = (HtmlInputCheckBox)e.Item.FindControl("locked");
+                HtmlInputCheckBox hiddenCB = (HtmlInputCheckBox)e.Item.FindControl("hidden");
+                HtmlInputCheckBox lockedCB = (HtmlInputCheckBox)e.Item.FindControl("locked");
 
-                showCB.Checked = item.Hidden;
-                hotCB.Checked = item.Locked;
+                hiddenCB.Checked = item.Hidden;
+                lockedCB.Checked = item.Locked;
             }
         }
     }
