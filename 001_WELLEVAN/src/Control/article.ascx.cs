@@ -123,16 +123,16 @@ namespace WELLEVAN.Control
 
         private void FillTag()
         {
-            string formString = RequestWrapper.GetFormString(this.log_tag);
-            if (!string.IsNullOrEmpty(formString))
+            string tagText = RequestWrapper.GetFormString(this.log_tag);
+            if (!string.IsNullOrEmpty(tagText))
             {
-                string[] strArray = formString.Split(new char[] { ',' });
+                string[] tags = tagText.Split(new char[] { ',' });
                 this.currentArticle.Tags.Clear();
-                foreach (string str2 in strArray)
+                foreach (string tag in tags)
                 {
-                    if (!string.IsNullOrEmpty(str2.Trim().ToLowerInvariant()))
+                    if (!string.IsNullOrEmpty(tag.Trim().ToLowerInvariant()))
                     {
-                        this.currentArticle.Tags.Add(str2.Trim().ToLowerInvariant());
+                        this.currentArticle.Tags.Add(tag.Trim().ToLowerInvariant());
                     }
                 }
             }
