@@ -51,7 +51,7 @@ namespace WELLEVAN.Control
         {
             this.actionTxt.Text = "修改日志";
             this.deletehref.Visible = true;
-            this.deletehref.HRef = (base.Request.ApplicationPath + "articleManage.aspx?act=delete&id=") + this.articleID.ToString();
+            this.deletehref.HRef = base.Request.ApplicationPath + "articleManage.aspx?act=delete&id=" + this.articleID.ToString();
             this.author.Text = this.currentArticle.Author;
             this.CategoryDropDownList1.SelectedValue = this.currentArticle.CategoryID.ToString();
             this.log_mode.SelectedValue = this.currentArticle.Mode.ToString();
