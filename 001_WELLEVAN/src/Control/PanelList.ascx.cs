@@ -16,11 +16,11 @@ namespace WELLEVAN.Control
         {
             XmlDocument doc = SiteConfig.GetWidgetXml();
             XmlNodeList list = doc.SelectSingleNode("WidgetList").ChildNodes;
-            List<Widget> LS = WidgetData.GetWidget().FindAll(w => !w.Hidden);
+            List<Widget> widgets = WidgetData.GetWidget().FindAll(w => !w.Hidden);
 
-            foreach (Widget Widget in LS)
+            foreach (Widget widget in widgets)
             {
-                string content = (string)Widget.Content.Clone();
+                string content = (string)widget.Content.Clone();
 
                 foreach (XmlNode node in list)
                 {
@@ -49,7 +49,7 @@ namespace WELLEVAN.Control
 
                 this.Controls.Add(new LiteralControl(
                     string.Format("<div id=\"{0}\" class=\"panel\"><h5>{1}</h5>{2}</div>",
-                    Widget.Name, Widget.Title, content)));
+                    widget.Name, widget.Title, content)));
             }
         }
 
