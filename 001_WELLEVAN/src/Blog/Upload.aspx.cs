@@ -84,15 +84,15 @@ namespace WELLEVAN.Blog
         //检测上传文件类型
         private bool checkuploadType()
         {
-            string sFileName = Path.GetExtension(Request.Files[0].FileName);
+            string extension = Path.GetExtension(Request.Files[0].FileName);
             string[] allowUpLoad = BlogInfo.Instance().UploadType.Split(',');
-            bool returnFlag = false; ;
+            bool returnFlag = false;
             foreach (string item in allowUpLoad)
             {
-                if (sFileName.Length > 0 && sFileName.ToLower().Substring(1) == item.ToLower())
+                if (extension.Length > 0 && extension.ToLower().Substring(1) == item.ToLower())
                 {
                     returnFlag = true;
-                    return returnFlag; ;
+                    return returnFlag;
                 }
             }
             
