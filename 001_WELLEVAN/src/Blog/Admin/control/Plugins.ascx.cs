@@ -12,13 +12,13 @@ namespace WELLEVAN.Blog.Admin.control
 
         protected override void OnLoad(EventArgs e)
         {
-            bool b = SiteConfig.CheckExtensionsXmlFile();
-            if (!b)
+            bool exists = SiteConfig.CheckExtensionsXmlFile();
+            if (!exists)
             {
                 SiteConfig.CreateExtensionsXmlFile();
             }
-            b = SiteConfig.CheckExtensionsXmlFile();
-            if (b)
+            exists = SiteConfig.CheckExtensionsXmlFile();
+            if (exists)
             {
                 this.Repeater1.DataSourceID = "XmlDataSource1";
             }
@@ -27,9 +27,9 @@ namespace WELLEVAN.Blog.Admin.control
 
         public string ShowPluginLink(object item)
         {
-            bool tvalue = Convert.ToBoolean(XPathBinder.Eval(item, "Enabled"));
+            bool enabled = Convert.ToBoolean(XPathBinder.Eval(item, "Enabled"));
             string result = string.Empty;
-            if (tvalue)
+            if (enabled)
             {
                 result = string.Format("<a href=javascript:AdminPlugin.Install('{0}')>安装</a>", XPathBinder.Eval(item, "InstalledPage").ToString());
             }
