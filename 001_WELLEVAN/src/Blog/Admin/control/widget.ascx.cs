@@ -30,11 +30,11 @@ namespace WELLEVAN.Blog.Admin.control
             // AlternatingItem rows are cast.
             if (e.Item.ItemType == ListItemType.Item || e.Item.ItemType == ListItemType.AlternatingItem)
             {
-                Widget b = (Widget)e.Item.DataItem;
+                Widget item = (Widget)e.Item.DataItem;
                 // The item template must contain a server-side input named "hidden", or this
                 // throws.
                 HtmlInputCheckBox hidden = (HtmlInputCheckBox)e.Item.FindControl("hidden");
-                hidden.Checked = b.Hidden;
+                hidden.Checked = item.Hidden;
             }
         }
     }
