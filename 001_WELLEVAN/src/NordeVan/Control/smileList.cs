@@ -26,8 +26,8 @@ namespace NordeVan.Control
 
                 if (e.Item.ItemIndex>0)
                 {
-                    int s = e.Item.ItemIndex + 1;
-                    if(s%4==0)
+                    int position = e.Item.ItemIndex + 1;
+                    if(position%4==0)
                     {
                         br.Text = "<br>";
 
