@@ -175,15 +175,15 @@ namespace WELLEVAN.Control
         /// </summary>
         public void RenderActionBtn(Article item, StringBuilder sb)
         {
-            int i = BlogInfo.CurrentUser.Group.Power.Edit;
+            int edit = BlogInfo.CurrentUser.Group.Power.Edit;
 
-            if (i > 1 || (i == 1 && BlogInfo.CurrentUser.UserID == item.AuthorID || BlogInfo.CurrentUser.UserID == item.AuthorID))
+            if (edit > 1 || (edit == 1 && BlogInfo.CurrentUser.UserID == item.AuthorID || BlogInfo.CurrentUser.UserID == item.AuthorID))
             {
                 sb.AppendFormat("<a href=\"/articleManage.aspx?act=edit&id={0}\" title=\"{1}\">", item.ArticleID, lang["edit"]);
                 sb.AppendFormat("<img src=\"/styles/default/images/icon_edit.gif\" alt=\"{0}\" /></a> | ", lang["edit"]);
             }
-            int y =BlogInfo.CurrentUser.Group.Power.Delete;
-            if (y > 1 || (y == 1 && BlogInfo.CurrentUser.UserID == item.AuthorID)|| BlogInfo.CurrentUser.UserID == item.AuthorID)
+            int delete =BlogInfo.CurrentUser.Group.Power.Delete;
+            if (delete > 1 || (delete == 1 && BlogInfo.CurrentUser.UserID == item.AuthorID)|| BlogInfo.CurrentUser.UserID == item.AuthorID)
             {
                 sb.AppendFormat("<a href=\"/articleManage.aspx?act=delete&id={0}\" title=\"{1}\">", item.ArticleID, lang["delete"]);
                 sb.AppendFormat("<img src=\"/styles/default/images/icon_del.gif\" alt=\"{0}\" /></a> | ", lang["delete"]);
