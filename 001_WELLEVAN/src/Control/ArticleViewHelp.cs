@@ -84,7 +84,7 @@ namespace WELLEVAN.Control
             Right rightSet = loginUser.Group.Power;
             bool isAutheticated = System.Web.HttpContext.Current.User.Identity.IsAuthenticated;
 
-            return (((objArticle.Mode != 1 || rightSet.View >= 1) && // public
+            return (((objArticle.Mode != (int)EntryPostMode.Public || rightSet.View >= 1) && // public
                  (objArticle.Mode != 2 || isAutheticated && rightSet.View >= 1) && // protected
                  ((objArticle.Mode != 3 && !objArticle.Category.Hidden) || isAutheticated && rightSet.View >= 2) && // hidden
                  (objArticle.Mode != 4 || isAutheticated && rightSet.View >= 3)) || // personal

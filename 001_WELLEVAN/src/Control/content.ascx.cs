@@ -119,7 +119,7 @@ namespace WELLEVAN.Control
             }
             sb.Append(HttpUtility.HtmlEncode(item.Title));
             sb.Append("</a>");
-            if (item.Mode>1)
+            if (item.Mode>(int)EntryPostMode.Public)
             {
                 sb.AppendFormat("<span class=\"comment-text\">[{0}]</span>",ArticleViewHelp.RenderMode(item));
             }
