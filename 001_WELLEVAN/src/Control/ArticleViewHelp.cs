@@ -35,14 +35,14 @@ namespace WELLEVAN.Control
         /// </summary>
         public static string RenderMode(Article item)
         {
-            string str=string.Empty;
+            string modeName=string.Empty;
             switch (item.Mode)
             {
-                case 2:str="草稿";break;
-                case 3:str="隐藏"; break;
-                case 4:str="私人"; break;
+                case 2:modeName="草稿";break;
+                case 3:modeName="隐藏"; break;
+                case 4:modeName="私人"; break;
             }
-            return str;
+            return modeName;
         }
         /// <summary>
         /// 编辑与删除
