@@ -92,7 +92,7 @@ namespace WELLEVAN.Control
             {
                 if (_presenter == null) 
                     _presenter = new TrackBackPresenter();
-                _presenter.View = (ITrackBackView)this;
+                _presenter.View = this;
                 return _presenter; 
             }
         }

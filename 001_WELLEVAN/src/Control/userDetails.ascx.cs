@@ -33,7 +33,7 @@ namespace WELLEVAN.Control
             {
                 if (_presenter == null) 
                     _presenter = new UserDetailPresenter(); 
-                _presenter.View = (IUserDetailView)this;
+                _presenter.View = this;
                 return _presenter;
             }
          }

@@ -29,7 +29,7 @@ namespace WELLEVAN.Admin.control
                 HtmlSelect mode = (HtmlSelect)e.Item.FindControl("mode");
 
                 regexp.Checked = item.RegExp;
-                mode.SelectedIndex = (Int32)item.Mode;
+                mode.SelectedIndex = item.Mode;
             }
         }
     }
