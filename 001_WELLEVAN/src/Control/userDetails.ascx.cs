@@ -148,7 +148,7 @@ namespace WELLEVAN.Control
             {
                 if (BlogInfo.CurrentUser.GroupID == 1 ||BlogInfo.CurrentUser.UserID == viewUser.UserID)
                 {
-                    return String.Format("{0} &nbsp;&nbsp; <a onclick=\"WELLEVANUser.getUserEditDetail('{1}')\" href=\"#\">[修改资料]</a>", HttpUtility.HtmlEncode(viewUser.UserName), viewUser.UserID); ;
+                    return String.Format("{0} &nbsp;&nbsp; <a onclick=\"WELLEVANUser.getUserEditDetail('{1}')\" href=\"#\">[修改资料]</a>", HttpUtility.HtmlEncode(viewUser.UserName), viewUser.UserID);
                 }
             }
             return HttpUtility.HtmlEncode(viewUser.UserName);

@@ -50,7 +50,7 @@ namespace WELLEVAN.Admin.control
             }
             else
             {
-                dir = path + HttpUtility.UrlDecode(Request.QueryString["path"]); ;
+                dir = path + HttpUtility.UrlDecode(Request.QueryString["path"]);
                 builder.AppendFormat("<a href=\"#\" onclick=\"AdminFile.GetFile('{0}')\">", ScriptText(GetParentPath(dir)));
                 builder.Append("<img src=\"/styles/default/images/icon_folder_up.gif\" /> 父目录..</a><br /><br />");
 
