@@ -16,7 +16,7 @@ namespace WELLEVAN
         {
             if (!String.IsNullOrEmpty(RequestWrapper.GetQueryString("act")))
             {
-                string act = RequestWrapper.GetQueryString("act").ToString();
+                string act = RequestWrapper.GetQueryString("act");
                 string nexturl = string.Empty;
                 if (String.IsNullOrEmpty(RequestWrapper.GetQueryString("id")))
                     nexturl = ReWriteUrls.Instance().ArticleConent(RequestWrapper.GetQueryInt("id"));
@@ -45,7 +45,7 @@ namespace WELLEVAN
             if (HttpContext.Current.Request.QueryString["act"] != null)
             {
                 message msg = (message)page.LoadControl("~/Control/message.ascx");
-                string act = HttpContext.Current.Request.QueryString["act"].ToString();
+                string act = HttpContext.Current.Request.QueryString["act"];
                 string nexuUrl = string.Empty;
                 if (HttpContext.Current.Request.QueryString["logid"] != null)
                     nexuUrl = ReWriteUrls.Instance().ArticleConent(Convert.ToInt32(HttpContext.Current.Request.QueryString["logid"]));
@@ -82,7 +82,7 @@ namespace WELLEVAN
             if (HttpContext.Current.Request.QueryString["act"] != null)
             {
                 message msg = (message)page.LoadControl("~/Control/message.ascx");
-                string act = HttpContext.Current.Request.QueryString["act"].ToString();
+                string act = HttpContext.Current.Request.QueryString["act"];
                 if (act != "edit" && act != "new")
                 {
                     guestbook.Visible = false;
