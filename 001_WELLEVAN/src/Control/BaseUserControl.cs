@@ -19,17 +19,17 @@ namespace WELLEVAN.Control
         public string GetSettingValue(string setName, bool isvalue1)
         {
             Setting set = GetSetting(setName);
-            string ss;
+            string value;
             if (isvalue1)
             {
-                ss = set.Value1.ToString();
+                value = set.Value1.ToString();
             }
             else
             {
-                ss = set.Value0.ToString();
+                value = set.Value0.ToString();
 
             }
-            return ss;
+            return value;
         }
 
         public string GetSettingValue(string setName)
