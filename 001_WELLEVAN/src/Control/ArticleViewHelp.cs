@@ -35,14 +35,14 @@ namespace WELLEVAN.Control
         /// </summary>
         public static string RenderMode(Article item)
         {
-            string str=string.Empty;
+            string modeName=string.Empty;
             switch (item.Mode)
             {
-                case 2:str="草稿";break;
-                case 3:str="隐藏"; break;
-                case 4:str="私人"; break;
+                case 2:modeName="草稿";break;
+                case 3:modeName="隐藏"; break;
+                case 4:modeName="私人"; break;
             }
-            return str;
+            return modeName;
         }
         /// <summary>
         /// 编辑与删除
@@ -84,14 +84,11 @@ namespace WELLEVAN.Control
             Right rightSet = loginUser.Group.Power;
             bool isAutheticated = System.Web.HttpContext.Current.User.Identity.IsAuthenticated;
 
-            bool check = false;
-            check = (((objArticle.Mode != 1 || rightSet.View >= 1) && // public
+            return (((objArticle.Mode != (int)EntryPostMode.Public || rightSet.View >= 1) && // public
                  (objArticle.Mode != 2 || isAutheticated && rightSet.View >= 1) && // protected
                  ((objArticle.Mode != 3 && !objArticle.Category.Hidden) || isAutheticated && rightSet.View >= 2) && // hidden
                  (objArticle.Mode != 4 || isAutheticated && rightSet.View >= 3)) || // personal
                  (objArticle.AuthorID == BlogInfo.Instance().CurrentUser.UserID));//for the owner
-           
-            return check;
         }
     }
 }

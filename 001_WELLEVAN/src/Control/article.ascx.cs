@@ -51,7 +51,7 @@ namespace WELLEVAN.Control
         {
             this.actionTxt.Text = "修改日志";
             this.deletehref.Visible = true;
-            this.deletehref.HRef = (base.Request.ApplicationPath + "articleManage.aspx?act=delete&id=") + this.articleID.ToString();
+            this.deletehref.HRef = base.Request.ApplicationPath + "articleManage.aspx?act=delete&id=" + this.articleID.ToString();
             this.author.Text = this.currentArticle.Author;
             this.CategoryDropDownList1.SelectedValue = this.currentArticle.CategoryID.ToString();
             this.log_mode.SelectedValue = this.currentArticle.Mode.ToString();
@@ -123,16 +123,16 @@ namespace WELLEVAN.Control
 
         private void FillTag()
         {
-            string formString = RequestWrapper.GetFormString(this.log_tag);
-            if (!string.IsNullOrEmpty(formString))
+            string tagText = RequestWrapper.GetFormString(this.log_tag);
+            if (!string.IsNullOrEmpty(tagText))
             {
-                string[] strArray = formString.Split(new char[] { ',' });
+                string[] tags = tagText.Split(new char[] { ',' });
                 this.currentArticle.Tags.Clear();
-                foreach (string str2 in strArray)
+                foreach (string tag in tags)
                 {
-                    if (!string.IsNullOrEmpty(str2.Trim().ToLowerInvariant()))
+                    if (!string.IsNullOrEmpty(tag.Trim().ToLowerInvariant()))
                     {
-                        this.currentArticle.Tags.Add(str2.Trim().ToLowerInvariant());
+                        this.currentArticle.Tags.Add(tag.Trim().ToLowerInvariant());
                     }
                 }
             }
