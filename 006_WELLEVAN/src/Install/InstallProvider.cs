@@ -23,7 +23,7 @@ namespace WELLEVAN.Install
 
         public abstract void InitializeDataBase(string dataSource, string dataName, string userName, string password);
 
-        public abstract bool TestCollection(string dataSource, string dataName, string userName, string password);
+        public abstract bool TestConnection(string dataSource, string dataName, string userName, string password);
 
         public abstract void InitBlog(string adminName, string adminPassword, string blogTitle);
 

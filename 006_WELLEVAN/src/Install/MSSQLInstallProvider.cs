@@ -68,7 +68,7 @@ namespace WELLEVAN.Install
             database.ExecuteNonQuery(cmd);
         }
 
-        public override bool TestCollection(string dataSource, string dataName, string userName, string password)
+        public override bool TestConnection(string dataSource, string dataName, string userName, string password)
         {
             string connectionString = string.Format("Data Source={0};" +
                                                     "Initial Catalog={1};" +

@@ -15,7 +15,7 @@ namespace WELLEVAN.Blog.Install
             try
             {
                 InstallProvider install = InstallProvider.Instance();
-                install.TestCollection(Request.Form["dataSource"], Request.Form["dataName"], Request.Form["userName"], Request.Form["password"]);
+                install.TestConnection(Request.Form["dataSource"], Request.Form["dataName"], Request.Form["userName"], Request.Form["password"]);
                 install.InitializeDataBase(Request.Form["dataSource"], Request.Form["dataName"], Request.Form["userName"], Request.Form["password"]);
                 install.InitBlog(Request.Form["adminName"], Request.Form["adminPassword"], Request.Form["blogTitle"]);
                 Label1.Text = "安装成功。";
