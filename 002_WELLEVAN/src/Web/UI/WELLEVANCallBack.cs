@@ -43,10 +43,10 @@ namespace WELLEVAN.Web.UI
     #endregion //内置命令
 
     #region 基于反射的命令
-    public class aa { 
+    public class CallBackMethods { 
 
         [CallBackMethod("singleArticle")]
-        public void cc() {
+        public void SingleArticle() {
             HttpRequest request = HttpContext.Current.Request;
             
             string site = request.Form["singleArticle"];
