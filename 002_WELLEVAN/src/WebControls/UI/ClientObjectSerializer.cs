@@ -225,17 +225,17 @@ namespace WELLEVAN.WebControls.UI
             ClientSerializableInfo info;
             ClientSerializableAttribute attribute;
             System.ComponentModel.DefaultValueAttribute[] attributes;
-            foreach (System.Reflection.PropertyInfo info2 in properties)
+            foreach (System.Reflection.PropertyInfo property in properties)
             {
-                if (!info2.CanRead)
+                if (!property.CanRead)
                 {
                     continue;
                 }
-                if (Attribute.IsDefined(info2, typeof(ClientSerializableAttribute)))
+                if (Attribute.IsDefined(property, typeof(ClientSerializableAttribute)))
                 {
                     info = new ClientSerializableInfo();
-                    info.PropertyName = info2.Name;
-                    attribute = GetClientSerializableAttribute(info2);
+                    info.PropertyName = property.Name;
+                    attribute = GetClientSerializableAttribute(property);
                     // An empty PropertyName in the attribute means the client name is the
                     // property's own name.
                     if (attribute.PropertyName != string.Empty)
@@ -244,10 +244,10 @@ namespace WELLEVAN.WebControls.UI
                     }
                     else
                     {
-                        info.SerializablePropertyName = info2.Name;
+                        info.SerializablePropertyName = property.Name;
                     }
                     info.RenderIfDefault = attribute.RenderDefault;
-                    attributes = (System.ComponentModel.DefaultValueAttribute[])info2.GetCustomAttributes(typeof(System.ComponentModel.DefaultValueAttribute), false);
+                    attributes = (System.ComponentModel.DefaultValueAttribute[])property.GetCustomAttributes(typeof(System.ComponentModel.DefaultValueAttribute), false);
                     if (attributes.Length > 0)
                     {
                         info.DefaultValue = attributes[0].Value;
@@ -484,7 +484,7 @@ namespace WELLEVAN.WebControls.UI
             StringBuilder sb = new StringBuilder(value.Length);
             for (int i = 0; i < value.Length; i++)
             {
-                switch (((char)value[i]))
+                switch (value[i])
                 {
                     case '\"':
                         sb.Append("\\\"");
