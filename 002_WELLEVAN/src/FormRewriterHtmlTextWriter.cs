@@ -5,12 +5,12 @@ using System.Web.UI.HtmlControls;
 
 public class RewriteFormHtmlTextWriter2 : HtmlTextWriter
 {
-    public Control c;
-    public RewriteFormHtmlTextWriter2(HtmlTextWriter writer, Control c)
+    public Control control;
+    public RewriteFormHtmlTextWriter2(HtmlTextWriter writer, Control control)
         : base(writer)
     {
         InnerWriter = writer.InnerWriter;
-        this.c = c;
+        this.control = control;
     }
 
     public override void WriteAttribute(string name, string value, bool fEncode)
@@ -18,13 +18,13 @@ public class RewriteFormHtmlTextWriter2 : HtmlTextWriter
 
         if (name == "name" || name == "id")
         {
-            value = c.ID;
+            value = control.ID;
         }
 
-        if (c is HtmlInputRadioButton) {
-            HtmlInputRadioButton radioButton = c as HtmlInputRadioButton;
+        if (control is HtmlInputRadioButton) {
+            HtmlInputRadioButton radioButton = control as HtmlInputRadioButton;
             if (name == "name") {
-                value = (radioButton).Name;
+                value = radioButton.Name;
             }
         }
 

@@ -9,15 +9,15 @@ namespace WELLEVAN.Control
 {
     public class SelectControlAdapter : ControlAdapter
     {
-        public HtmlSelect c;
+        public HtmlSelect select;
         protected override void Render(HtmlTextWriter writer)
         {
         
             if (Control is HtmlSelect)
             {
 
-                 c = Control as HtmlSelect;
-                 foreach (ListItem item in c.Items)
+                 select = Control as HtmlSelect;
+                 foreach (ListItem item in select.Items)
                 {
                     if (item.Text.StartsWith("$R{") && item.Text.EndsWith("}"))
                     {
@@ -30,7 +30,7 @@ namespace WELLEVAN.Control
                 }
 
             }
-            base.Render(new RewriteFormHtmlTextWriter2(writer,c ));
+            base.Render(new RewriteFormHtmlTextWriter2(writer,select ));
             
         }
     }
