@@ -64,10 +64,10 @@ namespace WELLEVAN.Control
 
             // Reads the request, so this constructor fails outside a live request or without a
             // styles folder.
-            string[] array = System.IO.Directory.GetDirectories(HttpContext.Current.Request.PhysicalApplicationPath + "styles");
-            foreach (string file in array)
+            string[] directories = System.IO.Directory.GetDirectories(HttpContext.Current.Request.PhysicalApplicationPath + "styles");
+            foreach (string directory in directories)
             {
-                ListItem li = new ListItem(System.IO.Path.GetFileName(file), "styles/" + System.IO.Path.GetFileName(file) + "/styles.css");
+                ListItem li = new ListItem(System.IO.Path.GetFileName(directory), "styles/" + System.IO.Path.GetFileName(directory) + "/styles.css");
                 Items.Add(li);
             }
             // Starts on the separator, so picking any real entry, the default included, raises a
