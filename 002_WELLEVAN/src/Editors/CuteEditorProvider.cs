@@ -54,9 +54,9 @@ namespace WELLEVAN.Editors
             _cuteCtl.FrameStyle.Width = Unit.Parse("100%");
 
             int loc = _cuteCtl.ToolControls.IndexOf("Italic") + 20;
-            WebControl c = _cuteCtl.CreateCommandButton("myinsertbutton", "csharp.gif", "插入代码");
-            c.Attributes.Add("onclick", "ShowMyDialog(this)");
-            _cuteCtl.InsertToolControl(loc, "myinsertbutton", c);
+            WebControl button = _cuteCtl.CreateCommandButton("myinsertbutton", "csharp.gif", "插入代码");
+            button.Attributes.Add("onclick", "ShowMyDialog(this)");
+            _cuteCtl.InsertToolControl(loc, "myinsertbutton", button);
         }
 
         /// <summary>
