@@ -21,9 +21,9 @@ namespace WELLEVAN.Web.UI
         public bool CheckControlLength { get { return SourceControl.Controls.Count == 0; } }
 
         #region 控件加载
-        public void LoadControl(System.Web.UI.Control controlName)
+        public void LoadControl(System.Web.UI.Control control)
         {
-            _readyControl = controlName;
+            _readyControl = control;
             SourceControl.Controls.Clear();
             SourceControl.Controls.Add(ReadyControl);
         }
@@ -113,25 +113,25 @@ namespace WELLEVAN.Web.UI
         string param;
 
         string controlName;
-        public PluginCommand(string param, string[] controlName)
+        public PluginCommand(string param, string[] parameters)
         {
             this.param = param;
-            if (controlName.Length > 1)
-                this.controlName = controlName[1];
+            if (parameters.Length > 1)
+                this.controlName = parameters[1];
         }
 
         public void Excute()
         {
 
-            IPlugin p = (IPlugin)ViewManager.LoadControl("/Plugins/" + controlName + "/" + controlName + ".ascx");
+            IPlugin plugin = (IPlugin)ViewManager.LoadControl("/Plugins/" + controlName + "/" + controlName + ".ascx");
             switch (param)
             {
                 case "Install":
-                    p.Install();
+                    plugin.Install();
                     break;
 
                 case "UnInstall":
-                    p.UnInstall();
+                    plugin.UnInstall();
                     break;
             }
         }
