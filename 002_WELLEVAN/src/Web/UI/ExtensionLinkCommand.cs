@@ -45,7 +45,7 @@ namespace WELLEVAN.Web.UI
                 // at this command.
                 if (_presenter == null)
                     _presenter = new WELLEVAN.Views.Admin.ExtensionLinkPresenter();
-                ((WELLEVAN.Views.Admin.ExtensionLinkPresenter)_presenter).Action = this;
+                _presenter.Action = this;
                 return _presenter;
             }
         }
@@ -56,7 +56,7 @@ namespace WELLEVAN.Web.UI
         ///
         private void PresenterInit()
         {
-            ((WELLEVAN.Views.Admin.ExtensionLinkPresenter)Presenter).OnActionLoaded();
+            Presenter.OnActionLoaded();
              
         }
 
@@ -107,8 +107,7 @@ namespace WELLEVAN.Web.UI
         private void InsertAction()
         {
             // The new row is "name,url,extensions,order", and its type is always 1.
-            string Add = parameters[6];
-            string[] newInsert = Array.ConvertAll(Add.Split(','), Uri.UnescapeDataString)
+            string[] newInsert = Array.ConvertAll(parameters[6].Split(','), Uri.UnescapeDataString)
                 ;
             ExtensionLink entity = new ExtensionLink();
             entity.LinkName = newInsert[0];
@@ -121,25 +120,24 @@ namespace WELLEVAN.Web.UI
         }
         private void UpdateAction()
         {
-            int pr = parameters[1].Length;
-            if (pr > 0)
+            if (parameters[1].Length > 0)
             {
-                string[] lists = Array.ConvertAll(parameters[2].Split(','), Uri.UnescapeDataString);
+                string[] names = Array.ConvertAll(parameters[2].Split(','), Uri.UnescapeDataString);
                 string[] urls = Array.ConvertAll(parameters[3].Split(','), Uri.UnescapeDataString);
-                string[] extes = Array.ConvertAll(parameters[4].Split(','), Uri.UnescapeDataString);
+                string[] extensions = Array.ConvertAll(parameters[4].Split(','), Uri.UnescapeDataString);
                 string[] orders = parameters[5].Split(',');
-                string[] parities = parameters[1].Split(',');
+                string[] ids = parameters[1].Split(',');
 
-                for (int i = 0; i < parities.Length; i++)
+                for (int i = 0; i < ids.Length; i++)
                 {
-                    keyID = Convert.ToInt32(parities[i]);
+                    keyID = Convert.ToInt32(ids[i]);
                     // Selecting first fills Entity with the stored row, so only these four fields
                     // are changed.
                     this.DataSelectSingle(null, null); //先设置好要更新的实体
                     WELLEVAN.Entity.ExtensionLink entity = this.Entity;
-                    entity.LinkName = lists[i];
+                    entity.LinkName = names[i];
                     entity.LinkURL = urls[i];
-                    entity.Extensions = extes[i];
+                    entity.Extensions = extensions[i];
                     entity.Order = Convert.ToInt32(orders[i]);
                     this.DataUpdate(null, null);
                 }
