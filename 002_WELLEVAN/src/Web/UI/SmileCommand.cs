@@ -44,8 +44,7 @@ namespace WELLEVAN.Web.UI
             {
                 case Action.Insert:
 
-                    int length = parameters[1].Length;
-                    if (length > 0)
+                    if (parameters[1].Length > 0)
                     {
                         String[] keyIDArray = parameters[1].Split(new char[] {','});
                         String[] imageArray = Array.ConvertAll(parameters[2].Split(new char[] {','}), Uri.UnescapeDataString);
@@ -53,12 +52,12 @@ namespace WELLEVAN.Web.UI
 
                         for (int i = 0; i < keyIDArray.Length; i++)
                         {
-                            Entity.Smile setting = new Entity.Smile();
-                            setting.SmID = System.Convert.ToInt32(keyIDArray[i]);
-                            setting.Image = imageArray[i];
-                            setting.Code = codeArray[i];
+                            Entity.Smile smile = new Entity.Smile();
+                            smile.SmID = System.Convert.ToInt32(keyIDArray[i]);
+                            smile.Image = imageArray[i];
+                            smile.Code = codeArray[i];
 
-                            SmileData.UpdateSmile(setting);
+                            SmileData.UpdateSmile(smile);
                         }
                     }
 
