@@ -73,15 +73,15 @@ namespace WELLEVAN.Web.UI
 
         private void InsertAction()
         {
-            String[] jsonArray = Array.ConvertAll(parameters[7].Split(new char[] {','}), Uri.UnescapeDataString);
+            String[] values = Array.ConvertAll(parameters[7].Split(new char[] {','}), Uri.UnescapeDataString);
 
             WELLEVAN.Entity.Widget e = new WELLEVAN.Entity.Widget();
 
-            e.Hidden = Convert.ToBoolean(jsonArray[0]);
-            e.Type = Convert.ToInt32(jsonArray[1]);
-            e.Title = jsonArray[2];
-            e.Name = jsonArray[3];
-            e.Order = Convert.ToInt32(jsonArray[4]);
+            e.Hidden = Convert.ToBoolean(values[0]);
+            e.Type = Convert.ToInt32(values[1]);
+            e.Title = values[2];
+            e.Name = values[3];
+            e.Order = Convert.ToInt32(values[4]);
             e.InstallTime = System.DateTime.Now;
             e.Content = string.Empty;
 
@@ -91,8 +91,7 @@ namespace WELLEVAN.Web.UI
 
         private void UpdateAction()
         {
-            int length = parameters[1].Length;
-            if (length > 0)
+            if (parameters[1].Length > 0)
             {
                 String[] hiddenArray = parameters[2].Split(new char[] {','});
                 String[] typeArray = parameters[3].Split(new char[] {','});
