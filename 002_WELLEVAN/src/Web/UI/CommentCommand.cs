@@ -64,7 +64,7 @@ namespace WELLEVAN.Web.UI
             if (BlogInfo.Instance().CurrentUser.Group.Power.Delete < 1)
                 throw new Exception("没有权限删除评论");
           
-            string ids =Convert.ToString(request.Form["Ids"]);
+            string ids = request.Form["Ids"];
             string[] commentIds = ids.Split(',');
             foreach (string id in commentIds)
             {

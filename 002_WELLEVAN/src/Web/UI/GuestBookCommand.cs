@@ -38,7 +38,7 @@ namespace WELLEVAN.Web.UI
                     DeleteAction();
                     break;
                 case Action.DeleteMulit:
-                    foreach (string id in Convert.ToString(request.Form["Ids"]).Split(','))
+                    foreach (string id in request.Form["Ids"].Split(','))
                     {
                         keyID = Int32.Parse(id);
                         DeleteAction();
