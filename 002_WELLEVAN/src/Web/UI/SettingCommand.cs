@@ -146,7 +146,7 @@ namespace WELLEVAN.Web.UI
         private void updateAnnounce()
         {
             String[] name = new string[] { "announce", "announceDate", "announceShow" };
-            String[] sv = new string[] { parameters[2], DateTime.Now.ToString(), parameters[1] };
+            String[] values = new string[] { parameters[2], DateTime.Now.ToString(), parameters[1] };
 
             for (int i = 0; i < name.Length; i++)
             {
@@ -155,9 +155,9 @@ namespace WELLEVAN.Web.UI
                 DataSelectSingle(null, null);
                 WELLEVAN.Entity.Setting setting = this.Entity;
                 if (i == 2)
-                    setting.Value0 = Convert.ToInt32(sv[i]);
+                    setting.Value0 = Convert.ToInt32(values[i]);
                 else
-                    setting.Value1 = sv[i];
+                    setting.Value1 = values[i];
 
                 DataUpdate(null, null);
             }

@@ -79,10 +79,10 @@ namespace WELLEVAN.Web.UI
 
         private void DeleteMulitTrackback()
         {
-            string str = this.request.Form["Ids"];
-            foreach (string str2 in str.Split(new char[] { ',' }))
+            string ids = this.request.Form["Ids"];
+            foreach (string id in ids.Split(new char[] { ',' }))
             {
-                this.keyID = int.Parse(str2);
+                this.keyID = int.Parse(id);
                 this._dataDelete(null, null);
             }
         }

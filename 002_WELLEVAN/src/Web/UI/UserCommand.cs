@@ -69,7 +69,7 @@ namespace WELLEVAN.Web.UI
             Entity = new User();
             Entity.UserName = request.Form["user"];
             Entity.Password = request.Form["password"];
-            LiteralControl obj = new LiteralControl("false"); //默认返回为FALSE
+            LiteralControl result = new LiteralControl("false"); //默认返回为FALSE
             ValidateUserHandler(null, null);
             if (Valid) {
                 FormsAuthentication.SetAuthCookie(Entity.UserName, true);
@@ -83,9 +83,9 @@ namespace WELLEVAN.Web.UI
                 }
 
                 BlogInfo.Instance().CurrentUser = Entity;
-                obj.Text = Valid.ToString();
+                result.Text = Valid.ToString();
             }
-            callback.LoadControl(obj);
+            callback.LoadControl(result);
         }
 #endregion
 
@@ -123,8 +123,8 @@ namespace WELLEVAN.Web.UI
             user.LastVisit = DateTime.Now;
             DataUpdate(null, null);
             //更新Cache
-            User cacheU = UserData.GetUserByID(updateUserID); //获取缓存中的对象
-            cacheU.Password = user.Password;
+            User cachedUser = UserData.GetUserByID(updateUserID); //获取缓存中的对象
+            cachedUser.Password = user.Password;
             
         }
         #endregion
