@@ -4,7 +4,7 @@
 set -e
 cd "$(dirname "$0")"
 ROOT=$(pwd)
-WEB=$ROOT/001_WELLEVAN/src
+WEB=$ROOT/WELLEVAN
 RUN=$ROOT/run
 export MONO_IOMAP=all
 
@@ -32,7 +32,7 @@ stop() {
 
 start() {
     install_tools
-    if [ ! -f "$WEB/bin/WELLEVAN.dll" ] || [ -n "$(find 00*/src stubs WELLEVAN.csproj -newer "$WEB/bin/WELLEVAN.dll" -name '*.cs*' -print -quit)" ]; then
+    if [ ! -f "$WEB/bin/WELLEVAN.dll" ] || [ -n "$(find WELLEVAN 00*/src stubs WELLEVAN.csproj -newer "$WEB/bin/WELLEVAN.dll" -name '*.cs*' -print -quit)" ]; then
         dotnet build WELLEVAN.csproj -nologo -v q
     fi
     mkdir -p "$WEB/upload"

@@ -18,7 +18,7 @@ namespace WELLEVAN.Tests
 
         static TestDb()
         {
-            WebRoot = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../../001_WELLEVAN/src"));
+            WebRoot = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../../WELLEVAN"));
             Folder = Path.Combine(Path.GetTempPath(), "wellevan-tests-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(Folder);
             var p = Process.Start(new ProcessStartInfo("sh", "-c \"sqlite3 '" + Path.Combine(Folder, "blog.mdb") + "' < '" + Path.Combine(WebRoot, "App_Data/schema.sql") + "'\"") { UseShellExecute = false });
