@@ -32,7 +32,7 @@ stop() {
 
 start() {
     install_tools
-    if [ ! -f "$WEB/bin/WELLEVAN.dll" ] || [ -n "$(find WELLEVAN 00*/src stubs WELLEVAN.csproj -newer "$WEB/bin/WELLEVAN.dll" -name '*.cs*' -print -quit)" ]; then
+    if [ ! -f "$WEB/bin/WELLEVAN.dll" ] || [ -n "$(find WELLEVAN stubs WELLEVAN.csproj -newer "$WEB/bin/WELLEVAN.dll" -name '*.cs*' -print -quit)" ]; then
         dotnet build WELLEVAN.csproj -nologo -v q
     fi
     mkdir -p "$WEB/upload"
