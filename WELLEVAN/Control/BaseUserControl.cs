@@ -4,6 +4,7 @@ using System.Web;
 using System.Web.UI;
 using WELLEVAN.Entity;
 using WELLEVAN.Resources;
+using WELLEVAN.Security;
 using WELLEVAN.Web;
 using WELLEVAN.Web.UI;
 
@@ -99,6 +100,23 @@ namespace WELLEVAN.Control
         {
             Controls.Clear();
             Controls.Add(new MessageBox(WELLEVAN.Web.UI.MessageType.Error, "错误", error, "返回"));
+        }
+
+        /// <summary>
+        /// 检测验证码，错误时显示错误并返回 false
+        /// </summary>
+        public bool CheckSecurityCode()
+        {
+            try
+            {
+                StringSecurity.CheckSecurityCode(Request.Form["scode"]);
+            }
+            catch (Exception ex)
+            {
+                ShowError(ex.Message);
+                return false;
+            }
+            return true;
         }
     }
 }

@@ -7,7 +7,6 @@ using WELLEVAN.Entity;
 using WELLEVAN.Data;
 using WELLEVAN.Control;
 using WELLEVAN.Data.Business;
-using WELLEVAN.Security;
 
 namespace WELLEVAN.Control
 {
@@ -54,15 +53,7 @@ namespace WELLEVAN.Control
         {
             if (Action == MessageType.Comment)
             {
-                try
-                {
-                    StringSecurity.CheckSecurityCode(Request.Form["scode"]); //检测验证码
-                }
-                catch (Exception ex)
-                {
-                    ShowError(ex.Message);
-                    return;
-                }
+                if (!CheckSecurityCode()) return; //检测验证码
                 Comment new_comment = new Comment();
                 new_comment.Author = comm_username.Value;
                 new_comment.Content = message.Value;
@@ -81,15 +72,7 @@ namespace WELLEVAN.Control
             }
             else if (Action == MessageType.GusetBook)
             {
-                try
-                {
-                    StringSecurity.CheckSecurityCode(Request.Form["scode"]); //检测验证码
-                }
-                catch (Exception ex)
-                {
-                    ShowError(ex.Message);
-                    return;
-                }
+                if (!CheckSecurityCode()) return; //检测验证码
                 GuestBook new_gb = new GuestBook();
                 new_gb.UserName = comm_username.Value;
                 new_gb.UserID = 0;

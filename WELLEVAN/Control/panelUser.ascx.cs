@@ -54,15 +54,7 @@ namespace WELLEVAN.Control
 
         void Login_ServerClick(object sender, EventArgs e)
         {
-            try
-            {
-                StringSecurity.CheckSecurityCode(Request.Form["scode"]); //检测验证码
-            }
-            catch (Exception ex)
-            {
-                ShowError(ex.Message);
-                return;
-            }
+            if (!CheckSecurityCode()) return; //检测验证码
             bool validateSuccess = DbProvider.Instance().ValidateUser(username.Value, StringSecurity.StringToSHA1Hash(password.Value));
             if (validateSuccess)
             {
